@@ -1,0 +1,3 @@
+namespace ExpressionEvaluation;
+
+public delegate object AdditionalFunctionHandler(string strName, object[] a_params);

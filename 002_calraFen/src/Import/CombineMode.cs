@@ -1,0 +1,8 @@
+namespace calraFen.Import;
+
+public enum CombineMode
+{
+    Single = 0,
+    Fallback = 1,
+    Concat = 2,
+}

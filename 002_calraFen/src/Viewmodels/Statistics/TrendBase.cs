@@ -1,0 +1,10 @@
+namespace calraFen.Statistics
+{
+    abstract class GraphTrendBase : Graph
+    {
+        public GraphTrendBase(BaseGraphViewModel BaseGraphViewModel, TrendViewModel TrendViewModel)
+            : base(BaseGraphViewModel)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using OfficeOpenXml;
+
+namespace calraFen.Export;
+
+/// <summary>
+/// Setzt die EPPlus-Lizenz einmalig, idempotent.
+/// </summary>
+public static class ExcelLicense
+{
+    private static bool applied;
+
+    public static void Apply()
+    {
+        if (applied) return;
+        ExcelPackage.License.SetNonCommercialOrganization("bravavio");
+        applied = true;
+    }
+}

@@ -1,0 +1,7 @@
+namespace calraFen.Rules
+{
+    public abstract class RuleAction : SingleValueRulePart
+    {
+        abstract public void Execute(object o);
+    }
+}

@@ -1,0 +1,22 @@
+using calraFen;
+using calraFen.Controls;
+using calraFen.NotifyUI;
+using calraFen.Setup;
+using calraFen.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace valbeZa
+{
+    public partial class ItemEditControl : UserControl
+    {
+        public ItemEditControl()
+        {
+            InitializeComponent();
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace valbeZa;
+
+public enum OsSupportStatus {
+    Supported,
+    InEsu,
+    Eol,
+}

@@ -1,0 +1,3 @@
+namespace valbeZa.Storage;
+
+internal enum CheckState { Ok, Failed }

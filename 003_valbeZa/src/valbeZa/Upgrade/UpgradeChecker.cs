@@ -1,0 +1,7 @@
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Windows;
+
+namespace valbeZa.Upgrade;
+
+internal enum UpgradeOutcome { Exit, Continue, Restart }
