@@ -6,7 +6,7 @@ using BinaryComponents.SuperList.Sections;
 using BinaryComponents.Utility.Collections;
 using calraFen;
 using bralevoLib;
-using Data;
+using static calraFen.Data;
 
 namespace calraFen
 {

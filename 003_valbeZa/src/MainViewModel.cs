@@ -13,7 +13,7 @@ using calraFen;
 using calraFen.Amazon;
 using calraFen.Analytics;
 using calraFen.Categorizing;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Logic;
 using calraFen.ViewModels;
 using valbeZa.Dialogs;

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using calraFen.Data;
+using static calraFen.Data;
 
 namespace calraFen
 {

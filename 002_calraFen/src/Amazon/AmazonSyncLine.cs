@@ -1,4 +1,4 @@
-using Data;
+using static calraFen.Data;
 using calraFen;
 
 namespace calraFen.Amazon;

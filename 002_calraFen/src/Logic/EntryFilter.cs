@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using calraFen;
-using static Data;
+using static calraFen.Data;
 using calraFen.Categorizing;
 
 namespace calraFen.Logic

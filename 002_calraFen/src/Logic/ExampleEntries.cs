@@ -1,5 +1,5 @@
 using System;
-using static Data;
+using static calraFen.Data;
 
 namespace calraFen.FirstStart
 {

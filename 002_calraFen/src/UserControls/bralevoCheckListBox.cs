@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using bralevoLib;
-using Data;
+using static calraFen.Data;
 
 namespace calraFen
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using bralevoLib;
-using Data;
+using static calraFen.Data;
 using System.Text;
 
 namespace calraFen

@@ -10,9 +10,8 @@ using System.Linq;
 using System.Resources;
 using System.Xml.Serialization;
 using calraFen.ViewModels;
-using bralevoCore;
 using bralevoLib;
-using Data;
+using static calraFen.Data;
 using System.Xml;
 
 namespace calraFen

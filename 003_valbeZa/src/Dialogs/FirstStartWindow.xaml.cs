@@ -1,6 +1,6 @@
 using calraFen;
 using calraFen.Analytics;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.FirstStart;
 using calraFen.Logic;
 using valbeZa.Storage;

@@ -1,6 +1,6 @@
 namespace valbeZa.Export;
 
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Export;
 using calraFen.Global;
 using OfficeOpenXml;

@@ -6,7 +6,7 @@ using System.Windows;
 using SuperlistView;
 using calraFen;
 using calraFen.Analytics;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Logic;
 using calraFen.Logic.Import;
 using calraFen.Logic.Misc;

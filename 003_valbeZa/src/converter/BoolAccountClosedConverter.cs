@@ -1,4 +1,4 @@
-using calraFen.Data;
+using static calraFen.Data;
 using System;
 using System.Data;
 using System.Globalization;

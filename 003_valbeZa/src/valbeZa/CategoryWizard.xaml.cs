@@ -1,4 +1,4 @@
-using calraFen.Data;
+using static calraFen.Data;
 using valbeZa.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Reporting;
 using calraFen.ViewModels;
 using valbeZa.ViewModels;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SuperlistView;
 using valbeZa.ViewModels;
-using calraFen.Data;
+using static calraFen.Data;
 using System.Data;
 
 namespace valbeZa
@@ -61,7 +61,7 @@ namespace valbeZa
                 return accountRow != null ? (accountRow.Closed ? "Geschlossen" : "Aktiv") : "";
             });
             statusColumn.GroupItemAccessor = statusColumn.ColumnItemAccessor;
-            statusColumn.SortOrder = SortOrder.ASC;
+            statusColumn.SortOrder = SortOrder.Ascending;
             statusColumn.IsGrouped = true;
             statusColumn.Comparitor = (x, y) =>
             {
@@ -111,7 +111,7 @@ namespace valbeZa
                 if (ev.WhatChanged != Column.WhatPropertyChanged.SortOrder)
                     return;
 
-                if (ev.Column.SortOrder != SortOrder.NONE)
+                if (ev.Column.SortOrder != SortOrder.None)
                 {
                     ev.Column.IsGrouped = true;
                     ev.Column.GroupSortOrder = ev.Column.SortOrder;

@@ -1,4 +1,4 @@
-using static Data;
+using static calraFen.Data;
 using calraFen.Categorizing;
 using calraFen.Payees;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using calraFen.Categorizing;
-using calraFen.Data;
+using static calraFen.Data;
 
 namespace calraFen.Logic;
 

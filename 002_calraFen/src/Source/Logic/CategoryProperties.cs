@@ -1,5 +1,5 @@
 using System;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Categorizing;
 
 namespace calraFen.Logic;

@@ -1,5 +1,5 @@
 using System;
-using calraFen.Data;
+using static calraFen.Data;
 
 namespace calraFen.Logic;
 

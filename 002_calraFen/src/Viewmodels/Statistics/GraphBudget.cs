@@ -2,7 +2,7 @@ namespace calraFen.Statistics
 {
     using System;
     using System.Collections.Generic;
-    using calraFen.Data;
+    using static calraFen.Data;
 
     public class GraphBudget : Graph
     {

@@ -1,4 +1,3 @@
-using bralevoResourcesLib;
 using System;
 using System.Reflection;
 using System.Threading;

@@ -1,5 +1,5 @@
 using System.Data;
-using static Data;
+using static calraFen.Data;
 
 namespace calraFen.Logic;
 

@@ -1,5 +1,5 @@
 using System.Data;
-using calraFen.Data;
+using static calraFen.Data;
 
 namespace calraFen.Statistics;
 

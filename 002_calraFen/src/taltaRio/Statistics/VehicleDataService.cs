@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using calraFen.Properties;
 
-using bralevoSuite;
 
 namespace calraFen.Statistics
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Properties;
 
 namespace calraFen.Statistics

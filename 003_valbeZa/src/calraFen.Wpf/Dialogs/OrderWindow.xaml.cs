@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using calraFen;
-using calraFen.Data;
+using static calraFen.Data;
 using bralevoHelper;
 using valbeZa.Controls;
 using valbeZa.Properties;

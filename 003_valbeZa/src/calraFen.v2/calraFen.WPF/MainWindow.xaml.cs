@@ -6,7 +6,7 @@ using calraFen;
 using calraFen.Amazon;
 using calraFen.Analytics;
 using calraFen.FirstStart;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Statistics;
 using calraFen.Storage;
 

@@ -8,7 +8,7 @@ using System.Windows.Media;
 using calraFen;
 using calraFen.Categorizing;
 using calraFen.Controls;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Logic;
 using calraFen.ViewModels;
 using valbeZa.ViewModels;

@@ -12,7 +12,7 @@ using calraFen;
 using calraFen.Analytics;
 using calraFen.Categorizing;
 using calraFen.Controls;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Logic;
 using calraFen.ViewModels;
 using valbeZa.Properties;

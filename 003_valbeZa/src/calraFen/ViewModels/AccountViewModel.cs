@@ -1,5 +1,5 @@
 using calraFen;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.ViewModels;
 using System;
 using System.Collections.Generic;

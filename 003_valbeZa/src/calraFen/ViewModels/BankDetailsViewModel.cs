@@ -1,4 +1,4 @@
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.ViewModels;
 using LumenWorks.Framework.IO.Csv;
 using System;

@@ -1,4 +1,4 @@
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Download;
 using calraFen.Alnerel;
 using System;

@@ -1,5 +1,5 @@
 using calraFen;
-using calraFen.Data;
+using static calraFen.Data;
 using SuperlistView;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,7 @@ using syscoll = System.Collections;
 using system_windows = System.Windows;
 using syswincontrol = System.Windows.Controls;
 using syscollobjmodel = System.Collections.ObjectModel;
-using calraFen.Data;
+using static calraFen.Data;
 using sysres = System.Resources;
 using sysgl = System.Globalization;
 using calraFen.Controls;

@@ -1,5 +1,5 @@
 using calraFen;
-using calraFen.Data;
+using static calraFen.Data;
 using bralevoML;
 using bralevoML.Model.DataModels;
 using System;

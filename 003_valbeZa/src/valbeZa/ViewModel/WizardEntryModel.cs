@@ -1,5 +1,6 @@
 using bralevoML;
 using valbeZa.ML;
+using calraFen.ViewModels;
 using System;
 
 namespace valbeZa.ViewModels

@@ -1,7 +1,7 @@
 using calraFen;
 using calraFen.Analytics;
 using calraFen.Categorizing;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.ViewModels;
 using System;
 using System.Collections.Generic;

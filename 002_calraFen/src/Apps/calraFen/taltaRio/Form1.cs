@@ -10,7 +10,6 @@ using System.IO;
 using System.Diagnostics;
 using BinaryComponents.SuperList;
 using bralevoLib;
-using BinaryComponents.Utility.ListXml;
 using BinaryComponents.SuperList.Sections;
 using BinaryComponents.WinFormsUtility.Drawing;
 using BinaryComponents.Utility.Collections;

@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace calraFen.Categorizing;
 
-using static Data;
+using static calraFen.Data;
 
 public static partial class AutoCategorizer
 {

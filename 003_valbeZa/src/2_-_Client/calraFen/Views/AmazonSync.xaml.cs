@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using calraFen;
 using calraFen.Amazon;
-using calraFen.Data;
+using static calraFen.Data;
 using Microsoft.Web.WebView2.Core;
 
 namespace valbeZa

@@ -1,6 +1,6 @@
 using calraFen;
 using calraFen.Controls;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Logic;
 using valbeZa.Controls;
 using System;

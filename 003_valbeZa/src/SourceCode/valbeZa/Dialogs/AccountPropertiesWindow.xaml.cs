@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using calraFen;
-using calraFen.Data;
+using static calraFen.Data;
 using calraFen.Logic;
 using valbeZa.Controls;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Data;
+using static calraFen.Data;
 using System.Drawing;
 using korLib;
 using korHelper;

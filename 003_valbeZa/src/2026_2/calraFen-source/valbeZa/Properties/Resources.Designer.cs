@@ -4942,5 +4942,59 @@ namespace valbeZa.Properties {
                 return ResourceManager.GetString("AmazonSyncSpanDone", resourceCulture);
             }
         }
+
+        public static string NetWorth {
+            get {
+                return ResourceManager.GetString("NetWorth", resourceCulture);
+            }
+        }
+
+        public static string NetWorthToday {
+            get {
+                return ResourceManager.GetString("NetWorthToday", resourceCulture);
+            }
+        }
+
+        public static string MonthlyBalance {
+            get {
+                return ResourceManager.GetString("MonthlyBalance", resourceCulture);
+            }
+        }
+
+        public static string Obligations {
+            get {
+                return ResourceManager.GetString("Obligations", resourceCulture);
+            }
+        }
+
+        public static string SavingsQuotaLabel {
+            get {
+                return ResourceManager.GetString("SavingsQuotaLabel", resourceCulture);
+            }
+        }
+
+        public static string IncreaseDecreaseMonthlyBalance {
+            get {
+                return ResourceManager.GetString("IncreaseDecreaseMonthlyBalance", resourceCulture);
+            }
+        }
+
+        public static string IncomeVsExpenses {
+            get {
+                return ResourceManager.GetString("IncomeVsExpenses", resourceCulture);
+            }
+        }
+
+        public static string AddNewRecords {
+            get {
+                return ResourceManager.GetString("AddNewRecords", resourceCulture);
+            }
+        }
+
+        public static string BestPeformingAccounts {
+            get {
+                return ResourceManager.GetString("BestPeformingAccounts", resourceCulture);
+            }
+        }
     }
 }
