@@ -13,7 +13,7 @@ namespace calraFen.Logic
 	/// </summary>
 	public static class EntryFilter
 	{
-		public static IEnumerable<EntriesRow> Apply(IEnumerable<EntriesRow> rows, korFilter filter)
+		public static IEnumerable<EntriesRow> Apply(IEnumerable<EntriesRow> rows, bralevoFilter filter)
 		{
 			ArgumentNullException.ThrowIfNull(rows);
 			ArgumentNullException.ThrowIfNull(filter);
@@ -110,7 +110,7 @@ namespace calraFen.Logic
 		/// The row filter expression equivalent to <see cref="Apply"/>. The account clause comes first:
 		/// one dataset holds all accounts.
 		/// </summary>
-		public static string ToRowFilter(Guid accountId, korFilter filter)
+		public static string ToRowFilter(Guid accountId, bralevoFilter filter)
 		{
 			ArgumentNullException.ThrowIfNull(filter);
 

@@ -1850,6 +1850,8 @@ namespace calraFen.Properties {
         public static string AmazonSummaryCategoryTaken => ResourceManager.GetString("AmazonSummaryCategoryTaken", resourceCulture);
         public static string AmazonSummaryNoCategory => ResourceManager.GetString("AmazonSummaryNoCategory", resourceCulture);
         public static string AmazonSummaryNotDivisible => ResourceManager.GetString("AmazonSummaryNotDivisible", resourceCulture);
+        public static string ImportProblemInLine => ResourceManager.GetString("ImportProblemInLine", resourceCulture);
+        public static string ImportProblemInField => ResourceManager.GetString("ImportProblemInField", resourceCulture);
 
     }
 }

@@ -43,8 +43,8 @@ namespace calraFen.Statistics
                 Accounts = accounts,
                 IgnoredTags = ignoredTags ?? new List<string>(),
                 Sign = mCredit && mDebit ? EntrySign.Any
-                    : mCredit ? EntrySign.Credit
-                    : EntrySign.Debit,
+                    : mCredit ? EntrySign.Income
+                    : EntrySign.Expense,
             };
 
             if (SubChartType == SubChartTypeEnum.Category)

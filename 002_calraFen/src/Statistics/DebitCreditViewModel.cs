@@ -8,12 +8,13 @@ namespace calraFen.Statistics
         readonly private DebitCreditDataService _dataService;
         private readonly BaseGraphViewModel BaseViewModel;
 
-        private korStatistics datas;
+        private bralevoStatistics datas;
         private bool transfers;
         private bool plusMinus;
         private bool average;
         private DebitCreditBreakup breakup;
         private int categoryMinumumAmout = 1000;
+        private int itemCount = 8;
 
         public DebitCreditViewModel(BaseGraphViewModel _baseViewModel, DebitCreditDataService dataService)
         {
@@ -49,7 +50,7 @@ namespace calraFen.Statistics
 
         #region Properties
 
-        public korStatistics Datas
+        public bralevoStatistics Datas
         {
             get => datas;
             private set
@@ -109,6 +110,25 @@ namespace calraFen.Statistics
             {
                 if (Equals(value, categoryMinumumAmout)) return;
                 categoryMinumumAmout = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the chart breaks the amounts up by category.
+        /// </summary>
+        public bool ShowCategories => Breakup == DebitCreditBreakup.Category;
+
+        /// <summary>
+        /// The number of category series a chart broken up by category shows at most.
+        /// </summary>
+        public int ItemCount
+        {
+            get => itemCount;
+            set
+            {
+                if (Equals(value, itemCount)) return;
+                itemCount = value;
                 OnPropertyChanged();
             }
         }

@@ -522,6 +522,12 @@ namespace calraFen
         public string AlnerelApiKeyId { get => GetValue("AlnerelApiKeyId", ""); set => SetValue("AlnerelApiKeyId", value); }
         [XmlIgnore]
         public string AlnerelApiKeySecret { get => GetValue("AlnerelApiKeySecret", ""); set => SetValue("AlnerelApiKeySecret", value); }
+        [XmlIgnore]
+        public string OneDriveApiUrl { get => GetValue("OneDriveApiUrl", Cloud.CloudConfig.OneDriveApiUrl); set => SetValue("OneDriveApiUrl", value); }
+        [XmlIgnore]
+        public string GoogleDriveApiUrl { get => GetValue("GoogleDriveApiUrl", Cloud.CloudConfig.GoogleDriveApiUrl); set => SetValue("GoogleDriveApiUrl", value); }
+        [XmlIgnore]
+        public string AlnerelApiUrl { get => GetValue("AlnerelApiUrl", Alnerel.AlnerelDownloadService.ApiUrl); set => SetValue("AlnerelApiUrl", value); }
     }
     public class bralevoFilter
     {

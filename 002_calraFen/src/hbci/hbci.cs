@@ -4,6 +4,7 @@ using libfintx.Swift;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Transaction = calraFen.Download.DownloadedTransaction;
 
 namespace calraFen.Hbci
 {

@@ -103,7 +103,7 @@ namespace calraFen.Storage
 
 		// Downloads several files at once.
 		// One file failing does not fail the others; each item carries its own error.
-		protected async Task<(T item, byte[] content, System.Exception error)[]> DownloadAllAsync<T>(
+		protected async Task<(T Item, byte[] Content, System.Exception Error)[]> DownloadAllAsync<T>(
 			System.Collections.Generic.IReadOnlyList<T> items,
 			System.Func<T, string> name,
 			System.Func<T, Task<byte[]>> download)

@@ -105,7 +105,7 @@ namespace calraFen.Statistics
             }
 
             var strinterval = "";
-            switch ((Graph.Intervall)mIntervall)
+            switch ((Intervall)mIntervall)
             {
                 case Intervall.Monthly:
                     strinterval = Properties.Resources.Montly;

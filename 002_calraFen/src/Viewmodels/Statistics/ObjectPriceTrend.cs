@@ -18,7 +18,7 @@ namespace calraFen.Statistics
         public override bralevoStatistics Create()
         {
             var bralevoStatistics = new bralevoStatistics { ChartTitle = string.Format(Properties.Resources.ReportsPriceTrend, mFrom.ToString("y"), mTo.ToString("y")) };
-            var ausgaben = new Series(SeriesType.Line) { Name = bralevoStatistics.YTitle, Color = Color.Black };
+            var ausgaben = new Series(SeriesType.Line) { Name = bralevoStatistics.YTitle, Color = new LiveChartsCore.Drawing.LvcColor(0, 0, 0) };
             if (mObject != null)
             {
                 bralevoStatistics.YTitle = string.Format(Properties.Resources.ReportsPricePer, mObject.UsageUnit);

@@ -18,7 +18,7 @@ namespace calraFen.Statistics
             var faktor = 0m;
             if (mObject != null)
             {
-                var ausgaben = new Series(SeriesType.Line) { Name = string.Format(Properties.Resources.ReportsConsumptionIn, mObject.UsageUnit), Color=Color.Black };
+                var ausgaben = new Series(SeriesType.Line) { Name = string.Format(Properties.Resources.ReportsConsumptionIn, mObject.UsageUnit), Color=new LiveChartsCore.Drawing.LvcColor(0, 0, 0) };
                 bralevoStatistics.YTitle = mObject.UsageUnit;
                 faktor = mObject.Factor;
                 var selectString = string.Format("ObjectID='" + mObject.ID.ToString() + "' AND {0} >= #" + mFrom.ToString("yyyy/MM/01") + "# AND {0} < #" + mTo.AddMonths(mIntervall).ToString("yyyy/MM/01") + "#", Global.dataStorage.Entries.DateColumn.ColumnName);

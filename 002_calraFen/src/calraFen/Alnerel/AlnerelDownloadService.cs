@@ -22,7 +22,7 @@ namespace calraFen.Alnerel
     /// </summary>
     public class AlnerelDownloadService : IDisposable
     {
-        private const string ApiUrl = "https://api.alnerel.tech";
+        internal const string ApiUrl = "https://api.alnerel.tech";
 
         private static readonly TimeSpan TicketLifetime = TimeSpan.FromMinutes(45);
 
@@ -36,10 +36,10 @@ namespace calraFen.Alnerel
         private static readonly AccountField[] RequestedAccountFields =
         {
             AccountField.Iban,
-            AccountField.Id,
+            AccountField.Number,
             AccountField.Bic,
             AccountField.Currency,
-            AccountField.Owner,
+            AccountField.OwnerName,
             AccountField.Name
         };
 
@@ -82,7 +82,7 @@ namespace calraFen.Alnerel
             catch (FormatException) { throw new AlnerelException(Properties.Resources.AlnerelErrorKeyInvalid, "KeyInvalid"); }
             if (string.IsNullOrEmpty(apiKeyId) || secret.Length == 0)
                 throw new AlnerelException(Properties.Resources.AlnerelErrorKeyMissing, "KeyMissing");
-            _client = new RoutexClient(http, new RoutexClientOptions { Url = new Uri(ApiUrl) });
+            _client = new RoutexClient(http, new RoutexClientOptions { Url = new Uri(Global.Settings.AlnerelApiUrl) });
             _client.RedirectUri = ApprovalPage;
             _issuer = new RoutexTicketIssuer(apiKeyId, secret, TicketLifetime);
         }
@@ -147,7 +147,7 @@ namespace calraFen.Alnerel
         private async Task<List<AlnerelConnectionInfo>> SearchAsync(Ticket ticket, SearchFilter[] filters)
         {
             IReadOnlyList<ConnectionInfo> found;
-            try { found = await _client.Search(ticket, filters, true, 10, new[] { ConnectionDetails.Credentials, ConnectionDetails.Advice }); }
+            try { found = await _client.Search(ticket, filters, true, 10, new[] { ConnectionDetails.Bics, ConnectionDetails.BankCodes }); }
             catch (Exception ex) { throw MapError(ex); }
             finally { NoteTraceId(); }
             return found.Select(ToConnectionInfo).ToList();
@@ -509,7 +509,7 @@ namespace calraFen.Alnerel
         }).ToList();
 
         private static List<AlnerelTransaction> ToTransactions(IReadOnlyList<Transaction> transactions) => (transactions ?? new List<Transaction>())
-            .Where(t => t.Status != TransactionStatus.Unknown)
+            .Where(t => t.Status != TransactionStatus.Canceled)
             .Select(t => new
             {
                 Transaction = t,
@@ -575,12 +575,12 @@ namespace calraFen.Alnerel
                 .FirstOrDefault();
         }
 
-        /// <summary>Rang der Saldoarten: gebuchter Saldo zuerst, dann erwarteter, dann Zwischensaldo ohne eingerechnete Kreditlinie; -1 = nicht verwendbar.</summary>
+        /// <summary>Rang der Saldoarten: gebuchter Saldo zuerst, dann erwarteter, dann verfügbarer Saldo ohne eingerechnete Kreditlinie; -1 = nicht verwendbar.</summary>
         private static int BalanceRank(Balance balance) => balance.BalanceType switch
         {
             BalanceType.Booked => 0,
             BalanceType.Expected => 1,
-            BalanceType.Interim => balance.CreditLimitIncluded == true ? -1 : 2,
+            BalanceType.Available => balance.CreditLimitIncluded == true ? -1 : 2,
             _ => -1
         };
 
@@ -626,11 +626,11 @@ namespace calraFen.Alnerel
 
         private static string DescribeTicketError(TicketErrorCode code) => code switch
         {
-            TicketErrorCode.InvalidTicket => Properties.Resources.AlnerelTicketInvalid,
-            TicketErrorCode.ExpiredTicket => Properties.Resources.AlnerelTicketExpired,
+            TicketErrorCode.Invalid => Properties.Resources.AlnerelTicketInvalid,
+            TicketErrorCode.Expired => Properties.Resources.AlnerelTicketExpired,
             TicketErrorCode.MissingKey => Properties.Resources.AlnerelTicketMissingKey,
             TicketErrorCode.UnknownKey => Properties.Resources.AlnerelTicketUnknownKey,
-            TicketErrorCode.TicketMismatch => Properties.Resources.AlnerelTicketMismatch,
+            TicketErrorCode.Mismatch => Properties.Resources.AlnerelTicketMismatch,
             TicketErrorCode.ExpiredKey => Properties.Resources.AlnerelTicketExpiredKey,
             TicketErrorCode.KeyEnvironmentMismatch => string.Format(Properties.Resources.AlnerelTicketKeyEnvironmentMismatch, Properties.Resources.AlnerelEnvironmentProduction),
             _ => string.Format(Properties.Resources.AlnerelTicketOther, code)
@@ -645,7 +645,7 @@ namespace calraFen.Alnerel
         {
             var properties = service == null ? new Dictionary<string, string>() : new Dictionary<string, string>(service._diagnostics);
             if (error != null) properties["Kind"] = KindOf(error);
-            global::Global.TrackEvent("ALNEREL", action, outcome, properties);
+            Global.TrackEvent("ALNEREL", action, outcome, properties);
         }
 
         /// <summary>Diagnosedaten je Aufruf neu beginnen.</summary>

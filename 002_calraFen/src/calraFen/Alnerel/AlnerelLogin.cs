@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Routex;
 
 namespace calraFen.Alnerel
 {
@@ -50,7 +49,7 @@ namespace calraFen.Alnerel
         public AlnerelLogin Login
             => (CredentialsFull ? AlnerelLogin.Full : 0)
                 | (CredentialsUserId ? AlnerelLogin.UserId : 0)
-                | (CredentialsNone ? AlnerelLogin.None : 0);
+                | (CredentialsNone ? AlnerelLogin.NoCredentials : 0);
 
         public string DisplayName { get; set; }
 

@@ -25,6 +25,10 @@ namespace calraFen.Cloud {
     /// </summary>
     public const string DataFolderName = "calraFen";
 
+    /// <summary>Where Microsoft Graph and the Google Drive API answer, unless the settings name another address.</summary>
+    public const string OneDriveApiUrl = "https://graph.microsoft.com/v1.0/";
+    public const string GoogleDriveApiUrl = "https://www.googleapis.com/drive/v3/";
+
     /// <summary>The OneDrive sign-in and token endpoints.</summary>
     public const string OneDriveAuthEndpoint = "https://login.microsoftonline.com/common/oauth2/v2.0/authorize";
     public const string OneDriveTokenEndpoint = "https://login.microsoftonline.com/common/oauth2/v2.0/token";

@@ -12,7 +12,7 @@ public static class ExcelLicense
     public static void Apply()
     {
         if (applied) return;
-        ExcelPackage.License.SetNonCommercialOrganization("bravavio");
+        // EPPlus 4.5.3.3 (LGPL) takes no licence setting.
         applied = true;
     }
 }

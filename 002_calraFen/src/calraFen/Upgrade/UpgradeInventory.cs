@@ -61,7 +61,7 @@ namespace calraFen.Upgrade
         /// <summary>
         /// The target already holds data of 2.1 or later.
         /// </summary>
-        public bool TargetIsCurrent => TargetContent is DataFolderContent.Version21 or DataFolderContent.Current;
+        public bool TargetIsCurrent => TargetContent is DataFolderContent.Current;
 
         /// <summary>
         /// Only worth a window when there is older data to bring along and an upgrade is
@@ -100,7 +100,7 @@ namespace calraFen.Upgrade
                 .Where(c => ContentOf(c) == DataFolderContent.Version6 && Global.FolderHasAccounts(c)).ToList();
             var merged = new List<string>();
             var leftAsTheyAre = new List<string>();
-            if (targetContent is DataFolderContent.Version21 or DataFolderContent.Current)
+            if (targetContent is DataFolderContent.Current)
                 leftAsTheyAre.AddRange(sources);
             else
             {

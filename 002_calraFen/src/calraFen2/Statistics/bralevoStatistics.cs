@@ -22,6 +22,20 @@ namespace calraFen.Statistics
         public SpecialComments SpecialComments { get; internal set; }
 
         internal List<Series> Series = [];
+
+        /// <summary>
+        /// The labels of the points of a chart whose points carry no label of their own, one per point.
+        /// </summary>
+        public List<string> Labels { get; } = [];
+
+        /// <summary>
+        /// Gets or sets whether the chart is shown as a pie.
+        /// </summary>
+        public bool IsPie
+        {
+            get => VisibleChart == DiagramControlType.Pie;
+            set => VisibleChart = value ? DiagramControlType.Pie : DiagramControlType.Cartesian;
+        }
     }
 
     /// <summary>
@@ -66,6 +80,14 @@ namespace calraFen.Statistics
         }
 
         /// <summary>
+        /// Add point to series whose label stands in <see cref="bralevoStatistics.Labels"/>
+        /// </summary>
+        public void Add(decimal value)
+        {
+            ValuePairs.Add(new bralevoPointPair(value));
+        }
+
+        /// <summary>
         /// Add point to series with date as X value
         /// </summary>
         public void Add(System.DateTime dateTime, decimal value, EntrySelection selection = null)
@@ -100,6 +122,14 @@ namespace calraFen.Statistics
             }
             return true;
         }
+    }
+
+    public class bralevoPointPair<T>
+    {
+        public T X { get; set; }
+        public decimal Y { get; set; }
+
+        public bralevoPointPair () { }
     }
 
     public class bralevoPointPair

@@ -207,8 +207,74 @@ public sealed record EntrySelection
 	};
 }
 
-public static class Graph
+/// <summary>
+/// The chart helpers (colours, date labels, sums), and the base of the chart builders: a builder takes
+/// the period, interval, accounts and ignored tags of the statistics settings and makes the chart data
+/// in <see cref="Create"/>.
+/// </summary>
+public abstract class Graph
 {
+	/// <summary>The first day of the first interval.</summary>
+	protected readonly DateTime mFrom;
+	/// <summary>The first day of the last interval.</summary>
+	protected readonly DateTime mTo;
+	/// <summary>The length of an interval in months.</summary>
+	protected readonly int mIntervall;
+	/// <summary>The filter expression of the selected accounts, null for all accounts.</summary>
+	protected readonly string? mAccountSelect;
+	protected readonly List<string> mIgnoreTags;
+	private int mColorIndex;
+
+	protected Graph(BaseGraphViewModel baseGraphViewModel)
+	{
+		mIntervall = (int)baseGraphViewModel.SelectedGroupType;
+		mFrom = baseGraphViewModel.GetFrom();
+		DateTime to = baseGraphViewModel.GetTo();
+		mTo = new DateTime(to.Year, to.Month, 1).AddMonths(1 - mIntervall);
+		mAccountSelect = baseGraphViewModel.GetAccountQuery();
+		mIgnoreTags = baseGraphViewModel.GetIgnoredTags();
+	}
+
+	/// <summary>
+	/// The chart data.
+	/// </summary>
+	public abstract bralevoStatistics Create();
+
+	/// <summary>
+	/// The sum of the split lines that match the category condition, over all split entries
+	/// that match the given expression and, if given, the account selection.
+	/// </summary>
+	protected decimal GetSplitKatSum(string expression, string categoryCondition, string? p_accountSelect)
+	{
+		decimal d = 0;
+		string splitCondition = expression + string.Format(" AND {0}='s'",
+			Global.dataStorage.Entries.TypeColumn.ColumnName);
+		if (p_accountSelect != null)
+			splitCondition += " AND (" + p_accountSelect + ")";
+		foreach (EntriesRow row in Global.dataStorage.Entries.Select(splitCondition))
+		{
+			foreach (SplitEntriesRow line in Global.dataStorage.SplitEntries.Select(
+				string.Format("{0}='" + row.ID + "' AND (" + categoryCondition + ")",
+					Global.dataStorage.SplitEntries.EntryIDColumn.ColumnName)))
+			{
+				if (!line.IsValueNull())
+					d += line.Value;
+			}
+		}
+
+		return d;
+	}
+
+	/// <summary>
+	/// The next of the category colours, one per series of the chart.
+	/// </summary>
+	protected LiveChartsCore.Drawing.LvcColor GetNextColor() => GetColor(mColorIndex++);
+
+	/// <summary>
+	/// The label of the interval starting at <paramref name="dt"/>.
+	/// </summary>
+	protected string GetDateString(DateTime dt) => GetDateString(dt, (Intervall)mIntervall);
+
 	/// <summary>
 	/// The sum of the split lines that match the category condition, over all split entries
 	/// that match the given expression and, if given, the account selection.
@@ -265,6 +331,17 @@ public static class Graph
 	public static LiveChartsCore.Drawing.LvcColor ExpenseLine => Lvc("#0a4ba0");
 	public static LiveChartsCore.Drawing.LvcColor Balance => Lvc("#da7a3f");
 	public static LiveChartsCore.Drawing.LvcColor Highlight => Lvc("#1d97a3");
+
+	/// <summary>
+	/// The colours of the chart builders: bars of spending, income and other values, and the lines
+	/// of averages and balance.
+	/// </summary>
+	public static LiveChartsCore.Drawing.LvcColor Red => Expense;
+	public static LiveChartsCore.Drawing.LvcColor Green => Income;
+	public static LiveChartsCore.Drawing.LvcColor Yellow => Highlight;
+	public static LiveChartsCore.Drawing.LvcColor LineRed => ExpenseLine;
+	public static LiveChartsCore.Drawing.LvcColor LineGreen => IncomeLine;
+	public static LiveChartsCore.Drawing.LvcColor LineYellow => Balance;
 
 	public static LiveChartsCore.Drawing.LvcColor GetColor(int i) => Lvc(ChartColors.Category(i));
 

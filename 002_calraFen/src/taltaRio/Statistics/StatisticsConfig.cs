@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace calraFen.Statistics;
 
@@ -27,7 +28,7 @@ public class StatisticConfig : INotifyPropertyChanged
 	{
 	}
 
-	protected void OnPropertyChanged(string propertyName)
+	protected void OnPropertyChanged([CallerMemberName] string propertyName = "")
 	{
 		PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 	}

@@ -15,14 +15,6 @@ namespace calraFen.Statistics
         public bralevoStatistics Statistic;
     }
 
-    public class bralevoPointPair<T>
-    {
-        public T X { get; set; }
-        public decimal Y { get; set; }
-
-        public bralevoPointPair () { }
-    }
-
     public class bralevoStatisticExecution
     {
         #region private fields

@@ -29,12 +29,12 @@ namespace calraFen.Statistics
         /// <summary>
         /// Main data aggregation method using LINQ
         /// </summary>
-        public async Task<korStatistics> GetDataAsync(
+        public async Task<bralevoStatistics> GetDataAsync(
             bool _includeTransfer, DebitCreditBreakup _breakup, bool _showPlusMinus, int _categoryMinumumAmout,
             bool _showAvg, int _intervall, string _accountsSelect, DateTime fromDate,
             DateTime toDate, List<string> ignoredTags, List<Guid> _selectedAccounts)
         {
-            var _result = new korStatistics();
+            var _result = new bralevoStatistics();
 
             // Initialize series collections
             Dictionary<Guid, Series> seriesCostCategories = new();

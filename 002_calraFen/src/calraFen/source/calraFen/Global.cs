@@ -23,7 +23,7 @@ using calraFen.Payees;
 using calraFen.Categorizing;
 using calraFen.Analytics;
 using calraFen.Dialogs;
-using calraFen.Support;
+using Rule = calraFen.Rules.Rule;
 
 namespace calraFen {
     public static class Global {
@@ -228,7 +228,11 @@ namespace calraFen {
 
         public static AppState AppState => _state;
 
-        public static void Initialize(AppState state) => _state = state;
+        public static void Initialize(AppState state) {
+            _state = state;
+            // The current account was one of the previous state's data.
+            currentAccount = null;
+        }
 
         public static IStorageProvider StorageProvider {
             get => _state.StorageProvider;
@@ -351,7 +355,7 @@ namespace calraFen {
             remove => _state.BankDetailsSelected -= value;
         }
 
-        public static void OnDataWritten(string[] entities) {
+        public static void OnDataWritten(params string[] entities) {
             AutoCategorizer.RecheckTransfers();
             _state.FireDataWritten(entities);
         }
@@ -1738,7 +1742,7 @@ namespace calraFen {
 
         internal static string ImportSettingsPrefix(Guid accountId) => "ImportWizard." + accountId.ToString() + ".";
 
-        internal static void LoadCategories(string pathToFile) {
+        internal static void LoadCategories(string pathToFile = "") {
             bool inComputerFormat = !String.IsNullOrEmpty(pathToFile);
             // disable restrictions while opening
             using (RecordChanges.Suspend()) {
@@ -1850,7 +1854,7 @@ namespace calraFen {
             }
         }
 
-        internal static void LoadRules(string pathToFile) {
+        internal static void LoadRules(string pathToFile = "") {
             AutomatedRules = new List<Rule>();
             Rule? rulesRow = null;
             RuleCondition? exception = null;
@@ -1963,9 +1967,9 @@ namespace calraFen {
             return aender;
         }
 
-        public static void ExecuteRules(Data.EntriesRow p_entry, RuleOrigin p_origin) {
+        public static void ExecuteRules(Data.EntriesRow p_entry, RuleOrigin p_origin = RuleOrigin.Manual) {
             foreach (Rule rule in AutomatedRules ?? []) {
-                if (p_origin == RuleOrigin.Download && rule.EnabledDownload || (p_origin == RuleOrigin.FileImport && rule.EnabledFileImport) || (p_origin == RuleOrigin.Manual && rule.EnabledManual)) {
+                if (p_origin == RuleOrigin.Download && rule.EnabledDownload || (p_origin == RuleOrigin.Import && rule.EnabledFileImport) || (p_origin == RuleOrigin.Manual && rule.EnabledManual)) {
                     rule.Execute(p_entry);
                 }
             }
@@ -1974,7 +1978,7 @@ namespace calraFen {
 
         #region "load extended data from files"
 
-        internal static void LoadObjects(string pathToFile) {
+        internal static void LoadObjects(string pathToFile = "") {
             bool inComputerFormat = !String.IsNullOrEmpty(pathToFile);
             using (RecordChanges.Suspend()) {
                 dataStorage.Objects.BeginLoadData();
@@ -2792,12 +2796,12 @@ namespace calraFen {
         }
 
         /// <returns>the failure on local disk (<see cref="StorageFailure.Last"/>, still) - null when the folder is usable</returns>
-        public static Exception? CheckDataFolder(string path, bool createIfMissing)
+        public static Exception? CheckDataFolder(string path, bool createIfMissing = false)
             => CheckDataFolder(StorageProvider, path, createIfMissing);
 
-        public static Exception? CheckDataFolder(IStorageProvider storage, string path, bool createIfMissing) {
+        public static Exception? CheckDataFolder(IStorageProvider storage, string path, bool create) {
             try {
-                if (!createIfMissing && !storage.DirectoryExists(path)) {
+                if (!create && !storage.DirectoryExists(path)) {
                     return StorageFailure.Record(new DirectoryNotFoundException(path), "check folder", path);
                 }
             }

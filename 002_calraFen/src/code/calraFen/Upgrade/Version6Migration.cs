@@ -239,7 +239,7 @@ public static class Version6Migration {
 
         plan.Folders.Add((folder, Global.CheckDataFolder(folder)));
         plan.Folders.Add((backupFolder,
-            Global.CheckDataFolder(backupStorage, backupFolder, overwrite: true)));
+            Global.CheckDataFolder(backupStorage, backupFolder, create: true)));
 
         plan.FilesToBackUp.AddRange(plan.LegacyFiles);
         plan.FilesToBackUp.AddRange(plan.Accounts.Select(a => a.From));

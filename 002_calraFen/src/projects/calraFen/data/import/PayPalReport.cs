@@ -1,7 +1,7 @@
 using calraFen.Properties;
 using System.Data;
 using System.Globalization;
-using static calraFen.Import.Global;
+using static calraFen.Global;
 
 namespace calraFen.Import;
 

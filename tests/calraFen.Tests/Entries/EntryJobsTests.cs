@@ -1,0 +1,156 @@
+using System.Globalization;
+using calraFen.Categorizing;
+using calraFen.Logic;
+using calraFen.Rules;
+using static calraFen.Data;
+
+namespace calraFen.Tests.Entries;
+
+/// <summary>
+/// Entries as the entry dialog, the rules, the categorizer and the standing orders make them, on a
+/// fresh data folder with a giro account.
+/// </summary>
+[Collection("Global")]
+public sealed class EntryJobsTests : IDisposable
+{
+    private readonly GlobalFixture _fixture = new();
+    private AccountsRow _giro;
+
+    public EntryJobsTests()
+    {
+        _giro = Global.CreateAccount("Giro");
+        Global.CurrentAccount = _giro;
+    }
+
+    public void Dispose() => _fixture.Dispose();
+
+    private static CategoriesRow Category(string name)
+    {
+        CategoriesRow category = Global.dataStorage.Categories.NewCategoriesRow();
+        category.ID = Guid.NewGuid();
+        category.Name = name;
+        Global.dataStorage.Categories.AddCategoriesRow(category);
+        return category;
+    }
+
+    private EntriesRow Entry(DateTime date, decimal value, string recipient, CategoriesRow? category = null)
+    {
+        EntriesRow entry = Global.NewEntry(_giro.ID);
+        entry.Date = date;
+        entry.Value = value;
+        entry.Recipient = recipient;
+        entry.Sorter = Global.dataStorage.Entries.NextSorter();
+        if (category != null)
+            entry.CategoryID = category.ID;
+        Global.dataStorage.Entries.AddEntriesRow(entry);
+        return entry;
+    }
+
+    [Fact]
+    public void SavedRuleSetsTheCategoryOfANewEntry()
+    {
+        Category("Energie");
+        Rule rule = new("Strom");
+        rule.Conditions.Add(new RuleConditionValueCompare(["Stadtwerke"], "Recipient", CompareType.Contains, false));
+        rule.Actions.Add(new RuleActionSetValue("Energie", "CategoryName"));
+        Global.SetRules([rule]);
+        Assert.True(Global.SaveRules());
+
+        // The next start reads the rules and categories back from the data folder.
+        _fixture.Start();
+        _giro = Global.CreateAccount("Giro");
+        EntriesRow entry = Global.NewEntry(_giro.ID);
+        entry.Recipient = "Stadtwerke München";
+        entry.Value = -80m;
+        Global.CommitEntry(entry, true);
+
+        Assert.Equal("Energie", entry.GetCategoryName());
+        Assert.Equal(CategoryOrigin.Rule, CategoryOrigin.Of(entry));
+    }
+
+    [Fact]
+    public void NewEntryTakesTheCategoryOfTheRecipientsEarlierEntries()
+    {
+        CategoriesRow food = Category("Lebensmittel");
+        for (int month = 1; month <= 3; month++)
+            Entry(new DateTime(2025, month, 5), -30m, "REWE Markt GmbH", food);
+        EntriesRow fresh = Entry(new DateTime(2025, 4, 5), -42m, "REWE MARKT GMBH");
+
+        AutoCategorizerResult result = AutoCategorizer.RunOnNew([fresh]);
+
+        Assert.Equal(1, result.Categorized);
+        Assert.Equal(food.ID, fresh.CategoryID);
+        Assert.Equal(CategoryOrigin.History, CategoryOrigin.Of(fresh));
+    }
+
+    [Fact]
+    public void TransferCreatesItsContraEntryAndDeletingItLeavesTheContraEntryUnlinked()
+    {
+        AccountsRow savings = Global.CreateAccount("Sparkonto");
+        EntriesRow transfer = Global.NewEntry(_giro.ID);
+        transfer.Recipient = "Umbuchung";
+        transfer.Value = -500m;
+        transfer.TransferAccountID = savings.ID;
+        Global.CommitTransfer(transfer, new DateTime(2025, 3, 4));
+
+        EntriesRow contra = transfer.GetContraEntry();
+        Assert.Equal((savings.ID, 500m, _giro.ID, "u"), (contra.AccountID, contra.Value, contra.TransferAccountID, contra.Type));
+        Assert.Equal(new DateTime(2025, 3, 4), contra.Date);
+
+        Guid id = transfer.ID;
+        DeletedEntries deleted = EntryActions.Delete([transfer]);
+        Assert.Equal("", contra.Type);
+        Assert.True(contra.IsContraEntryIDNull());
+
+        EntryActions.Restore(deleted);
+        Assert.Equal(savings.ID, Global.dataStorage.Entries.FindByID(id).GetContraEntry().AccountID);
+    }
+
+    [Fact]
+    public void StandingOrderBooksEveryDueEntryOnce()
+    {
+        DateTime start = new(DateTime.Today.Year, DateTime.Today.Month, 1);
+        OrdersRow order = Global.dataStorage.Orders.NewOrdersRow();
+        order.ID = Guid.NewGuid();
+        order.AccountID = _giro.ID;
+        order.Name = "Miete";
+        order.Recipient = "Vermieter";
+        order.ValueFormula = "-800";
+        order.AutoAdd = true;
+        order.OrderType = 3;
+        order.Month_DayOfMonth = 1;
+        order.StartsAt = start.AddMonths(-2);
+        order.ValidUntil = start.AddYears(1);
+        Global.dataStorage.Orders.AddOrdersRow(order);
+        Global.RecalculateNextOrderInsertDate();
+
+        Global.CreateEntriesForAutomaticOrders();
+        Global.CreateEntriesForAutomaticOrders();
+
+        List<EntriesRow> booked = Global.dataStorage.Entries.Where(e => !e.IsOrderIDNull() && e.OrderID == order.ID).OrderBy(e => e.Date).ToList();
+        Assert.Equal([start.AddMonths(-2), start.AddMonths(-1), start], booked.Select(e => e.Date));
+        Assert.All(booked, e => Assert.Equal((-800m, "Vermieter"), (e.Value, e.Recipient)));
+        Assert.Equal(start.AddMonths(1), order.NextInsertAtNew);
+    }
+
+    [Fact]
+    public void AmountTypedAsFormulaIsEvaluated()
+    {
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.True(AmountInput.TryReadAmount("-12,5*2+(3-1)", DateTime.Today, out decimal amount));
+            Assert.Equal(-23m, amount);
+            // March 2025 has 21 working days.
+            Assert.True(AmountInput.TryReadAmount("%wd%*-10", new DateTime(2025, 3, 17), out amount));
+            Assert.Equal(-210m, amount);
+            // A digit group separator makes the figure ambiguous: it is refused.
+            Assert.False(AmountInput.TryReadAmount("1.000,00", DateTime.Today, out _));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
+    }
+}
