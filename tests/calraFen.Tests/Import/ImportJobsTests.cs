@@ -32,7 +32,7 @@ public sealed class ImportJobsTests : IDisposable
         _fixture.Dispose();
     }
 
-    /// <summary>The lines of a ";"-separated file with a header, as text columns.</summary>
+    /// <summary>A ";"-separated file with a header written and read into text columns, as the wizard's file reader hands it to the import.</summary>
     private DataTable ReadFile(string name, params string[] lines)
     {
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
