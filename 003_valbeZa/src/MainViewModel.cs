@@ -465,7 +465,7 @@ namespace valbeZa.ViewModels
             AnalyticsHelper.Current.LogEvent("Update", "Download", serverVersionRaw);
             var link = UpdateNotice.DownloadLink(updateInfo.ResponseLink);
             if (link != null) bralevoURLBuilder.OpenUrl(link);
-            else bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.Downloads, "updateNotice");
+            else bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.Home, "updateNotice");
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace valbeZa.ViewModels
                     if (orderApplyWin.AddOrder)
                     {
                         EntriesRow addedEntry;
-                        using (Global.CreatingEntries(EntrySource.Order))
+                        using (Global.CreatingEntries(EntrySource.OrderManual))
                             addedEntry = order.CreateEntry();
                         if (orderApplyWin.AutoAdd) order.AutoAdd = true;
                         if (addedEntry != null && Global.CurrentAccount.ID == addedEntry.AccountID) RefreshEntriesList();
@@ -726,7 +726,7 @@ namespace valbeZa.ViewModels
         {
             if (!valbeZa.Storage.StorageBootstrap.ConnectOneDrive(GetOwnerWindow?.Invoke()))
                 return;
-            RestartAt(new StorageLocationConfig { Kind = StorageLocationKind.WebDav });
+            RestartAt(new StorageLocationConfig { Kind = StorageLocationKind.OneDrive });
         }
 
         private void RestartAt(StorageLocationConfig target)
@@ -939,7 +939,7 @@ namespace valbeZa.ViewModels
             {
                 case Download.DownloadMethod.Hbci: return OpenHBCIDownload();
                 case Download.DownloadMethod.Alnerel: return OpenAlnerelDownload();
-                case Download.DownloadMethod.File: return OpenImport();
+                case Download.DownloadMethod.FileImport: return OpenImport();
                 case Download.DownloadMethod.PayPal: return OpenPayPalDownload();
             }
             return false;
@@ -956,7 +956,7 @@ namespace valbeZa.ViewModels
         }
 
         private static bool CanRun(Download.DownloadMethod method)
-            => Download.DownloadReadiness.CanRun(Global.CurrentAccount, method);
+            => Download.DownloadReadiness.CanRun(Global.CurrentAccount, method, false);
 
         private bool OpenPayPalDownload()
         {
@@ -1073,12 +1073,12 @@ namespace valbeZa.ViewModels
                     newRule.EnabledManual = true;
                     // Bedingungen: Empfänger und ggf. Zweck
                     var condition = new calraFen.RuleConditionValueCompare(new object[] { entry.Recipient },
-                        Global.dataStorage.Entries.RecipientColumn.ColumnName, CompareType.Is);
+                        Global.dataStorage.Entries.RecipientColumn.ColumnName, CompareType.Equals, false);
                     newRule.Conditions.Add(condition);
                     if (!entry.IsPurposeNull() && !string.IsNullOrEmpty(entry.Purpose))
                     {
                         condition = new calraFen.RuleConditionValueCompare(new object[] { entry.Purpose },
-                            Global.dataStorage.Entries.PurposeColumn.ColumnName, CompareType.Is);
+                            Global.dataStorage.Entries.PurposeColumn.ColumnName, CompareType.Equals, false);
                         newRule.Conditions.Add(condition);
                     }
 
@@ -1284,12 +1284,12 @@ namespace valbeZa.ViewModels
                 }
                 else if (selectedCategory.Group == "specialCategory_predict")
                 {
-                    SetCategoryOfSelection(PredictedCategoryID,CategoryWay.Suggested);
+                    SetCategoryOfSelection(PredictedCategoryID,CategoryWay.Suggestion);
                     return;
                 }
 
                 Guid categoryId;
-                Guid? foundCategory = Global.dataStorage.Categories.FindByName(selectedCategory.Text,OpenMode.Sum);
+                Guid? foundCategory = Global.dataStorage.Categories.FindByName(selectedCategory.Text);
                 if (foundCategory != null)
                 {
                     categoryId = (Guid) foundCategory;
@@ -1565,7 +1565,7 @@ namespace valbeZa.ViewModels
             int count = !amazonOfferDismissed
                         && Global.Settings.OfferAmazonSync
                         && Global.CurrentAccount is { } account
-                ? AmazonSync.OpenEntries(Global.dataStorage.Entries.Where(e => e.RowState != DataRowState.Deleted
+                ? calraFen.Amazon.AmazonSync.OpenEntries(Global.dataStorage.Entries.Where(e => e.RowState != DataRowState.Deleted
                                                             && e.AccountID == account.ID), DateTime.Today).Count
                 : 0;
             if (count == amazonOfferCount) return;
@@ -1751,7 +1751,7 @@ namespace valbeZa.ViewModels
         /// <summary>
         /// Wird aufgerufen, wenn der EditControl neu in das Eintrags-Grid schreibt.
         /// </summary>
-        internal void EditControl_DataWritten(object sender, bralevoEventArgs<Guid> e) => DataWritten(e.Value);
+        internal void EditControl_DataWritten(object sender, korEventArgs<Guid> e) => DataWritten(e.Value);
 
         /// <summary>
         /// Gibt die HBCIDownload-Kommando des aktuellen Kontos ab.

@@ -8,7 +8,7 @@ namespace calraFen
 	/// <summary>
 	///    Dialog to manage general settings, categories, objects and rules
 	/// </summary>
-	public class OptionsForm : bralevoHelper.bralevoForm
+	public class OptionsForm : bralevoForm
 	{
 		public enum Tab
 		{

@@ -275,6 +275,18 @@ namespace calraFen.Properties {
             }
         }
 
+        public static string ConfirmEntryOverwrite {
+            get {
+                return ResourceManager.GetString("ConfirmEntryOverwrite", resourceCulture);
+            }
+        }
+        
+        public static string ConfirmEntryOverwriteTitle {
+            get {
+                return ResourceManager.GetString("ConfirmEntryOverwriteTitle", resourceCulture);
+            }
+        }
+        
         public static string ConfirmFavoriteDelete {
             get {
                 return ResourceManager.GetString("ConfirmFavoriteDelete", resourceCulture);
@@ -464,6 +476,12 @@ namespace calraFen.Properties {
         public static string ErrorImportingUndoing {
             get {
                 return ResourceManager.GetString("ErrorImportingUndoing", resourceCulture);
+            }
+        }
+        
+        public static string ErrorInLineColumn {
+            get {
+                return ResourceManager.GetString("ErrorInLineColumn", resourceCulture);
             }
         }
         
@@ -1212,6 +1230,12 @@ namespace calraFen.Properties {
         public static string ReportTotal {
             get {
                 return ResourceManager.GetString("ReportTotal", resourceCulture);
+            }
+        }
+        
+        public static string RowCouldNotBeAdded {
+            get {
+                return ResourceManager.GetString("RowCouldNotBeAdded", resourceCulture);
             }
         }
         

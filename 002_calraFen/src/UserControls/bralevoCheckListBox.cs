@@ -135,7 +135,7 @@ namespace calraFen
 				if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 					color = SystemColors.HighlightText; // цвет для подсветки
 				else
-					color = bralevoItem.Color; // цвет обычный
+					color = Color.FromArgb(bralevoItem.ArgbColor); // цвет обычный
 
 				// врезка
 				StringFormat fmt = new StringFormat();

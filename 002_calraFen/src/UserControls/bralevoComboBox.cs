@@ -80,7 +80,7 @@ namespace calraFen
 				if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 					color = SystemColors.HighlightText; // цвет для подсветки
 				else
-					color = bralevoItem.Color; // цвет обычный
+					color = Color.FromArgb(bralevoItem.ArgbColor); // цвет обычный
 
 				// врезка
 				StringFormat fmt = new StringFormat();
@@ -155,7 +155,7 @@ namespace calraFen
 				{
 					bralevoComboBoxItem item;
 					item = new bralevoComboBoxItem((row.Income) ? bralevoComboBoxItem.ItemType.Income : bralevoComboBoxItem.ItemType.Expense,
-						row.ID, row.Name, !row.IsParentIDNull());
+						row.ID, row.Name, !row.IsParentIDNull(), row.GetEntriesRows().Length + row.GetSplitEntriesRows().Length, row.Keywords);
 					if (row.IsParentIDNull()) boxItems.Add(item);
 					else if (!parentsOnly)
 						boxItems.Insert(IndexOfItemToInsert(row.ParentID, boxItems), item);

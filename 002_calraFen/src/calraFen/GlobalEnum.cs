@@ -268,6 +268,19 @@ namespace calraFen
                 Global.AppSettings.StoreSetting("ChangeByCategory", value);
             }
         }
+        /// <summary>Whether the entry fields propose a category by the trained prediction.</summary>
+        [XmlIgnore]
+        public bool UseML
+        {
+            get
+            {
+                return Global.AppSettings.GetSetting("UseML", false);
+            }
+            set
+            {
+                Global.AppSettings.StoreSetting("UseML", value);
+            }
+        }
 
         [XmlIgnore]
         public bool SplitInput

@@ -159,7 +159,7 @@ namespace calraFen
                 int j = 0;
                 foreach (bralevoColor i in cbColors.Items)
                 {
-                    if (i.Color == Color.FromArgb(currentRow.Color))
+                    if (i.Name == velneVik.NameOf(currentRow))
                     {
                         cbColors.SelectedIndex = j;
                         break;
@@ -216,7 +216,7 @@ namespace calraFen
 
             var oldAccount = currentRow.AccountID;
             currentRow.AccountID = ((bralevoItem<Guid>)cbAccount.SelectedItem).ID;
-            currentRow.Color = ((bralevoColor)(cbColors.SelectedItem)).Color.ToArgb();
+            velneVik.SetName(currentRow, ((bralevoColor)(cbColors.SelectedItem)).Name);
 
             if (dtpBegin.Value < dtpEnd.Value)
             {
@@ -393,7 +393,7 @@ namespace calraFen
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            Color c = ((bralevoColor)(cbColors.Items[e.Index])).Color;
+            Color c = Color.FromArgb(((bralevoColor)(cbColors.Items[e.Index])).DisplayArgb);
             Color textColor = SystemColors.WindowText;
             if ((e.State & DrawItemState.Disabled) == DrawItemState.Disabled)
             {

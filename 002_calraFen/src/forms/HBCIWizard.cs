@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using BinaryComponents.SuperList;
 using libfintx;
-using SixLabors.ImageSharp;
+using Transaction = calraFen.Download.DownloadedTransaction;
 using BinaryComponents.SuperList.Sections;
 using calraFen.Hbci;
 using calraFen.Rules;
@@ -123,12 +123,10 @@ namespace calraFen.Hbci
         /// </summary>
         public async Task<string> WaitForTANAsync(TANDialog tanDialog)
         {
-            if (tanDialog.MatrixImage != null)
+            if (tanDialog.MatrixCode != null)
             {
-                using (var memory = new MemoryStream())
+                using (var memory = new MemoryStream(tanDialog.MatrixCode.ImageData))
                 {
-                    tanDialog.MatrixImage.SaveAsBmp(memory);
-                    memory.Seek(0, SeekOrigin.Begin);
                     pbPhotoTan.Image = new System.Drawing.Bitmap(memory);
                 }
             }

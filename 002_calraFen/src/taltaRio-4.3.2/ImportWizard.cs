@@ -348,7 +348,7 @@ namespace calraFen
                     }
 
                     // check for duplicated ..
-                    TargetRow[isKnownColumName] = ImportHelper.CheckForDuplicate((DateTime)TargetRow[Global.dataStorage.Entries.DateColumn.ColumnName],
+                    TargetRow[isKnownColumName] = Global.dataStorage.Entries.CheckForDuplicate((DateTime)TargetRow[Global.dataStorage.Entries.DateColumn.ColumnName],
                                                                                  (decimal)TargetRow[Global.dataStorage.Entries.ValueColumn.ColumnName],
                                                                                  TargetRow[Global.dataStorage.Entries.RecipientColumn.ColumnName].ToString());
 

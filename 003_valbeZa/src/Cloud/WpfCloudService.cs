@@ -20,8 +20,8 @@ namespace valbeZa.Cloud
 
         public CloudStorageConnector() {
             _store = new WpfCloudTokenStore(_http,
-                loadTokenJson: StorageBootstrap.LoadCloudTokens,
-                saveTokenJson: StorageBootstrap.SaveCloudTokens);
+                load: StorageBootstrap.LoadCloudTokens,
+                save: StorageBootstrap.SaveCloudTokens);
             _auth = new WpfCloudAuthService(_http, _store);
             OneDrive = new OneDriveClient(_http) { AppSubfolder = null };
             Google = new GoogleDriveClient(_http);
@@ -83,7 +83,7 @@ namespace valbeZa.Cloud
 
             switch (await _store.CheckAccessAsync(provider)) {
                 // Access already granted
-                case CloudAccess.Granted:
+                case CloudAccess.Ready:
                     return true;
 
                 // Provider not reachable

@@ -246,7 +246,7 @@ namespace valbeZa.Controls
         {
             try
             {
-                korURLBuilder.OpenURL(korURLBuilder.URLTarget.mytransactions_alnerel_setup, "DownloadSetup");
+                bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.Alnerel, "DownloadSetup");
             }
             catch (Exception ex)
             {
@@ -289,7 +289,7 @@ namespace valbeZa.Controls
             switch (field)
             {
                 case HbciField.AccountNumber: return Properties.Resources.DownloadSetupFieldAccountNumber;
-                case HbciField.BankCode: return Properties.Resources.DownloadSetupFieldBankCodeOrBic;
+                case HbciField.BankCodeOrBic: return Properties.Resources.DownloadSetupFieldBankCodeOrBic;
                 case HbciField.Iban: return Properties.Resources.DownloadSetupFieldIban;
                 case HbciField.HbciUrl: return Properties.Resources.DownloadSetupFieldHbciUrl;
                 case HbciField.HbciVersion: return Properties.Resources.DownloadSetupFieldHbciVersion;

@@ -18,7 +18,7 @@ namespace valbeZa.Dialogs
         /// <summary>
         /// The booking whose contra entry is searched.
         /// </summary>
-        readonly TransferLookup m_lookup = null;
+        readonly TransferLookup m_lookup;
         /// <summary>
         /// The found entries.
         /// </summary>

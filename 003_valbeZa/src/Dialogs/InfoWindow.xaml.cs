@@ -97,13 +97,13 @@ namespace valbeZa.Dialogs
             }
             else
             {
-                calraFen.bralevoURLBuilder.OpenURL(calraFen.bralevoURLBuilder.URLTarget.Start, "updateClick");
+                calraFen.bralevoURLBuilder.OpenURL(calraFen.bralevoURLBuilder.URLTarget.Home, "updateClick");
             }
         }
 
         private void LnkHome_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            calraFen.bralevoURLBuilder.OpenURL(calraFen.bralevoURLBuilder.URLTarget.Start, "InfoDialog");
+            calraFen.bralevoURLBuilder.OpenURL(calraFen.bralevoURLBuilder.URLTarget.Home, "InfoDialog");
             e.Handled = true;
         }
 

@@ -92,7 +92,7 @@ public static class AdvisorReportExporter
             }
             SetCurrencyFormat(ws, row, 2, 4);
             ws.Cells[row, 8].Style.Numberformat.Format = "#,##0.00";
-            if (cat.Regularity == Regularity.Swinging || cat.Regularity == Regularity.OneOff)
+            if (cat.Regularity == Regularity.Fluctuating || cat.Regularity == Regularity.OneOff)
                 ws.Cells[row, 6].Style.Font.Color.SetColor(Color.FromArgb(150, 70, 0));
             row++;
 
@@ -146,7 +146,7 @@ public static class AdvisorReportExporter
     private static string RegularityLabel(CategoryGroup group) => group.Regularity switch
     {
         Regularity.Regular => "Regelmäßig",
-        Regularity.Swinging => $"Schwankend (Spitze {group.SpikeFactor:0.#}× Ø)",
+        Regularity.Fluctuating => $"Schwankend (Spitze {group.SpikeFactor:0.#}× Ø)",
         Regularity.Irregular => "Unregelmäßig",
         Regularity.OneOff => "Einmalig",
         _ => ""

@@ -2,7 +2,7 @@ namespace valbeZa.Export;
 
 using static calraFen.Data;
 using calraFen.Export;
-using calraFen.Global;
+using static calraFen.Global;
 using OfficeOpenXml;
 using SuperlistView;
 using System;

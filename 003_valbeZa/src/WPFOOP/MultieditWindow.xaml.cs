@@ -8,9 +8,6 @@ using calraFen;
 using calraFen.Analytics;
 using static calraFen.Data;
 using calraFen.Logic;
-using calraFen.Logic.Import;
-using calraFen.Logic.Misc;
-using calraFen.Logic.Updates;
 using valbeZa.Controls;
 using valbeZa.Providers;
 using valbeZa.ViewModels;
@@ -190,7 +187,7 @@ namespace valbeZa
                 if (tbColors.IsEnabled)
                 {
                     if (tbColors.SelectedItem is bralevoColor color)
-                        entry.SetName(color.Name);
+                        velneVik.SetName(entry, color.Name);
                 }
                 if (tbFavorite.IsEnabled)
                     entry.Favorit = tbFavorite.IsChecked.GetValueOrDefault();

@@ -15,7 +15,7 @@ using calraFen.Logic;
 namespace valbeZa.Controls
 {
     /// <summary>
-    /// Combobox for selecting an account or category by its <see cref="korComboBoxItem.ID"/>.
+    /// Combobox for selecting an account or category by its <see cref="bralevoComboBoxItem.ID"/>.
     /// While the user types, the drop-down list shows only the matching items.
     ///
     /// <code>
@@ -23,7 +23,7 @@ namespace valbeZa.Controls
     /// </code>
     ///
     /// Call <see cref="FillComboBox()"/> to fill the list with categories, or set
-    /// <see cref="ItemsSource"/> to a list of <see cref="korComboBoxItem"/>s.
+    /// <see cref="ItemsSource"/> to a list of <see cref="bralevoComboBoxItem"/>s.
     /// </summary>
     public partial class WpfKorComboBox : UserControl
     {
@@ -44,7 +44,7 @@ namespace valbeZa.Controls
         static void OnSelectedIdChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             var ctrl = (WpfKorComboBox)d;
             var id = (Guid)e.NewValue;
-            if (ctrl.comboBox.SelectedItem is korComboBoxItem item && item.ID == id)
+            if (ctrl.comboBox.SelectedItem is bralevoComboBoxItem item && item.ID == id)
                 return;                      // Change caused by us
             if (id == Guid.Empty) {
                 if (ctrl.comboBox.SelectedItem != null)
@@ -101,7 +101,7 @@ namespace valbeZa.Controls
         /// <summary>
         /// Like <see cref="ComboBox.ItemsSource"/>. Choose the items from a collection
         /// of your choice in the <see cref="WpfKorComboBox"/>. The items of the
-        /// ComboBox must inherit from <see cref="korComboBoxItem"/>.
+        /// ComboBox must inherit from <see cref="bralevoComboBoxItem"/>.
         /// </summary>
         /// <value>The IEnumerable of items.</value>
         public IEnumerable ItemsSource {
@@ -119,7 +119,7 @@ namespace valbeZa.Controls
         /// <summary>
         /// Like <see cref="ComboBox.SelectedItem"/>. Select one of the items in the
         /// <see cref="WpfKorComboBox"/> and access the result. You can cast it to the
-        /// type of <see cref="korComboBoxItem"/> you added.
+        /// type of <see cref="bralevoComboBoxItem"/> you added.
         /// </summary>
         /// <value>The selected item.</value>
         public object SelectedItem {
@@ -185,20 +185,20 @@ namespace valbeZa.Controls
         /// <param name="parentsOnly">If set to <c>true</c> hide the subcategories.</param>
         /// <param name="usedOnly">If set to <c>true</c> only show categories that are already used.</param>
         public void FillComboBox(bool parentsOnly, bool usedOnly) {
-            var categories = new System.Collections.ObjectModel.ObservableCollection<korComboBoxItem>();
-            korCategoryListControlHelper.FillComboBox(categories, parentsOnly, usedOnly);
+            var categories = new System.Collections.ObjectModel.ObservableCollection<bralevoComboBoxItem>();
+            bralevoCategoryListControlHelper.FillComboBox(categories, parentsOnly, usedOnly);
             ItemsSource = categories;
         }
 
         /// <summary>
-        /// Selects the item with the given <see cref="Guid"/> value (<see cref="korComboBoxItem.ID"/>).
+        /// Selects the item with the given <see cref="Guid"/> value (<see cref="bralevoComboBoxItem.ID"/>).
         /// </summary>
         /// <param name="id">The ID to search for.</param>
         public void SelectItem(Guid id) {
             EndSearch();
             if (_all == null)            // ItemsSource not yet set (Loaded not yet run)
                 return;
-            foreach (korComboBoxItem item in _all) {
+            foreach (bralevoComboBoxItem item in _all) {
                 if (item.ID == id) {
                     comboBox.SelectedItem = item;
                     break;
@@ -216,7 +216,7 @@ namespace valbeZa.Controls
 
         #region Search With Auto-Complete
 
-        List<korComboBoxItem> _matches;      // filtered items while a search is in progress, otherwise null
+        List<bralevoComboBoxItem> _matches;      // filtered items while a search is in progress, otherwise null
 
         /// <summary>
         /// Shows the drop-down list reduced to the entries containing what the user typed.
@@ -226,10 +226,10 @@ namespace valbeZa.Controls
                 EndSearch();
                 return;
             }
-            var all = _all.Cast<korComboBoxItem>().ToList();
+            var all = _all.Cast<bralevoComboBoxItem>().ToList();
             var hits = CategorySearch.Find(all, text,
                 i => i.FullName, i => i.Keywords);
-            foreach (korComboBoxItem item in all)
+            foreach (bralevoComboBoxItem item in all)
                 item.MatchedKeyword = null;
             foreach (var hit in hits)
                 hit.Item.MatchedKeyword = hit.Keyword;
@@ -285,7 +285,7 @@ namespace valbeZa.Controls
                 return;
             }
             _matches = null;
-            foreach (korComboBoxItem item in _all)
+            foreach (bralevoComboBoxItem item in _all)
                 item.MatchedKeyword = null;
             comboBox.IsDropDownOpen = false;
             ReplaceList(_all, comboBox.SelectedItem, comboBox.Text);
@@ -315,7 +315,7 @@ namespace valbeZa.Controls
             } finally {
                 _updating = false;
             }
-            SetCurrentValue(SelectedIdProperty, comboBox.SelectedItem is korComboBoxItem item ? item.ID : Guid.Empty);
+            SetCurrentValue(SelectedIdProperty, comboBox.SelectedItem is bralevoComboBoxItem item ? item.ID : Guid.Empty);
         }
 
         void FixListWidth() {
@@ -324,7 +324,7 @@ namespace valbeZa.Controls
             if (!(comboBox.Template?.FindName("PART_Popup", comboBox) is Popup popup))
                 return;
             double width = 0;
-            foreach (korComboBoxItem item in _all) {
+            foreach (bralevoComboBoxItem item in _all) {
                 var presenter = new ContentPresenter {
                     Content = item,
                     ContentTemplate = comboBox.ItemTemplate
@@ -346,7 +346,7 @@ namespace valbeZa.Controls
                 return;
             }
             var text = comboBox.Text ?? "";
-            if (comboBox.SelectedItem is korComboBoxItem selected && selected.Name == text)
+            if (comboBox.SelectedItem is bralevoComboBoxItem selected && selected.Name == text)
                 return;                     // Text of the selected item
             ShowMatches(text);
         }
@@ -416,7 +416,7 @@ namespace valbeZa.Controls
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             if (!_updating)
-                SetCurrentValue(SelectedIdProperty, comboBox.SelectedItem is korComboBoxItem item ? item.ID : Guid.Empty);
+                SetCurrentValue(SelectedIdProperty, comboBox.SelectedItem is bralevoComboBoxItem item ? item.ID : Guid.Empty);
             SelectionChanged?.Invoke(this, e);
         }
 

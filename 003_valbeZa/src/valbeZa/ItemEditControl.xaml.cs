@@ -1,7 +1,5 @@
 using calraFen;
 using calraFen.Controls;
-using calraFen.NotifyUI;
-using calraFen.Setup;
 using calraFen.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

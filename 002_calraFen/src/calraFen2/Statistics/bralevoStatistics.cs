@@ -72,6 +72,17 @@ namespace calraFen.Statistics
         public SeriesType Type { get => type; set => type = value; }
 
         /// <summary>
+        /// The values of the points, in order.
+        /// </summary>
+        public List<decimal> Points => ValuePairs.Select(pair => pair.Y).ToList();
+
+        /// <summary>
+        /// The points that have a date as X value, as date and value, in order.
+        /// </summary>
+        public List<bralevoPointPair<System.DateTime>> Dates => ValuePairs.Where(pair => pair.Date.HasValue)
+            .Select(pair => new bralevoPointPair<System.DateTime> { X = pair.Date.Value, Y = pair.Y }).ToList();
+
+        /// <summary>
         /// Add point to series with label as X value
         /// </summary>
         public void Add(string label, decimal value, EntrySelection selection = null)

@@ -166,8 +166,8 @@ namespace calraFen
                     else if (name == Global.dataStorage.Entries.ColorColumn.ColumnName)
                     {
                         c.ColumnItemAccessor = item => ((Data.EntriesRow)item).Color;
-                        c.ColumnItemFormattedAccessor = item => Global.entryColors.FindByColor(((Data.EntriesRow)item).Color).ToString();
-                        c.ColumnItemBackgroundColorAccessor = item => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(((Data.EntriesRow)item).Color);
+                        c.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).ToString();
+                        c.ColumnItemBackgroundColorAccessor = item => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).DisplayArgb);
                         c.CellType = typeof(RowOverrideExample.MyColorCellSection);
                     }
                     else if (name == "Tags")
@@ -293,7 +293,7 @@ namespace calraFen
                             }
                             if (tbColors.Enabled)
                             {
-                                r.Color = (tbColors.SelectedItem as bralevoColor).Color.ToArgb();
+                                velneVik.SetName(r, (tbColors.SelectedItem as bralevoColor).Name);
                             }
                             if (tbFavorite.Enabled)
                             {
@@ -341,7 +341,7 @@ namespace calraFen
             // assuming a default then checking if the item
             // is selected or disabled and overriding the
             // default color in those special cases
-            Color drawColor = (tbColors.Items[e.Index] as bralevoColor).Color;
+            Color drawColor = Color.FromArgb((tbColors.Items[e.Index] as bralevoColor).DisplayArgb);
             Color fontColor = SystemColors.WindowText;
 
             // if the item is disabled we want to make both the

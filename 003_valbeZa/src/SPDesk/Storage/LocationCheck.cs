@@ -67,7 +67,7 @@ namespace valbeZa.Storage
                 return check;
             }
 
-            if (check._verdict == LocationVerdict.TiedToThisAccount && !accepted)
+            if (check._verdict == LocationVerdict.Protected && !accepted)
             {
                 string problem = check.Probe();
                 if (problem != null)
@@ -85,7 +85,7 @@ namespace valbeZa.Storage
             {
                 check.Notes.Add(Properties.Resources.LocationOneDriveKept);
             }
-            else if (check._verdict == LocationVerdict.TiedToThisAccount)
+            else if (check._verdict == LocationVerdict.Protected)
             {
                 check.Notes.Add(Properties.Resources.LocationProtectedKept);
             }
@@ -172,15 +172,15 @@ namespace valbeZa.Storage
                 return;
             }
 
-            if (content == DataFolderContent.NewerVersion)
+            if (content == DataFolderContent.Newer)
             {
                 Fail(Properties.Resources.LocationCheckData, Properties.Resources.DataTooNew);
             }
-            else if (content == DataFolderContent.CurrentVersion)
+            else if (content == DataFolderContent.Current)
             {
                 Notes.Add(Properties.Resources.LocationDataCurrent);
             }
-            else if (content == DataFolderContent.EarlierVersion)
+            else if (content == DataFolderContent.Version6)
             {
                 Notes.Add(Properties.Resources.LocationDataEarlier);
             }

@@ -54,7 +54,7 @@ public partial class MainWindow : Window
         FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(
             System.Windows.Markup.XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
 
-        korURLBuilder.CampaignSource = new DesktopBridge.Helpers().IsRunningAsUwp() ? "WinStoreApp" : "MSIApp";
+        bralevoURLBuilder.CampaignSource = new DesktopBridge.Helpers().IsRunningAsUwp() ? "WinStoreApp" : "MSIApp";
 
         // One AppState for the process: the platform wiring goes through Global's
         // customization points, so Global itself stays Windows-free.
@@ -176,7 +176,7 @@ public partial class MainWindow : Window
 
         if (result == MessageBoxResult.Yes)
         {
-            korURLBuilder.OpenURL(korURLBuilder.URLTarget.Historie, "ErrorMsg");
+            bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.StorageError, "ErrorMsg");
         }
     }
 
@@ -249,7 +249,7 @@ public partial class MainWindow : Window
 
     private void btnStatistics_Click(object sender, RoutedEventArgs e)
     {
-        StatisticsWindow statisticsWindow = new StatisticsWindow(ChartType.NetRevenue);
+        StatisticsWindow statisticsWindow = new StatisticsWindow(ChartType.Ausgaben);
         statisticsWindow.Owner = this;
         statisticsWindow.ShowDialog();
         Global.SaveSettings();
@@ -333,7 +333,7 @@ public partial class MainWindow : Window
 
     private void btnDonate_Click(object sender, RoutedEventArgs e)
     {
-        viewModel.OpenDonatePage(_sender: "RibbonDonate");
+        viewModel.OpenDonatePage("RibbonDonate");
     }
 
     // The normal bounds are only known while not maximized.
@@ -645,13 +645,13 @@ public partial class MainWindow : Window
     private void btnFeedback_Click(object sender, RoutedEventArgs e)
     {
         AnalyticsHelper.Current.LogEvent("MainWindow", "Feedback");
-        korURLBuilder.OpenURL(korURLBuilder.URLTarget.Feedback, _sender: "RibbonFeedback");
+        bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.Feedback, "RibbonFeedback");
     }
 
     private void btnTipsAndTricks_Click(object sender, RoutedEventArgs e)
     {
         AnalyticsHelper.Current.LogEvent("MainWindow", "TipsAndTricks");
-        korURLBuilder.OpenURL(korURLBuilder.URLTarget.Tips, _sender: "RibbonTips");
+        bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.TipsAndTricks, "RibbonTips");
     }
 
     private void ShowFirstStart()
@@ -733,7 +733,7 @@ public partial class MainWindow : Window
 
     private void Amazon_Click(object sender, RoutedEventArgs e)
     {
-        OpenAmazonSync(AmazonSyncSource.Manual);
+        OpenAmazonSync(AmazonSyncSource.Menu);
     }
 
     private void AmazonOffer_Click(object sender, RoutedEventArgs e)

@@ -207,7 +207,7 @@ internal sealed class EntryListMenus
                 switch (special.Group)
                 {
                     case "specialCategory_transfer": _viewModel.MakeTransfersOfSelection(); break;
-                    case "specialCategory_predict": _viewModel.SetCategoryOfSelection(_viewModel.PredictedCategoryID, CategoryWay.Predicted); break;
+                    case "specialCategory_predict": _viewModel.SetCategoryOfSelection(_viewModel.PredictedCategoryID, CategoryWay.Suggestion); break;
                     case "specialCategory_confirm": _viewModel.ConfirmCategoriesOfSelection(); break;
                     case "specialCategory_none": _viewModel.RemoveCategoriesOfSelection(); break;
                 }

@@ -7,7 +7,6 @@ using LiveChartsCore.Drawing;
 using LiveChartsCore.Drawing.Layouts;
 using LiveChartsCore.Kernel;
 using LiveChartsCore.Kernel.Sketches;
-using LiveChartsCore.LogicalTree;
 using LiveChartsCore.Motion;
 using LiveChartsCore.Painting;
 using LiveChartsCore.SkiaSharpView.Drawing;
@@ -17,7 +16,7 @@ using LiveChartsCore.SkiaSharpView.Painting;
 using LiveChartsCore.Themes;
 using SkiaSharp;
 using static LiveChartsCore.Kernel.Extensions;
-using static LiveChartsCore.SkiaSharpView.Extensions;
+using LiveChartsCore.SkiaSharpView.Extensions;
 using calraFen.Statistics;
 using valbeZa.Statistics;
 
@@ -32,7 +31,7 @@ namespace valbeZa.Statistics {
     /// </summary>
     /// <param name="chart">The tool chart.</param>
     protected override void Initialize(Chart chart) {
-      Theme theme = chart.GetTheme();
+      var theme = chart.View;
 
       Wedge = 10;
       Geometry.Fill = theme.TooltipBackgroundPaint;
@@ -48,7 +47,7 @@ namespace valbeZa.Statistics {
     /// </summary>
     /// <param name="foundPoints">The points found by the tooltip.</param>
     protected override Layout<SkiaSharpDrawingContext> GetLayout(IEnumerable<ChartPoint> foundPoints, Chart chart) {
-      var theme = chart.GetTheme();
+      var theme = chart.View;
 
       LiveChartsCore.SkiaSharpView.Drawing.Layouts.StackLayout tooltipLayout = new LiveChartsCore.SkiaSharpView.Drawing.Layouts.StackLayout()
       {
@@ -86,7 +85,7 @@ namespace valbeZa.Statistics {
           }
 
           if (chart.View is LiveChartsCore.SkiaSharpView.WPF.CartesianChart cartesianChart) {
-            if (point.Context.DataSource is korPointPair korValue) {
+            if (point.Context.DataSource is bralevoPointPair korValue) {
 
               if (cartesianChart.Tag is SpecialComments comments1) {
                 if (cartesianChart.Tag != null) {

@@ -11,9 +11,9 @@ using valbeZa.Properties;
 
 namespace valbeZa.Statistics {
   public static class korStatisticExport {
-    public static void Export(korStatistics statistic, string exportFileName, ChartType selectedChartType, BaseGraphViewModel BaseGraphViewModel, VehicleViewModel VehicleViewModel) {
+    public static void Export(bralevoStatistics statistic, string exportFileName, ChartType selectedChartType, BaseGraphViewModel BaseGraphViewModel, VehicleViewModel VehicleViewModel) {
       try {
-        if (statistic == null || (selectedChartType == ChartType.None && statistic.VisibleChart == DiagramControlType.None)) {
+        if (statistic == null || (selectedChartType == ChartType.None && statistic.Series.Count == 0)) {
           throw new Exception(Resources.SelectBarChartToPrint);
         }
 
@@ -43,7 +43,7 @@ namespace valbeZa.Statistics {
     }
 
 
-    private static void ToExport(korStatistics statistic, ChartType selectedChartType, BaseGraphViewModel BaseGraphViewModel, out StringCollection columns, out ExportEntries entries) {
+    private static void ToExport(bralevoStatistics statistic, ChartType selectedChartType, BaseGraphViewModel BaseGraphViewModel, out StringCollection columns, out ExportEntries entries) {
       columns = new StringCollection();
       entries = new ExportEntries();
 
@@ -67,9 +67,9 @@ namespace valbeZa.Statistics {
         Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
     }
 
-    public static void ExcelExport(korStatistics statistic, string exportFileName, ChartType selectedChartType, BaseGraphViewModel BaseGraphViewModel, VehicleViewModel VehicleViewModel) {
+    public static void ExcelExport(bralevoStatistics statistic, string exportFileName, ChartType selectedChartType, BaseGraphViewModel BaseGraphViewModel, VehicleViewModel VehicleViewModel) {
       try {
-        if (statistic == null || (selectedChartType == ChartType.None && statistic.VisibleChart == DiagramControlType.None)) {
+        if (statistic == null || (selectedChartType == ChartType.None && statistic.Series.Count == 0)) {
           throw new Exception(Resources.SelectBarChartToPrint);
         }
 

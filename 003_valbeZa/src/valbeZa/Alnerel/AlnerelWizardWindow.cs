@@ -197,7 +197,7 @@ namespace valbeZa.Alnerel
         {
             if (!string.IsNullOrEmpty(_connectionId))
             {
-                if ((_bank ?? (_bank = await service.GetConnectionAsync(_connectionId))) != null && _bank.Login != AlnerelLogin.None)
+                if ((_bank ?? (_bank = await service.GetConnectionAsync(_connectionId))) != null && _bank.Login != AlnerelLogin.Unknown)
                     _login = _bank.Login;
                 return true;
             }
@@ -267,7 +267,7 @@ namespace valbeZa.Alnerel
                 AlnerelDownloadResult result = await service.LoadAsync(
                     _connectionId, _connectionData, online, pin,
                     AlnerelAccountMatch.IbanOf(Global.CurrentAccount), AlnerelAccountMatch.NumberOf(Global.CurrentAccount),
-                    Global.CurrentAccount.Currency, startDate, endDate, incremental: true);
+                    Global.CurrentAccount.Currency, startDate, endDate, includeBalance: true);
 
                 RememberConnectionData(result.ConnectionData);
 
@@ -315,7 +315,7 @@ namespace valbeZa.Alnerel
         {
             if (transactions == null) return;
             int imported = DownloadImport.Import(Global.CurrentAccount.ID, transactions,
-                cbImportKnown.IsChecked.GetValueOrDefault(), cbImportPending.IsChecked.GetValueOrDefault(), Analytics.EntrySource.Alnerel);
+                cbImportKnown.IsChecked.GetValueOrDefault(), cbImportPending.IsChecked.GetValueOrDefault(), calraFen.Analytics.EntrySource.Alnerel);
             if (imported > 0) Global.TrackEvent("ALNEREL", "Imported");
         }
 

@@ -66,7 +66,7 @@ public class WpfCloudTokenStore {
     // authenticated or the refresh is definitively rejected.
     public async Task<string?> GetValidAccessTokenAsync(CloudProvider provider) {
         var access = await CheckAccessAsync(provider);
-        return access == CloudAccess.Available ? GetToken(provider)?.AccessToken : null;
+        return access == CloudAccess.Ready ? GetToken(provider)?.AccessToken : null;
     }
 
     // Refreshes an expired token; a rejected refresh clears the stored token.
@@ -78,20 +78,20 @@ public class WpfCloudTokenStore {
 
         var token = GetToken(provider);
         if (token is null) {
-            return CloudAccess.NotAvailable;
+            return CloudAccess.SignInNeeded;
         }
 
         if (!token.IsExpired && !string.IsNullOrEmpty(token.AccessToken)) {
-            return CloudAccess.Available;
+            return CloudAccess.Ready;
         }
 
         if (string.IsNullOrEmpty(token.RefreshToken)) {
             ClearToken(provider);
-            return CloudAccess.NotAvailable;
+            return CloudAccess.SignInNeeded;
         }
 
         var (refreshed, result) = await CloudTokenEndpoint.RefreshAsync(_http, provider, WpfCloudAuthService.DesktopClientId(provider), token.RefreshToken);
-        if (result == CloudAccess.NotAvailable) {
+        if (result == CloudAccess.SignInNeeded) {
             ClearToken(provider);
         }
 
@@ -107,6 +107,6 @@ public class WpfCloudTokenStore {
         token.ExpiresAt = DateTime.UtcNow.AddSeconds(refreshed.ExpiresIn);
         SaveToken(token);
 
-        return CloudAccess.Available;
+        return CloudAccess.Ready;
     }
 }

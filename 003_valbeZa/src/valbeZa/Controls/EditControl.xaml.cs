@@ -20,7 +20,7 @@ namespace valbeZa.Controls;
 public partial class EditControl
 {
 	internal ViewModels.EditControlViewModel EditControlViewModel { get; } = new ViewModels.EditControlViewModel();
-	public event EventHandler<bralevoEventArgs<Guid>> DataWritten;
+	public event EventHandler<korEventArgs<Guid>> DataWritten;
 
 	private Guid editItemID = Guid.Empty;
 	private SplitEntryList SplitItems = new SplitEntryList();
@@ -660,7 +660,7 @@ public partial class EditControl
 				category.Income = betrag >= 0;
 				Global.dataStorage.Categories.AddCategoriesRow(category);
 				Global.SaveCategories();
-				valbeZa.Storage.StorageBootstrap.FlushPendingUploads(Window.GetWindow(this), restartSyncs: false);
+				valbeZa.Storage.StorageBootstrap.FlushPendingUploads(Window.GetWindow(this), false);
 				categoryId = category.ID;
 			}
 		}
@@ -729,8 +729,8 @@ public partial class EditControl
 			}
 		}
 
-		using var entryCreation = Global.CreatingEntries(EntrySource.ManualEntry);
-		using var categorization = Global.CategorizingEntries(CategoryWay.Suggested);
+		using var entryCreation = Global.CreatingEntries(EntrySource.Manual);
+		using var categorization = Global.CategorizingEntries(CategoryWay.Suggestion);
 
 		Data.EntriesRow row;
 		if (isEditing)
@@ -883,7 +883,7 @@ public partial class EditControl
 			PayeeEdit.Rename(row, enteredRecipient);
 		}
 
-		DataWritten?.Invoke(this, new bralevoEventArgs<Guid>(row.ID));
+		DataWritten?.Invoke(this, new korEventArgs<Guid>(row.ID));
 		return true;
 	}
 

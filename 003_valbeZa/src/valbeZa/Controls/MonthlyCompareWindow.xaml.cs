@@ -103,9 +103,9 @@ namespace valbeZa
                 var valueCol = Global.dataStorage.Entries.ValueColumn.ColumnName;
                 var typeCol = Global.dataStorage.Entries.TypeColumn.ColumnName;
 
-                FillList(listIncome, $"{valueCol}>0 AND {typeCol} <> '{calraFen.korEntryType.transfer}'" + dateFilter);
-                FillList(listExpenses, $"{valueCol}<0 AND {typeCol} <> '{calraFen.korEntryType.transfer}'" + dateFilter);
-                FillList(listTransfers, $"{typeCol} = '{calraFen.korEntryType.transfer}'" + dateFilter);
+                FillList(listIncome, $"{valueCol}>0 AND {typeCol} <> '{calraFen.EntryType.Transfer}'" + dateFilter);
+                FillList(listExpenses, $"{valueCol}<0 AND {typeCol} <> '{calraFen.EntryType.Transfer}'" + dateFilter);
+                FillList(listTransfers, $"{typeCol} = '{calraFen.EntryType.Transfer}'" + dateFilter);
             }
             catch
             {

@@ -367,7 +367,7 @@ namespace valbeZa.Dialogs
 
         private void AlnerelGuide_Click(object sender, RoutedEventArgs e)
         {
-            try { bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.AlnerelSignup, "Options"); }
+            try { bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.Alnerel, "Options"); }
             catch (system.Exception ex) { Global.TrackException(ex); }
         }
 

@@ -43,7 +43,7 @@ public partial class StartupCheckWindow : Window
         var heading = new TextBlock { FontWeight = FontWeights.SemiBold, TextWrapping = TextWrapping.Wrap };
         string mark;
         Brush foreground;
-        if (step.State != StepState.Passed) { mark = "✗"; foreground = Brushes.Firebrick; }
+        if (step.State != CheckState.Ok) { mark = "✗"; foreground = Brushes.Firebrick; }
         else { mark = "✓"; foreground = Brushes.ForestGreen; }
         heading.Inlines.Add(new Run(mark + "  ") { Foreground = foreground });
         heading.Inlines.Add(new Run(step.Title));

@@ -89,5 +89,5 @@ public partial class StorageUnavailableWindow : Window
     }
 
     void Help_Click(object sender, RoutedEventArgs e) =>
-        bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.Documentation, "StorageUnavailable");
+        bralevoURLBuilder.OpenURL(bralevoURLBuilder.URLTarget.StorageError, "StorageUnavailable");
 }

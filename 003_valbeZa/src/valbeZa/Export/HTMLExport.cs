@@ -10,7 +10,6 @@ using System.Windows;
 using System.Xml;
 using System.Linq;
 using System.Globalization;
-using calraFen.Commands;
 using System.Windows.Controls;
 using System.Collections.Generic;
 

@@ -563,7 +563,7 @@ namespace valbeZa.Hbci
         /// <summary>
         /// Keyed per bank code and user id.
         /// </summary>
-        string AccessKey => calraFen.Storage.DeviceSettings.FinTsAccessKey(SanitizeBankCode(Blz), UserId);
+        string AccessKey => Storage.DeviceSettings.FinTsAccessKey(SanitizeBankCode(Blz), UserId);
 
         /// <summary>
         /// Restores the stored customer system id and the matching HKTAN version.

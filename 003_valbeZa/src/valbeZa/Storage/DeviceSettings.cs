@@ -34,7 +34,7 @@ internal sealed class DeviceSettings
     public Dictionary<string, string> FinTsSystemIds { get; set; } = new(StringComparer.Ordinal);
 
     /// <summary>The key of a bank login among <see cref="FinTsSystemIds"/>.</summary>
-    public static string FinTsAccessKey(string bankCode, string userId) => bankCode + "/" + userId;
+    public static string FinTsAccessKey(int bankCode, string userId) => bankCode + "/" + userId;
 
     /// <summary>Puts the values this computer has kept into the settings read from the data folder.</summary>
     public void ApplyTo(calraFenSettings settings)

@@ -1,3 +1,4 @@
+using System.IO;
 using calraFen;
 using calraFen.Storage;
 
@@ -292,7 +293,7 @@ internal sealed class FolderCheck
     {
         try
         {
-            calraFen.korURLBuilder.OpenURL(calraFen.korURLBuilder.URLTarget.Help, "StartupCheck");
+            calraFen.bralevoURLBuilder.OpenURL(calraFen.bralevoURLBuilder.URLTarget.StorageError, "StartupCheck");
         }
         catch (System.ComponentModel.Win32Exception)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using calraFen.Storage;
 using valbeZa.Storage;
 
 namespace valbeZa.Upgrade;

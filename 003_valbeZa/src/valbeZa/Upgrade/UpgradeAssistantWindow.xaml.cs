@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using calraFen;
-using calraFen.Storage.DataRescue;
+using calraFen.Storage;
 using calraFen.Upgrade;
 using valbeZa.Controls;
 using valbeZa.Properties;
@@ -220,7 +220,7 @@ public partial class UpgradeAssistantWindow : Window
 
 		var lines = _backupFolder is null
 			? _backupRefused.Select(r => "•  " + r.Tried + Environment.NewLine + "    " + r.Reason).ToArray()
-			: _plan.Folders.Where(f => f.Problem is not null).Select(f => "•  " + f.Folder + Environment.NewLine + "    " + f.Problem.Message).ToArray();
+			: _plan.Folders.Where(f => f.Failure is not null).Select(f => "•  " + f.Folder + Environment.NewLine + "    " + f.Failure.Message).ToArray();
 
 		Section(_backupFolder is null ? Properties.Resources.UpgradeBlockedBackup : Properties.Resources.UpgradeBlockedDataFolder, lines);
 		Paragraph(Properties.Resources.UpgradeBlockedHint);
@@ -287,7 +287,7 @@ public partial class UpgradeAssistantWindow : Window
 			}
 			else
 			{
-				Convert(() => StorageBootstrap.FlushPendingUploads());
+				Convert(() => StorageBootstrap.FlushPendingUploads(this));
 				Outcome = UpgradeOutcome.Restart;
 			}
 		}
@@ -387,7 +387,7 @@ public partial class UpgradeAssistantWindow : Window
 
 	private string Protocol(Version6Migration.Plan plan, Version6Migration.Result result)
 	{
-		var text = Version6Migration.Protocol(plan, result);
+		var text = Version6Migration.Protocol(plan, result, null);
 		if (!_firstStart || _inventory.Folders.Count == 0)
 		{
 			return text;
@@ -402,8 +402,8 @@ public partial class UpgradeAssistantWindow : Window
 	private void MigrationStep(Version6Migration.Step step) => ShowStep(step switch
 	{
 		Version6Migration.Step.Backup => Properties.Resources.MigrationStepBackup,
-		Version6Migration.Step.Stop => Properties.Resources.MigrationStepLoad,
-		Version6Migration.Step.CurrentDatabase => Properties.Resources.MigrationStepAccounts,
+		Version6Migration.Step.Load => Properties.Resources.MigrationStepLoad,
+		Version6Migration.Step.Accounts => Properties.Resources.MigrationStepAccounts,
 		Version6Migration.Step.Settings => Properties.Resources.MigrationStepSettings,
 		_ => Properties.Resources.MigrationStepCleanUp,
 	});
@@ -453,7 +453,7 @@ public partial class UpgradeAssistantWindow : Window
 
 		var fields = new Dictionary<string, string>
 		{
-			["AccountsInFolder"] = plan.Accounts.Count(account => account.Source == Version6Migration.AccountSource.Folder).ToString(),
+			["AccountsInFolder"] = plan.Accounts.Count(account => account.Source == Version6Migration.AccountSource.DataFolder).ToString(),
 			["AccountsOutside"] = plan.Accounts.Count(account => account.Source == Version6Migration.AccountSource.Outside).ToString(),
 			["AccountsNotOpen"] = plan.Accounts.Count(account => account.Source == Version6Migration.AccountSource.NotOpen).ToString(),
 			["AccountsMissing"] = plan.AccountsMissing.Count.ToString(),

@@ -66,31 +66,31 @@ public class DashboardViewModel : ViewModel
 
     public string PeriodExpensesLabel => _filters.GetGroupType() switch
     {
-        Intervall.Quarter => Resources.DashboardExpensesQuarterly,
-        Intervall.Halfyear => Resources.DashboardExpensesHalf,
-        Intervall.Year => Resources.DashboardExpensesYearly,
+        Intervall.Quater => Resources.DashboardExpensesQuarterly,
+        Intervall.Half => Resources.DashboardExpensesHalf,
+        Intervall.Yearly => Resources.DashboardExpensesYearly,
         _ => Resources.DashboardTitle,
     };
 
     public string PeriodIncomeLabel => _filters.GetGroupType() switch
     {
-        Intervall.Quarter  => Resources.DashboardIncomeQuarterly,
-        Intervall.Halfyear => Resources.DashboardIncomeHalf,
-        Intervall.Year     => Resources.DashboardIncomeYearly,
+        Intervall.Quater  => Resources.DashboardIncomeQuarterly,
+        Intervall.Half => Resources.DashboardIncomeHalf,
+        Intervall.Yearly     => Resources.DashboardIncomeYearly,
         _                  => Resources.DashboardIncome,
     };
 
     public string TrendLabel => _filters.GetGroupType() switch
     {
-        Intervall.Quarter  => Resources.DashboardTrendQuarterly,
-        Intervall.Halfyear => Resources.DashboardTrendHalf,
-        Intervall.Year     => Resources.DashboardTrendYearly,
+        Intervall.Quater  => Resources.DashboardTrendQuarterly,
+        Intervall.Half => Resources.DashboardTrendHalf,
+        Intervall.Yearly     => Resources.DashboardTrendYearly,
         _                  => Resources.DashboardTrend,
     };
 
     public string HeatmapLabel => _filters.GetGroupType() switch
     {
-        Intervall.Month => Resources.DashboardHeatmap,
+        Intervall.Monthly => Resources.DashboardHeatmap,
         _               => Resources.DashboardHeatmapWeekly,
     };
 
@@ -101,9 +101,9 @@ public class DashboardViewModel : ViewModel
             var from = _filters.GetFrom();
             return _filters.GetGroupType() switch
             {
-                Intervall.Quarter  => $"Q{(from.Month - 1) / 3 + 1} {from.Year}",
-                Intervall.Halfyear => $"H{(from.Month <= 6 ? 1 : 2)} {from.Year}",
-                Intervall.Year     => from.Year.ToString(),
+                Intervall.Quater  => $"Q{(from.Month - 1) / 3 + 1} {from.Year}",
+                Intervall.Half => $"H{(from.Month <= 6 ? 1 : 2)} {from.Year}",
+                Intervall.Yearly     => from.Year.ToString(),
                 _                  => from.ToString("MMMM yyyy").ToUpper(),
             };
         }
@@ -146,9 +146,9 @@ public class DashboardViewModel : ViewModel
         var from = _filters.GetFrom();
         return _filters.GetGroupType() switch
         {
-            Intervall.Quarter  => from.AddMonths(3).AddDays(-1),
-            Intervall.Halfyear => from.AddMonths(6).AddDays(-1),
-            Intervall.Year     => new DateTime(from.Year, 12, 31),
+            Intervall.Quater  => from.AddMonths(3).AddDays(-1),
+            Intervall.Half => from.AddMonths(6).AddDays(-1),
+            Intervall.Yearly     => new DateTime(from.Year, 12, 31),
             _                  => new DateTime(from.Year, from.Month, DateTime.DaysInMonth(from.Year, from.Month)),
         };
     }
@@ -217,7 +217,7 @@ public class DashboardViewModel : ViewModel
 
             switch (_filters.GetGroupType())
             {
-                case Intervall.Month:
+                case Intervall.Monthly:
                     int heatmapRows = data.HeatmapCells.Count > 0
                         ? data.HeatmapCells.Max(c => c.WeekRow) + 1
                         : 5;
@@ -288,7 +288,7 @@ public class DashboardViewModel : ViewModel
         get
         {
             if (Data == null) return 160;
-            if (_filters.GetGroupType() == Intervall.Month)
+            if (_filters.GetGroupType() == Intervall.Monthly)
             {
                 int rows = Data.HeatmapCells.Count > 0 ? Data.HeatmapCells.Max(c => c.WeekRow) + 1 : 5;
                 return rows * 40 + 20;

@@ -61,7 +61,7 @@ namespace valbeZa.ViewModels
       }
     }
 
-    private ChartType selctedChartType = ChartType.Übersicht;
+    private ChartType selctedChartType = ChartType.Dashboard;
 
     public ChartType SelectedChartType
     {
@@ -74,7 +74,7 @@ namespace valbeZa.ViewModels
         if (Equals(value, selctedChartType))
           return;
 
-        if (Equals(value, ChartType.keine))
+        if (Equals(value, ChartType.None))
           return;
 
         this.selctedChartType = value;
@@ -197,9 +197,9 @@ namespace valbeZa.ViewModels
       }
     }
 
-    private List<bralevoFinancialPointI> PointsToFinancial(Series series)
+    private List<korFinancialPointI> PointsToFinancial(Series series)
     {
-      var poins = new List<bralevoFinancialPointI>();
+      var poins = new List<korFinancialPointI>();
       double lastClose = 0; double closeValue = 0;
 
       for (int i = 0; i < series.ValuePairs.Count; i++)
@@ -208,9 +208,9 @@ namespace valbeZa.ViewModels
         {
           var value = (double)series.ValuePairs[i].Y;
           if (value > 0)
-            poins.Add(new bralevoFinancialPointI(value, value, 0, value, 0));
+            poins.Add(new korFinancialPointI(value, value, 0, value, 0));
           else
-            poins.Add(new bralevoFinancialPointI(value, 0, 0, value, value));
+            poins.Add(new korFinancialPointI(value, 0, 0, value, value));
           continue;
         }
 
@@ -219,9 +219,9 @@ namespace valbeZa.ViewModels
         closeValue = lastClose + pathValue;
 
         if (series.ValuePairs[i].Y > 0)
-          poins.Add(new bralevoFinancialPointI(pathValue, closeValue, lastClose, closeValue, lastClose));
+          poins.Add(new korFinancialPointI(pathValue, closeValue, lastClose, closeValue, lastClose));
         else
-          poins.Add(new bralevoFinancialPointI(pathValue, lastClose, lastClose, closeValue, closeValue));
+          poins.Add(new korFinancialPointI(pathValue, lastClose, lastClose, closeValue, closeValue));
       }
 
       return poins;
@@ -237,7 +237,7 @@ namespace valbeZa.ViewModels
 
       var converter = new BrushConverter();
       IsPie = false;
-      VisibleChart = DiagramControlType.Graph;
+      VisibleChart = DiagramControlType.Cartesian;
 
       xAxis.Name = statistics.XTitle;
       yAxis.Name = statistics.YTitle;
@@ -287,7 +287,7 @@ namespace valbeZa.ViewModels
         
         foreach (var serie in statistics.Series)
         {
-          if (serie.Type == SeriesType.ColumnSeries)
+          if (serie.Type == SeriesType.Bar)
           {
             SeriesCollection.Add(
             new ColumnSeries<bralevoPointPair>
@@ -299,11 +299,11 @@ namespace valbeZa.ViewModels
               Ry = 0,
             });
           }
-          else if (serie.Type == SeriesType.CandlestickSeries)
+          else if (serie.Type == SeriesType.Waterfall)
           {
             var sum = serie.PointSum();
             serie.Add(sum >= 0 ? "Überschuss" : "Fehlbetrag", sum);
-            SeriesCollection.Add(new CandlesticksSeries<bralevoFinancialPointI>
+            SeriesCollection.Add(new CandlesticksSeries<korFinancialPointI>
             {
               Name = serie.Name,
               Values = PointsToFinancial(serie),
@@ -314,7 +314,7 @@ namespace valbeZa.ViewModels
               DownStroke = null,
             });
           }
-          else if (serie.Type == SeriesType.StackedColumnSeries)
+          else if (serie.Type == SeriesType.StackedColumn)
           {
             var color = Graph.GetColor(SeriesCollection.Count);
             SeriesCollection.Add(
@@ -327,7 +327,7 @@ namespace valbeZa.ViewModels
               StackGroup = serie.Group ?? 0,
             });
           }
-          else if (serie.Type == SeriesType.LineSeries)
+          else if (serie.Type == SeriesType.Line)
           {
             var color = new SkiaSharp.SKColor(serie.Color.R, serie.Color.G, serie.Color.B);
             SeriesCollection.Add(new LineSeries<bralevoPointPair>
@@ -341,7 +341,7 @@ namespace valbeZa.ViewModels
               LineSmoothness = 0,
             });
           }
-          else if (serie.Type == SeriesType.StackedAreaSeries)
+          else if (serie.Type == SeriesType.StackArea)
           {
             SeriesCollection.Add(new StackedAreaSeries<bralevoPointPair>
             {
@@ -372,7 +372,7 @@ namespace valbeZa.ViewModels
               Paint = new SolidColorPaint(GetSkColor("AppChartAnnotationForeground")) { ZIndex = 1100 },
               BackgroundColor = GetLvcColor("AppChartAnnotationBackground"),
               Padding = new Padding(3),
-              LocationUnit = MeasureUnit.Data,
+              LocationUnit = MeasureUnit.ChartValues,
               HorizontalAlignment = Align.End,
             };
             visualElements.Add(label);
@@ -413,16 +413,16 @@ namespace valbeZa.ViewModels
 
     private void EnableSelectedChartType()
     {
-      DebitCreditViewModel.IsEnabled = SelectedChartType == ChartType.Einnahmen_Ausgaben;
+      DebitCreditViewModel.IsEnabled = SelectedChartType == ChartType.Ausgaben;
       BudgetViewModel.IsEnabled = SelectedChartType == ChartType.Budget;
       CapitalViewModel.IsEnabled = SelectedChartType == ChartType.Kapital;
-      TrendViewModel.IsEnabled = SelectedChartType == ChartType.Entwicklung;
-      VehicleViewModel.IsEnabled = SelectedChartType == ChartType.Fahrzeug;
+      TrendViewModel.IsEnabled = SelectedChartType == ChartType.Trend;
+      VehicleViewModel.IsEnabled = SelectedChartType == ChartType.Vehicle;
       ComparisonViewModel.IsEnabled = SelectedChartType == ChartType.Vergleich;
       SankeyViewModel.IsEnabled = SelectedChartType == ChartType.Sankey;
-      WaterfallViewModel.IsEnabled = SelectedChartType == ChartType.Wasserfall;
+      WaterfallViewModel.IsEnabled = SelectedChartType == ChartType.Waterfall;
 
-      bool isDashboard = SelectedChartType == ChartType.Übersicht;
+      bool isDashboard = SelectedChartType == ChartType.Dashboard;
       if (isDashboard)
       {
         ChartTitle = "Übersicht"; 
@@ -507,7 +507,7 @@ namespace valbeZa.ViewModels
 
     public void HTMLExport(string fileName)
     {
-      valbeZa.Statistics.bralevoStatisticExport.Export(currentStatistics, fileName, this.SelectedChartType, this.BaseGraphViewModel, this.VehicleViewModel);
+      valbeZa.Statistics.korStatisticExport.Export(currentStatistics, fileName, this.SelectedChartType, this.BaseGraphViewModel, this.VehicleViewModel);
       AnalyticsHelper.Current.LogEvent(
               "Statistics",
               "Export");
@@ -515,7 +515,7 @@ namespace valbeZa.ViewModels
 
     public void ExcelExport(string fileName)
     {
-      valbeZa.Statistics.bralevoStatisticExport.ExcelExport(currentStatistics, fileName, this.SelectedChartType, this.BaseGraphViewModel, this.VehicleViewModel);
+      valbeZa.Statistics.korStatisticExport.ExcelExport(currentStatistics, fileName, this.SelectedChartType, this.BaseGraphViewModel, this.VehicleViewModel);
       AnalyticsHelper.Current.LogEvent(
               "Statistics",
               "ExcelExport");

@@ -14,6 +14,7 @@ using BinaryComponents.SuperList.Sections;
 using BinaryComponents.WinFormsUtility.Drawing;
 using BinaryComponents.Utility.Collections;
 using calraFen.Rules;
+using Rule = calraFen.Rules.Rule;
 using calraFen.Rules.Forms;
 using calraFen.Hbci;
 using BinaryComponents.Utility;
@@ -186,8 +187,8 @@ namespace calraFen
                 else if (columnName == Global.dataStorage.Entries.ColorColumn.ColumnName)
                 {
                     column.ColumnItemAccessor = (item) => ((Data.EntriesRow)item).Color;
-                    column.ColumnItemFormattedAccessor = (item) => Global.entryColors.FindByColor(((Data.EntriesRow)item).Color).ToString();
-                    column.ColumnItemBackgroundColorAccessor = (item) => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(((Data.EntriesRow)item).Color);
+                    column.ColumnItemFormattedAccessor = (item) => Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).ToString();
+                    column.ColumnItemBackgroundColorAccessor = (item) => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).DisplayArgb);
                     column.CellType = typeof(RowOverrideExample.MyColorCellSection);
                 }
                 else if (columnName == "Tags")
@@ -276,7 +277,7 @@ namespace calraFen
                     }
                     if (Global.CurrentAccount.ID == newEntry.AccountID)
                     {
-                        this.entryControl1_DataWritten(this, new bralevoEventArgs<Guid>(newEntry.ID));
+                        this.entryControl1_DataWritten(this, new korEventArgs<Guid>(newEntry.ID));
                     }
                 }
                 else
@@ -391,7 +392,7 @@ namespace calraFen
 
             InitializeComponent();
             Application.DoEvents();
-            Global.LoadFormSettings();// load settings very first, as these are used for paths
+            Global.OpenSettings();// load settings very first, as these are used for paths
         }
 
         public void Init()
@@ -400,7 +401,7 @@ namespace calraFen
             Global.LoadObjects(string.Empty);
             Global.LoadColumns();
             Global.LoadRules(string.Empty);
-            Global.InitializeData(string.Empty);
+            Global.ReadAccounts();
             Global.LoadTags();
 
             this.ShowColumns();
@@ -429,7 +430,7 @@ namespace calraFen
             }
             if (Array.IndexOf(e.Values, "formsetting") > -1)
             {
-                Global.SaveFormSettings();
+                Global.SaveSettings();
             }
             if (Array.IndexOf(e.Values, "categories") > -1)
             {
@@ -443,7 +444,7 @@ namespace calraFen
 
         public static void SetupBralevoList(BinaryComponents.SuperList.ListControl list)
         {
-            list.Items.ObjectComparer = new bralevoEntryRowComparer();
+            list.Items.ObjectComparer = new korEntryRowComparer();
             list.GroupSectionFont = new Font(list.Font, FontStyle.Bold);
             list.GroupSectionForeColor = Color.FromArgb(123, 164, 224);
             list.GroupSectionTextPlural = Properties.Resources.Entries;
@@ -552,8 +553,6 @@ namespace calraFen
         {
             if (SaveAccounts(true))
             {
-                Global.SaveColumns();
-                Global.SaveRecentAccounts();
                 Global.SaveSettings();
                 return true;
             }
@@ -574,8 +573,7 @@ namespace calraFen
                 ShowColumns();
                 ShowAccount(Guid.Empty);
                 Global.DoRefreshAutocomplete();
-                Global.SaveColumns();
-                Global.SaveBasePath();
+                Global.SaveSettings();
                 if (optionsForm.CategoriesChanged)
                 {
                     Global.SaveCategories();
@@ -805,7 +803,7 @@ namespace calraFen
             {
                 TotalSumChanged(this, new SelectedItemsChagnedEventArgs()
                 {
-                    Sum = (minDate == DateTime.MinValue ? Global.CalculateSum() : Global.CalculateSum(minDate))
+                    Sum = Global.CalculateSum()
                 });
             }
             Global.dataStorage.Entries.DefaultView.ListChanged += new ListChangedEventHandler(DefaultView_ListChanged);
@@ -813,7 +811,7 @@ namespace calraFen
             bralevoList1.ListSection.Invalidate();
         }
 
-        private void entryControl1_DataWritten(object sender, bralevoEventArgs<Guid> e)
+        private void entryControl1_DataWritten(object sender, korEventArgs<Guid> e)
         {
             Data.EntriesRow entriesRow = Global.dataStorage.Entries.FindByID(e.Value);
             if (entriesRow == null)
@@ -1130,9 +1128,9 @@ namespace calraFen
                                 condition = new RuleConditionValueCompare(new object[] { entriesRow.Purpose }, Global.dataStorage.Entries.PurposeColumn.ColumnName, CompareType.Contains, false);
                                 rule.Conditions.Add(condition);
                             }
-                            RuleAction action = new RuleActionSetValue(
+                            RuleAction ruleAction = new RuleActionSetValue(
                                 string.IsNullOrEmpty(entriesRow.CategoryName) ? Properties.Resources.Value : entriesRow.CategoryName, Global.dataStorage.Entries.CategoryNameColumn.ColumnName);
-                            rule.Actions.Add(action);
+                            rule.Actions.Add(ruleAction);
 
                             RulesWizard wizard = new RulesWizard();
                             if (wizard.SetupRule(this, Global.RuleMaster(), rule) == DialogResult.OK)

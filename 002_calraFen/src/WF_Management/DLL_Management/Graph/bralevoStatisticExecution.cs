@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using calraFen.Properties;
+using calraFen.Export;
 using System.Collections.Specialized;
 using System.Linq;
 
@@ -23,17 +24,27 @@ namespace calraFen.Statistics
 
         public event EventHandler<ChartChangedEventArgs> ChartChanged;
 
-        private DebitCreditViewModel DebitCreditViewModel = new DebitCreditViewModel();
-        private CapitalViewModel CapitalViewModel = new CapitalViewModel();
-        private ComparisonViewModel ComparisonViewModel = new ComparisonViewModel();
-        private TrendViewModel TrendViewModel = new TrendViewModel();
-        private BudgetViewModel BudgetViewModel = new BudgetViewModel();
-        private VehicleViewModel VehicleViewModel = new VehicleViewModel();
+        private DebitCreditViewModel DebitCreditViewModel;
+        private CapitalViewModel CapitalViewModel;
+        private ComparisonViewModel ComparisonViewModel;
+        private TrendViewModel TrendViewModel;
+        private BudgetViewModel BudgetViewModel;
+        private VehicleViewModel VehicleViewModel;
         private BaseGraphViewModel BaseGraphViewModel = new BaseGraphViewModel();
 
         private ChartType selectedChartType;
         private bool Initialized;
         #endregion
+
+        public bralevoStatisticExecution()
+        {
+            DebitCreditViewModel = new DebitCreditViewModel(BaseGraphViewModel, new DebitCreditDataService());
+            CapitalViewModel = new CapitalViewModel(BaseGraphViewModel, new CapitalDataService());
+            ComparisonViewModel = new ComparisonViewModel(BaseGraphViewModel, new ComparisonDataService());
+            TrendViewModel = new TrendViewModel(BaseGraphViewModel, new TrendDataService());
+            BudgetViewModel = new BudgetViewModel(BaseGraphViewModel, new BudgetDataService());
+            VehicleViewModel = new VehicleViewModel(BaseGraphViewModel, new VehicleDataService());
+        }
 
         #region public methods
 
@@ -48,7 +59,7 @@ namespace calraFen.Statistics
                 StringCollection lstHeaders = new StringCollection();
 
                 var isAmountColumn = (selectedChartType == ChartType.Vergleich || selectedChartType == ChartType.Budget);
-                var DateOrYear = (selectedChartType == ChartType.Vehicle) && VehicleViewModel.SubChartType == VehicleViewModel.SubChartTypeEnum.Price ? "d" : "y";
+                var DateOrYear = (selectedChartType == ChartType.Vehicle) && VehicleViewModel.SubChartType == VehicleViewModel.SubChartTypeEnum.PriceTrend ? "d" : "y";
 
                 if (isAmountColumn || (selectedChartType == ChartType.Ausgaben && statistic.Series[0].Type == SeriesType.StackedColumn))
                 {
@@ -144,7 +155,7 @@ namespace calraFen.Statistics
                 StringCollection lstHeaders = new StringCollection();
 
                 var isAmountColumn = (selectedChartType == ChartType.Vergleich || selectedChartType == ChartType.Budget);
-                var DateOrYear = (selectedChartType == ChartType.Vehicle) && VehicleViewModel.SubChartType == VehicleViewModel.SubChartTypeEnum.Price ? "d" : "y";
+                var DateOrYear = (selectedChartType == ChartType.Vehicle) && VehicleViewModel.SubChartType == VehicleViewModel.SubChartTypeEnum.PriceTrend ? "d" : "y";
 
                 if (isAmountColumn || (selectedChartType == ChartType.Ausgaben && statistic.Series[0].Type == SeriesType.StackedColumn))
                 {
@@ -240,23 +251,23 @@ namespace calraFen.Statistics
             }
             else if (ChartType.Vergleich == selectedChartType)
             {
-                if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.ComparisonViewModel.SubChartTypeEnum.Category)
+                if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.SubChartTypeEnum.Category)
                 {
                     graph = new GraphCompareCategory(this.BaseGraphViewModel, this.ComparisonViewModel);
                 }
-                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.ComparisonViewModel.SubChartTypeEnum.Tags)
+                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.SubChartTypeEnum.Tags)
                 {
                     graph = new GraphCompareTag(this.BaseGraphViewModel, this.ComparisonViewModel);
                 }
-                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.ComparisonViewModel.SubChartTypeEnum.Purpose)
+                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.SubChartTypeEnum.Purpose)
                 {
                     graph = new GraphCompareMeta(this.BaseGraphViewModel, this.ComparisonViewModel, Global.dataStorage.Entries.PurposeColumn.ColumnName);
                 }
-                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.ComparisonViewModel.SubChartTypeEnum.Recipient)
+                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.SubChartTypeEnum.Recipient)
                 {
                     graph = new GraphCompareMeta(this.BaseGraphViewModel, this.ComparisonViewModel, Global.dataStorage.Entries.RecipientColumn.ColumnName);
                 }
-                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.ComparisonViewModel.SubChartTypeEnum.Color)
+                else if (this.ComparisonViewModel.SubChartType == calraFen.Statistics.SubChartTypeEnum.Color)
                 {
                     graph = new GraphCompareColor(this.BaseGraphViewModel, this.ComparisonViewModel);
                 }
@@ -271,7 +282,7 @@ namespace calraFen.Statistics
             }
             else if (ChartType.Vehicle == selectedChartType)
             {
-                if (this.VehicleViewModel.SubChartType == VehicleViewModel.SubChartTypeEnum.Price)
+                if (this.VehicleViewModel.SubChartType == VehicleViewModel.SubChartTypeEnum.PriceTrend)
                 {
                     graph = new GraphObjectPriceTrend(this.BaseGraphViewModel, this.VehicleViewModel);
                 }

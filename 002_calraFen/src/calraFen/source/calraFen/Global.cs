@@ -275,6 +275,24 @@ namespace calraFen {
             set => _state.AutomatedRules = value;
         }
 
+        /// <summary>
+        /// The screen's resolution against 96 dpi, horizontally and vertically; set by the window that
+        /// measures it, 1 until then.
+        /// </summary>
+        public static float dx = 1, dy = 1;
+
+        /// <summary>A length in pixels at 96 dpi, as it is on this screen horizontally.</summary>
+        public static int ScaleX(int value) => (int)Math.Round(value * dx);
+
+        /// <summary>A length in pixels at 96 dpi, as it is on this screen vertically.</summary>
+        public static int ScaleY(int value) => (int)Math.Round(value * dy);
+
+        /// <summary>
+        /// The category prediction the program plugs in: the name of the category it proposes for a
+        /// recipient, purpose and value; null when it has none.
+        /// </summary>
+        public static Func<string, string, decimal, Task<string>>? PredictCategory { get; set; }
+
         // The view asks; the core never does
         public static IDialogService? DialogService {
             get => _state.DialogService;
@@ -366,6 +384,8 @@ namespace calraFen {
             _state.FireExceptionOccured(exception);
             LogToFile(exception.ToString());
         }
+
+        public static void TrackEvent(string category, string eventName) => TrackEvent(category, eventName, null);
 
         public static void TrackEvent(string category, string eventName, string label) {
             _state.FireEventOccured([category, eventName, label], null);
@@ -2116,6 +2136,24 @@ namespace calraFen {
             return CurrentAccount.AccountBalance;
         }
 
+        /// <summary>
+        /// The entries of the current account that have a duplicate, another entry of the same day with
+        /// the same value; ordered by day and value, the duplicates of each other together.
+        /// </summary>
+        internal static List<DataRow> GetDuplicateEntries() {
+            Guid accountId = CurrentAccount.ID;
+            return dataStorage.Entries.Cast<Data.EntriesRow>()
+                .Where(row => row.RowState is not (DataRowState.Detached or DataRowState.Deleted)
+                    && !row.IsAccountIDNull() && row.AccountID == accountId
+                    && !row.IsDateNull() && !row.IsValueNull() && row.Value != 0)
+                .GroupBy(row => (Day: row.Date.Date, row.Value))
+                .Where(group => group.Count() > 1)
+                .OrderBy(group => group.Key.Day).ThenBy(group => group.Key.Value)
+                .SelectMany(group => group.OrderBy(row => row.IsSorterNull() ? 0L : row.Sorter))
+                .Cast<DataRow>()
+                .ToList();
+        }
+
         /// <returns>string version which differs in build 241</returns>
         private static string GetXMLVersion(string filePath) {
             string retValue = "";
@@ -2620,7 +2658,7 @@ namespace calraFen {
         }
 
         #region "Autocompleting and Autocomplete source"
-        public static void DoRefreshAutocomplete(bool force) {
+        public static void DoRefreshAutocomplete(bool force = false) {
             _state.FireRefreshAutocomplete(force);
         }
         #endregion

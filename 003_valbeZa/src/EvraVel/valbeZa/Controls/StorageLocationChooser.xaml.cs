@@ -70,7 +70,7 @@ namespace valbeZa.Controls
 
             // Google Drive only appears once its sign-in is wired in — an option
             // that cannot work yet would only confuse.
-            if (CloudStorageConnector.IsAvailable(CloudProvider.GoogleDrive) || _draft.Kind == StorageLocationKind.GoogleDrive)
+            if (CloudStorageConnector.IsAvailable(CloudProvider.Google) || _draft.Kind == StorageLocationKind.GoogleDrive)
             {
                 GooglePanel.Visibility = Visibility.Visible;
             }
@@ -123,7 +123,7 @@ namespace valbeZa.Controls
             }
             else
             {
-                var provider = kind == StorageLocationKind.OneDrive ? CloudProvider.OneDrive : CloudProvider.GoogleDrive;
+                var provider = kind == StorageLocationKind.OneDrive ? CloudProvider.OneDrive : CloudProvider.Google;
                 var signedIn = StorageBootstrap.Connector.GetToken(provider) != null;
                 DetailText.Text = signedIn
                     ? string.Format(Properties.Resources.StorageLocationCloudFolder, StorageBootstrap.CloudFolderDescription(provider))
@@ -229,7 +229,7 @@ namespace valbeZa.Controls
 
         void SignIn()
         {
-            var provider = SelectedKind == StorageLocationKind.OneDrive ? CloudProvider.OneDrive : CloudProvider.GoogleDrive;
+            var provider = SelectedKind == StorageLocationKind.OneDrive ? CloudProvider.OneDrive : CloudProvider.Google;
             var error = AsyncProgressWindow.RunCancellable(OwnerWindow,
                 LoadStep.SigningIn(provider).Text,
                 Properties.Resources.StorageLocationSignInWaiting,

@@ -60,7 +60,7 @@ internal static class StorageBootstrap
                 return false;
 
             Device = portableSettings ?? new DeviceSettings();
-            Device.Location = new StorageLocationConfig { Kind = StorageLocationKind.LocalFolder };
+            Device.Location = new StorageLocationConfig { Kind = StorageLocationKind.Local };
             _deviceKnown = true;
             return UpgradeStart.ConvertIfNeeded() && WarnIfElevated();
         }
@@ -362,7 +362,7 @@ internal static class StorageBootstrap
     }
 
     private static StorageLocationConfig LocalFolder(string folderId)
-        => new() { Kind = StorageLocationKind.LocalFolder, FolderId = folderId };
+        => new() { Kind = StorageLocationKind.Local, FolderId = folderId };
 
     private static string PinnedFolderId(string folder)
         => Global.IsSameFolder(folder, Global.DefaultDataFolderPath) ? "" : folder;
@@ -406,7 +406,7 @@ internal static class StorageBootstrap
                 refused = true;
                 throw new InvalidOperationException(string.Format(Properties.Resources.CloudSignInFailed, ProviderName(provider)));
             }
-            storage = await Connector.OpenFolderAsync(provider, filesLoaded: filesLoaded);
+            storage = await Connector.OpenFolderAsync(provider, config.FolderId, filesLoaded: filesLoaded);
         });
 
         var neededSignIn = signIn && cloudProblem is OperationCanceledException
@@ -437,7 +437,7 @@ internal static class StorageBootstrap
     /// <summary>Reports downloaded file counts as steps of the wait window.</summary>
     private static Action<int, int> CountFiles(CloudProvider provider, IProgress<string> step)
     {
-        var files = new Progress<(int done, int total)>(f => step.Report(
+        IProgress<(int done, int total)> files = new Progress<(int done, int total)>(f => step.Report(
             LoadStep.Downloading(provider, f.done, f.total).Text));
         return (done, total) => files.Report((done, total));
     }
@@ -479,8 +479,8 @@ internal static class StorageBootstrap
                     "OneDrive"));
             signedIn = true;
 
-            cloud = await Connector.OpenFolderAsync(CloudProvider.OneDrive, filesLoaded: filesLoaded);
-            cloudContent = Global.ReadDataFolder((IStorageProvider)cloud);
+            cloud = await Connector.OpenFolderAsync(CloudProvider.OneDrive, "", filesLoaded: filesLoaded);
+            cloudContent = Global.ReadDataFolder((IStorageProvider)cloud, "");
         });
 
         if (failure is OperationCanceledException)
@@ -497,7 +497,7 @@ internal static class StorageBootstrap
                 System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
             return false;
         }
-        if (cloudContent == DataFolderContent.FromNewerVersion)
+        if (cloudContent == DataFolderContent.Newer)
         {
             LogConnect("DataTooNew");
             System.Windows.MessageBox.Show(owner, Properties.Resources.DataTooNew,
@@ -888,7 +888,7 @@ internal static class StorageBootstrap
         => config.Kind switch
         {
             StorageLocationKind.OneDrive => CloudFolderDescription(CloudProvider.OneDrive),
-            StorageLocationKind.GoogleDrive => CloudFolderDescription(CloudProvider.GoogleDrive),
+            StorageLocationKind.GoogleDrive => CloudFolderDescription(CloudProvider.Google),
             _ => string.IsNullOrEmpty(config.FolderId) ? Global.ProjectFolderPath : config.FolderId,
         };
 }

@@ -23,7 +23,7 @@ namespace valbeZa.Dialogs
         void Open_Click(object sender, RoutedEventArgs e)
         {
             AnalyticsHelper.Current.LogEvent("BrowserApp", "Open");
-            korURLBuilder.OpenUrl.Invoke("https://app.ledgerweb.example/");
+            bralevoURLBuilder.OpenUrl.Invoke("https://app.ledgerweb.example/");
         }
 
         void ConnectOneDrive_Click(object sender, RoutedEventArgs e)

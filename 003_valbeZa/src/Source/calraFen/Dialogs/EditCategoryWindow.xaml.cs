@@ -31,8 +31,8 @@ namespace valbeZa.Dialogs
 
         void FillParentCombo()
         {
-            cbParent.ItemsSource = new System.Collections.ObjectModel.ObservableCollection<korComboBoxItem>(
-                korCategoryListControlHelper.Items(true).Where(c => _category == null || c.ID != _category.ID));
+            cbParent.ItemsSource = new System.Collections.ObjectModel.ObservableCollection<bralevoComboBoxItem>(
+                bralevoCategoryListControlHelper.Items(true).Where(c => _category == null || c.ID != _category.ID));
         }
 
         void FillBoxes()
@@ -74,7 +74,7 @@ namespace valbeZa.Dialogs
                 Name = tbName.Text,
                 Keywords = tbKeywords.Text,
                 Income = rbIncome.IsChecked.GetValueOrDefault(),
-                ParentId = !cbSub.IsChecked.GetValueOrDefault() ? null : (cbParent.SelectedItem as korComboBoxItem)?.ID,
+                ParentId = !cbSub.IsChecked.GetValueOrDefault() ? null : (cbParent.SelectedItem as bralevoComboBoxItem)?.ID,
                 Budget = tbBudget.Text,
             };
             if (p.IsIncomeWithBudget && MessageBox.Show(valbeZa.Properties.Resources.BudgetForIncome, valbeZa.Properties.Resources.BudgetForIncomeTitle, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)

@@ -110,7 +110,7 @@ namespace valbeZa.Dialogs
 				DialogResult = true;
 
 				ProtectionChange change = AccountProtection.ChangeOf(currentAccount.ID, cbUsePWD.IsChecked.GetValueOrDefault(), pbPWD.Password != PWDChar);
-				if (change == ProtectionChange.Enable && pbPWD.Password != pbPWDRetype.Password)
+				if (change == ProtectionChange.Set && pbPWD.Password != pbPWDRetype.Password)
 				{
 					MessageBox.Show(Properties.Resources.PasswortMissmatchEnterTwice, Properties.Resources.WrongInput, MessageBoxButton.OK, MessageBoxImage.Warning);
 					KeepOpen(e);
@@ -119,20 +119,20 @@ namespace valbeZa.Dialogs
 				string currentPassword = null;
 				if (AccountProtection.NeedsCurrentPassword(currentAccount.ID, change))
 				{
-					currentPassword = Global.DialogService?.RequestPassword(change == ProtectionChange.Disable ? PasswordRequest.ResendPassword : PasswordRequest.CurrentPassword, currentAccount.Accountname);
+					currentPassword = Global.DialogService?.RequestPassword(change == ProtectionChange.Remove ? PasswordRequest.RemovePassword : PasswordRequest.ChangePassword, currentAccount.Accountname);
 				}
-				if (AccountProtection.Check(currentAccount.ID, change, pbPWD.Password, pbPWDRetype.Password, currentPassword) == ProtectionProblem.PasswordMissMatch)
+				if (AccountProtection.Check(currentAccount.ID, change, pbPWD.Password, pbPWDRetype.Password, currentPassword) == ProtectionProblem.WrongCurrentPassword)
 				{
 					MessageBox.Show(Properties.Resources.PasswordMissmatch, Properties.Resources.WrongInput, MessageBoxButton.OK, MessageBoxImage.Warning);
 					KeepOpen(e);
 					return;
 				}
 
-				if (change == ProtectionChange.Disable)
+				if (change == ProtectionChange.Remove)
 				{
 					Global.AccountKeys.Remove(currentAccount.ID);
 				}
-				else if (change == ProtectionChange.Enable)
+				else if (change == ProtectionChange.Set)
 				{
 					MessageBox.Show(this, Properties.Resources.PasswortWarning, Properties.Resources.SecurityWarning, MessageBoxButton.OK, MessageBoxImage.Warning);
 					Global.AccountKeys.SetPassword(currentAccount.ID, pbPWD.Password);

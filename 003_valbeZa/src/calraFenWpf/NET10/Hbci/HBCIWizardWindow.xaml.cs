@@ -244,7 +244,7 @@ namespace valbeZa.Hbci
                     LogMessage(ex.ToString());
                     Global.TrackException(ex);
                 }
-                catch (Exception ex) when (FinTsConnection.Classify(ex) != ConnectionFailure.None) {
+                catch (Exception ex) when (FinTsConnection.Classify(ex) != BankConnectionFailure.None) {
                     ShowConnectionFailure(ex);
                 }
                 catch (Exception ex) {
@@ -322,7 +322,7 @@ namespace valbeZa.Hbci
                         MessageBox.Show(loader.Hint, Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
-                catch (Exception ex) when (FinTsConnection.Classify(ex) != ConnectionFailure.None) {
+                catch (Exception ex) when (FinTsConnection.Classify(ex) != BankConnectionFailure.None) {
                     ShowConnectionFailure(ex);
                 }
                 catch (Exception ex) {
@@ -357,7 +357,7 @@ namespace valbeZa.Hbci
                         MessageBox.Show(loader.Hint, Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
-                catch (Exception ex) when (FinTsConnection.Classify(ex) != ConnectionFailure.None) {
+                catch (Exception ex) when (FinTsConnection.Classify(ex) != BankConnectionFailure.None) {
                     ShowConnectionFailure(ex);
                 }
                 catch (Exception ex) {
@@ -391,7 +391,7 @@ namespace valbeZa.Hbci
             get
             {
                 var method = SelectedMethod;
-                if (method?.MediumRequirement != TanMediumRequirement.None && !string.IsNullOrWhiteSpace(cbMedium.Text))
+                if (method?.MediumRequirement != TanMediumRequirement.NotAllowed && !string.IsNullOrWhiteSpace(cbMedium.Text))
                 {
                     return cbMedium.Text.Trim();
                 }
@@ -414,7 +414,7 @@ namespace valbeZa.Hbci
             // Without a list from the bank the stored method is kept
             if (selected == null && methods.Count == 0 && !string.IsNullOrWhiteSpace(number)) {
                 selected = CreateLoader(null).StoredTanMethod(number)
-                        ?? new FinTsTanMethod(number.Trim(), "");
+                        ?? new FinTsTanMethod(number.Trim(), "", TanMediumRequirement.Unknown);
                 cbMethod.Items.Add(selected);
             }
             if (selected == null && methods.Count == 1) {
@@ -454,7 +454,7 @@ namespace valbeZa.Hbci
         private void cbMethod_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var method = SelectedMethod;
-            var chip = method == null || method.MediumRequirement != TanMediumRequirement.None;
+            var chip = method == null || method.MediumRequirement != TanMediumRequirement.NotAllowed;
             cbMedium.IsEnabled = chip;
             btnMediumRefresh.IsEnabled = chip;
         }

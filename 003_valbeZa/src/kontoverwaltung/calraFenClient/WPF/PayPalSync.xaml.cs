@@ -4,7 +4,7 @@ using System.Windows;
 using Microsoft.Web.WebView2.Core;
 using calraFen;
 using calraFen.Analytics;
-using calraFen.Logic.Import;
+using calraFen.Import;
 using valbeZa.ViewModels;
 
 namespace valbeZa

@@ -24,7 +24,7 @@ namespace calraFen
             this.panel3 = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();
             this.label9 = new System.Windows.Forms.Label();
-            this.tbTags = new PopupTest.korCompleteTextBox();
+            this.tbTags = new PopupTest.bralevoCompleteTextBox();
             this.btnSplit = new System.Windows.Forms.LinkLabel();
             this.label8 = new System.Windows.Forms.Label();
             this.tbDatum = new System.Windows.Forms.DateTimePicker();
@@ -37,7 +37,7 @@ namespace calraFen
             this.label21 = new System.Windows.Forms.Label();
             this.tbBetrag = new System.Windows.Forms.TextBox();
             this.lblValue = new System.Windows.Forms.Label();
-            this.korComboBox1 = new korComboBox();
+            this.korComboBox1 = new bralevoComboBox();
             this.cbAccounts = new System.Windows.Forms.ComboBox();
             this.panel5 = new System.Windows.Forms.Panel();
             this.tbPreis = new System.Windows.Forms.TextBox();

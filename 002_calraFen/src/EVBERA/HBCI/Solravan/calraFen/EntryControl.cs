@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using static calraFen.Data;
 using System.Drawing;
 using korLib;
-using korHelper;
+using bralevoHelper;
 using System.Collections.Specialized;
 using calraFen.Rules;
 using System.Collections.Generic;
@@ -40,7 +40,7 @@ namespace calraFen
         protected TextBox tbZweck;
         protected TextBox tbBetrag;
         protected ErrorProvider errorProvider1;
-        protected korComboBox korComboBox1;
+        protected bralevoComboBox korComboBox1;
         private Label lblCategory;
         private Label label21;
         private Label lblValue;
@@ -54,7 +54,7 @@ namespace calraFen
         private Panel pMain;
         private Label label1;
         private LinkLabel btnSplit;
-        private korCompleteTextBox tbTags;
+        private bralevoCompleteTextBox tbTags;
         private Label label9;
         private Panel panel3;
         private Panel panel2;
@@ -103,15 +103,17 @@ namespace calraFen
             Pen bsk1 = new Pen(new SolidBrush(Color.FromArgb(101, 147, 207)));
             Rectangle r1 = new Rectangle(0, btnEntry.Height - 1, ClientRectangle.Width - 1, ClientRectangle.Height - btnEntry.Height);
 
-            e.Graphics.FillRectangle(new SolidBrush(korLib.korLib.colorTable.ToolStripGradientBegin), r1);
+            e.Graphics.FillRectangle(new SolidBrush(bralevoLib.bralevoLib.colorTable.ToolStripGradientBegin), r1);
             e.Graphics.DrawRectangle(bsk1, r1);
 
         }
 
         private void Global_RefreshAutocomplete(object sender, AutoCompleteEventArgs e)
         {
-            this.tbEmpfaenger.AutoCompleteCustomSource = Global.recipient;
-            this.tbZweck.AutoCompleteCustomSource = Global.purpose;
+            this.tbEmpfaenger.AutoCompleteCustomSource.Clear();
+            this.tbEmpfaenger.AutoCompleteCustomSource.AddRange(Global.recipient.Cast<string>().ToArray());
+            this.tbZweck.AutoCompleteCustomSource.Clear();
+            this.tbZweck.AutoCompleteCustomSource.AddRange(Global.purpose.Cast<string>().ToArray());
             tbTags.AutoCompleteCustomSource = Global.tags;
         }
 
@@ -193,13 +195,13 @@ namespace calraFen
             {
                 if (cbAccounts.SelectedItem != null)
                 {
-                    return ((korItem<Guid>)cbAccounts.SelectedItem).ID;
+                    return ((bralevoItem<Guid>)cbAccounts.SelectedItem).ID;
                 }
                 return Guid.Empty;
             }
             set
             {
-                foreach (korItem<Guid> item in cbAccounts.Items)
+                foreach (bralevoItem<Guid> item in cbAccounts.Items)
                 {
                     if (item.ID == value)
                     {
@@ -223,7 +225,7 @@ namespace calraFen
             {
                 if (korComboBox1.SelectedItem != null)
                 {
-                    return ((korComboBoxItem)korComboBox1.SelectedItem).Name;
+                    return ((bralevoComboBoxItem)korComboBox1.SelectedItem).Name;
                 }
                 return korComboBox1.Text;
             }
@@ -235,7 +237,7 @@ namespace calraFen
             {
                 if (korComboBox1.SelectedItem != null)
                 {
-                    return ((korComboBoxItem)korComboBox1.SelectedItem).ID;
+                    return ((bralevoComboBoxItem)korComboBox1.SelectedItem).ID;
                 }
                 return Guid.Empty;
             }
@@ -276,7 +278,7 @@ namespace calraFen
             korComboBox1.Text = "";
             korComboBox1.SelectedIndex = -1;
             korComboBox1.BeginUpdate();
-            korComboBox.FillComboBox(this.korComboBox1.Items);
+            bralevoComboBox.FillComboBox(this.korComboBox1.Items);
             korComboBox1.EndUpdate();
         }
 
@@ -286,8 +288,8 @@ namespace calraFen
             {
                 if (Global.Settings.ChangeByCategory)
                 {
-                    rbEin.Checked = ((korComboBoxItem)korComboBox1.SelectedItem).Type == korComboBoxItem.ItemType.Income;
-                    rbAus.Checked = ((korComboBoxItem)korComboBox1.SelectedItem).Type != korComboBoxItem.ItemType.Income;
+                    rbEin.Checked = ((bralevoComboBoxItem)korComboBox1.SelectedItem).Type == bralevoComboBoxItem.ItemType.Income;
+                    rbAus.Checked = ((bralevoComboBoxItem)korComboBox1.SelectedItem).Type != bralevoComboBoxItem.ItemType.Income;
                 }
             }
         }
@@ -295,10 +297,10 @@ namespace calraFen
         internal void ShowAccounts()
         {
             cbAccounts.Items.Clear();
-            cbAccounts.Items.Add(new korItem<Guid>("", Guid.Empty));
+            cbAccounts.Items.Add(new bralevoItem<Guid>("", Guid.Empty));
             foreach (AccountsRow account in Global.dataStorage.Accounts)
             {
-                cbAccounts.Items.Add(new korItem<Guid>(account.Accountname, account.ID));
+                cbAccounts.Items.Add(new bralevoItem<Guid>(account.Accountname, account.ID));
             }
         }
 
@@ -390,7 +392,7 @@ namespace calraFen
             cbObjekte.Items.Add("");
             foreach (ObjectsRow row in Global.dataStorage.Objects.Select("", Global.dataStorage.Objects.NameColumn.ColumnName))
             {
-                cbObjekte.Items.Add(new korItem<Guid>(row.Name, row.ID));
+                cbObjekte.Items.Add(new bralevoItem<Guid>(row.Name, row.ID));
             }
         }
 
@@ -490,7 +492,7 @@ namespace calraFen
             item.Date = Date;
             item.Recipient = Global.ReplacePlaceholders(Recipient, item.Date);
             item.Record = Global.ReplacePlaceholders(Record, item.Date);
-            item.Color = ((korColor)cbColors.SelectedItem).Color.ToArgb();
+            velneVik.SetName(item, ((bralevoColor)cbColors.SelectedItem).Name);
             item.SetCategoryIDNull();
             item.Purpose = Global.ReplacePlaceholders(Purpose, item.Date);
             item.Favorit = cbFavorit.Checked;
@@ -680,7 +682,7 @@ namespace calraFen
                 vorgang.ObjectCost = 0;
                 return;
             }
-            vorgang.ObjectID = ((korItem<Guid>) this.cbObjekte.SelectedItem).ID;
+            vorgang.ObjectID = ((bralevoItem<Guid>) this.cbObjekte.SelectedItem).ID;
             try
             {
                 vorgang.ObjectValue = Global.Evaluate(this.tbStand.Text);
@@ -728,7 +730,7 @@ namespace calraFen
             }
             e.DrawBackground();
             e.DrawFocusRectangle();
-            Color backColor = ((korColor)cbColors.Items[e.Index]).Color;
+            Color backColor = Color.FromArgb(((bralevoColor)cbColors.Items[e.Index]).DisplayArgb);
             Color textColor = SystemColors.WindowText;
             if ((e.State & DrawItemState.Disabled) == DrawItemState.Disabled)
             {
@@ -737,7 +739,7 @@ namespace calraFen
             }
             int size = e.Bounds.Height - Global.ScaleY(2) * 2;
             e.Graphics.FillRectangle(new SolidBrush(backColor), new Rectangle(e.Bounds.X + Global.ScaleX(2), e.Bounds.Y + Global.ScaleY(2), size, size));
-            e.Graphics.DrawString(((korColor)cbColors.Items[e.Index]).ToString(),
+            e.Graphics.DrawString(((bralevoColor)cbColors.Items[e.Index]).ToString(),
                 cbColors.Font,
                 new SolidBrush((e.State & DrawItemState.Selected) == DrawItemState.Selected
                   ? SystemColors.HighlightText : textColor), e.Bounds.X + size + Global.ScaleX(2), e.Bounds.Y);
@@ -834,9 +836,9 @@ namespace calraFen
                 Value = betrag;
             }
             cbColors.SelectedIndex = 0;
-            foreach (korColor color in cbColors.Items)
+            foreach (bralevoColor color in cbColors.Items)
             {
-                if (color.Color == Color.FromArgb(item.Color))
+                if (color.Name == velneVik.NameOf(item))
                 {
                     cbColors.SelectedItem = color;
                 }
@@ -871,7 +873,7 @@ namespace calraFen
             {
                 for (int index = 1; index < cbObjekte.Items.Count; ++index)
                 {
-                    if (((korItem<Guid>)cbObjekte.Items[index]).ID == o)
+                    if (((bralevoItem<Guid>)cbObjekte.Items[index]).ID == o)
                     {
                         cbObjekte.SelectedItem = cbObjekte.Items[index];
                     }
@@ -907,7 +909,7 @@ namespace calraFen
         {
             if (cbObjekte.SelectedIndex > 0)
             {
-                korItem<Guid> selectedItem = (korItem<Guid>)cbObjekte.SelectedItem;
+                bralevoItem<Guid> selectedItem = (bralevoItem<Guid>)cbObjekte.SelectedItem;
                 ObjectsRow row = Global.dataStorage.Objects.FindByID(selectedItem.ID);
                 lblStand.Text = string.Format(Resources.UnitStatus, row.Unit);
                 lblMenge.Text = string.Format(Resources.QuantityUnit, row.UsageUnit);

@@ -18,7 +18,7 @@ namespace valbeZa.Alnerel
         {
             InitializeComponent();
 
-            lblHint.Text = search.FoundBy == AlnerelSearchTerm.Name ? valbeZa.Properties.Resources.AlnerelConnectionPickerByNameHint : valbeZa.Properties.Resources.AlnerelConnectionPickerHint;
+            lblHint.Text = search.FoundBy == AlnerelSearchTerm.BankName ? valbeZa.Properties.Resources.AlnerelConnectionPickerByNameHint : valbeZa.Properties.Resources.AlnerelConnectionPickerHint;
 
             var items = search.Matches.Select(c => new ConnectionItem(c)).ToList();
             lbConnections.ItemsSource = items;

@@ -43,7 +43,7 @@ namespace valbeZa.Alnerel
 
             switch (dialog.InputKind)
             {
-                case AlnerelDialogInputKind.Options:
+                case AlnerelDialogInputKind.Selection:
                     lbOptions.ItemsSource = dialog.Options;
                     if (dialog.Options.Count > 0) lbOptions.SelectedIndex = 0;
                     lbOptions.Visibility = Visibility.Visible;
@@ -126,7 +126,7 @@ namespace valbeZa.Alnerel
         {
             switch (_dialog.InputKind)
             {
-                case AlnerelDialogInputKind.Options:
+                case AlnerelDialogInputKind.Selection:
                     if (lbOptions.SelectedItem is AlnerelDialogOption option)
                     {
                         Answer = option.Key;
