@@ -20,6 +20,7 @@ using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509;
+using Alnerel.Routex.Client.Crypto;
 using SHA256 = System.Security.Cryptography.SHA256;
 
 namespace RoutexServer;
@@ -36,51 +37,17 @@ internal static class Box
 
     internal static X25519PrivateKeyParameters NewKey() => new(Random);
 
-    internal static byte[] Seal(byte[] recipientPublicKey, byte[] plain)
-    {
-        var ephemeralSecretKey = new X25519PrivateKeyParameters(Random);
-        var ephemeralPublicKey = ephemeralSecretKey.GeneratePublicKey().GetEncoded();
-        var cipher = CreateCipher(true, ephemeralSecretKey, recipientPublicKey, ephemeralPublicKey, recipientPublicKey);
-        var sealedMessage = new byte[PublicKeyLength + cipher.GetOutputSize(plain.Length)];
-        ephemeralPublicKey.CopyTo(sealedMessage, 0);
-        var length = cipher.ProcessBytes(plain, 0, plain.Length, sealedMessage, PublicKeyLength);
-        cipher.DoFinal(sealedMessage, PublicKeyLength + length);
-        return sealedMessage;
-    }
+    internal static byte[] Seal(byte[] recipientPublicKey, byte[] plain) => KeySettlement.Seal(recipientPublicKey, plain);
 
     internal static byte[] Unseal(X25519PrivateKeyParameters secretKey, byte[] sealedMessage)
     {
         var ephemeralPublicKey = sealedMessage.AsSpan(0, PublicKeyLength).ToArray();
-        var cipher = CreateCipher(false, secretKey, ephemeralPublicKey, ephemeralPublicKey,
+        var cipher = KeySettlement.CreateCipher(false, secretKey, ephemeralPublicKey, ephemeralPublicKey,
             secretKey.GeneratePublicKey().GetEncoded());
         var plain = new byte[cipher.GetOutputSize(sealedMessage.Length - PublicKeyLength)];
         var length = cipher.ProcessBytes(sealedMessage, PublicKeyLength, sealedMessage.Length - PublicKeyLength, plain, 0);
         length += cipher.DoFinal(plain, length);
         return plain.AsSpan(0, length).ToArray();
-    }
-
-    private static ChaCha20Poly1305 CreateCipher(bool forEncryption, X25519PrivateKeyParameters secretKey,
-        byte[] peerPublicKey, byte[] ephemeralPublicKey, byte[] recipientPublicKey)
-    {
-        var sharedSecret = new byte[X25519PrivateKeyParameters.SecretSize];
-        var agreement = new X25519Agreement();
-        agreement.Init(secretKey);
-        agreement.CalculateAgreement(new X25519PublicKeyParameters(peerPublicKey), sharedSecret, 0);
-
-        var info = ephemeralPublicKey.Concat(recipientPublicKey).ToArray();
-        var hkdf = new HkdfBytesGenerator(new Blake2bDigest(512));
-        hkdf.Init(new HkdfParameters(sharedSecret, Array.Empty<byte>(), info));
-        var key = new byte[32];
-        hkdf.GenerateBytes(key, 0, key.Length);
-
-        var nonceDigest = new Blake2bDigest(96);
-        nonceDigest.BlockUpdate(info, 0, info.Length);
-        var nonce = new byte[nonceDigest.GetDigestSize()];
-        nonceDigest.DoFinal(nonce, 0);
-
-        var cipher = new ChaCha20Poly1305();
-        cipher.Init(forEncryption, new AeadParameters(new KeyParameter(key), 128, nonce));
-        return cipher;
     }
 }
 

@@ -70,90 +70,90 @@ namespace valbeZa
 
                 if (name == entries.DateColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().Date;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().Date.ToShortDateString();
-                    column.GroupItemAccessor = item => item.AsEntry().Date.ToString("MMMM yyyy");
+                    column.ColumnItemAccessor = item => Entry(item).Date;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).Date.ToShortDateString();
+                    column.GroupItemAccessor = item => Entry(item).Date.ToString("MMMM yyyy");
                 }
                 else if (name == entries.RecipientColumn.ColumnName)
-                    column.ColumnItemAccessor = item => item.AsEntry().Recipient;
+                    column.ColumnItemAccessor = item => Entry(item).Recipient;
                 else if (name == entries.RecordColumn.ColumnName)
-                    column.ColumnItemAccessor = item => item.AsEntry().Record;
+                    column.ColumnItemAccessor = item => Entry(item).Record;
                 else if (name == entries.PurposeColumn.ColumnName)
-                    column.ColumnItemAccessor = item => item.AsEntry().Purpose;
+                    column.ColumnItemAccessor = item => Entry(item).Purpose;
                 else if (name == entries.CategoryNameColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().CategoryFullName;
+                    column.ColumnItemAccessor = item => Entry(item).CategoryFullName;
                     column.BackgroundColorMode = Column.CellBackgroundColorMode.FromItem;
                     column.ColumnItemBackgroundColorAccessor = item =>
-                        markedIds.Contains(item.AsEntry().ID) ? MarkColor() : Colors.Transparent;
+                        markedIds.Contains(Entry(item).ID) ? MarkColor() : Colors.Transparent;
                 }
                 else if (name == entries.BookedAtColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsBookedAtNull() ? DateTime.MinValue : item.AsEntry().BookedAt;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsBookedAtNull() ? "" : item.AsEntry().BookedAt.ToShortDateString();
+                    column.ColumnItemAccessor = item => Entry(item).IsBookedAtNull() ? DateTime.MinValue : Entry(item).BookedAt;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsBookedAtNull() ? "" : Entry(item).BookedAt.ToShortDateString();
                 }
                 else if (name == entries.CreatedAtColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsCreatedAtNull() ? DateTime.MinValue : item.AsEntry().CreatedAt;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsCreatedAtNull() ? "" : item.AsEntry().CreatedAt.ToString("dd.MM.yyyy HH:mm");
-                    column.GroupItemAccessor = item => item.AsEntry().IsCreatedAtNull() ? "" : item.AsEntry().CreatedAt.ToShortDateString();
+                    column.ColumnItemAccessor = item => Entry(item).IsCreatedAtNull() ? DateTime.MinValue : Entry(item).CreatedAt;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsCreatedAtNull() ? "" : Entry(item).CreatedAt.ToString("dd.MM.yyyy HH:mm");
+                    column.GroupItemAccessor = item => Entry(item).IsCreatedAtNull() ? "" : Entry(item).CreatedAt.ToShortDateString();
                 }
                 else if (name == entries.ObjectNameColumn.ColumnName)
-                    column.ColumnItemAccessor = item => item.AsEntry().ObjectName;
+                    column.ColumnItemAccessor = item => Entry(item).ObjectName;
                 else if (name == entries.ObjectValueColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().ObjectValue;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().ObjectValue <= 0 ? "" : item.AsEntry().ObjectValue.ToString("N2");
+                    column.ColumnItemAccessor = item => Entry(item).ObjectValue;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).ObjectValue <= 0 ? "" : Entry(item).ObjectValue.ToString("N2");
                 }
                 else if (name == entries.ObjectAmountColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().ObjectAmount;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().ObjectAmount <= 0 ? "" : item.AsEntry().ObjectAmount.ToString("N2");
+                    column.ColumnItemAccessor = item => Entry(item).ObjectAmount;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).ObjectAmount <= 0 ? "" : Entry(item).ObjectAmount.ToString("N2");
                 }
                 else if (name == entries.ObjectCostColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().ObjectCost;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().ObjectCost <= 0 ? "" : item.AsEntry().ObjectCost.ToString("N2");
+                    column.ColumnItemAccessor = item => Entry(item).ObjectCost;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).ObjectCost <= 0 ? "" : Entry(item).ObjectCost.ToString("N2");
                 }
                 else if (name == entries.DebitColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsDebitNull() ? 0 : item.AsEntry().Debit;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsDebitNull() ? "" : item.AsEntry().Debit.ToString("N2");
+                    column.ColumnItemAccessor = item => Entry(item).IsDebitNull() ? 0 : Entry(item).Debit;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsDebitNull() ? "" : Entry(item).Debit.ToString("N2");
                     column.ColumnItemFontColorAccessor = _ => ThemeColors.CategoryExpense;
                 }
                 else if (name == entries.CreditColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsCreditNull() ? 0 : item.AsEntry().Credit;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsCreditNull() ? "" : item.AsEntry().Credit.ToString("N2");
+                    column.ColumnItemAccessor = item => Entry(item).IsCreditNull() ? 0 : Entry(item).Credit;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsCreditNull() ? "" : Entry(item).Credit.ToString("N2");
                 }
                 else if (name == entries.ValueColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsValueNull() ? 0 : item.AsEntry().Value;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsValueNull() ? "0" : item.AsEntry().Value.ToString("N2");
-                    column.ColumnItemFontColorAccessor = item => AmountColor(item.AsEntry().IsValueNull() ? 0 : item.AsEntry().Value);
+                    column.ColumnItemAccessor = item => Entry(item).IsValueNull() ? 0 : Entry(item).Value;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsValueNull() ? "0" : Entry(item).Value.ToString("N2");
+                    column.ColumnItemFontColorAccessor = item => AmountColor(Entry(item).IsValueNull() ? 0 : Entry(item).Value);
                 }
                 else if (name == entries.SumColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsSumNull() ? 0 : item.AsEntry().Sum;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsSumNull() ? "0" : item.AsEntry().Sum.ToString("N2");
-                    column.ColumnItemFontColorAccessor = item => AmountColor(item.AsEntry().IsSumNull() ? 0 : item.AsEntry().Sum);
+                    column.ColumnItemAccessor = item => Entry(item).IsSumNull() ? 0 : Entry(item).Sum;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsSumNull() ? "0" : Entry(item).Sum.ToString("N2");
+                    column.ColumnItemFontColorAccessor = item => AmountColor(Entry(item).IsSumNull() ? 0 : Entry(item).Sum);
                 }
                 else if (name == entries.ColorColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => Global.entryColors.IndexOf(Global.entryColors.FindByName(velneVik.NameOf(item.AsEntry())));
-                    column.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(velneVik.NameOf(item.AsEntry())).ToString();
+                    column.ColumnItemAccessor = item => Global.entryColors.IndexOf(Global.entryColors.FindByName(velneVik.NameOf(Entry(item))));
+                    column.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(velneVik.NameOf(Entry(item))).ToString();
                     column.BackgroundColorMode = Column.CellBackgroundColorMode.OwnObjectColor;
-                    column.ColumnItemBackgroundColorAccessor = item => EntryColorHelper.GetEntryBackgroundColor(item.AsEntry());
+                    column.ColumnItemBackgroundColorAccessor = item => EntryColorHelper.GetEntryBackgroundColor(Entry(item));
                 }
                 else if (name == "Tags")
-                    column.ColumnItemAccessor = item => item.AsEntry().Tags();
+                    column.ColumnItemAccessor = item => Entry(item).Tags();
                 else if (name == entries.NotesColumn.ColumnName)
-                    column.ColumnItemAccessor = item => item.AsEntry().IsNotesNull() ? "" : item.AsEntry().Notes.Replace(Environment.NewLine, " ");
+                    column.ColumnItemAccessor = item => Entry(item).IsNotesNull() ? "" : Entry(item).Notes.Replace(Environment.NewLine, " ");
                 else if (name == entries.VerifiedDateColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => item.AsEntry().IsVerifiedDateNull() ? DateTime.MinValue : item.AsEntry().VerifiedDate;
-                    column.ColumnItemFormattedAccessor = item => item.AsEntry().IsVerifiedDateNull() ? "" : item.AsEntry().VerifiedDate.ToString("dd.MM.yyyy HH:mm");
-                    column.GroupItemAccessor = item => item.AsEntry().IsVerifiedDateNull() ? "" : item.AsEntry().VerifiedDate.ToShortDateString();
+                    column.ColumnItemAccessor = item => Entry(item).IsVerifiedDateNull() ? DateTime.MinValue : Entry(item).VerifiedDate;
+                    column.ColumnItemFormattedAccessor = item => Entry(item).IsVerifiedDateNull() ? "" : Entry(item).VerifiedDate.ToString("dd.MM.yyyy HH:mm");
+                    column.GroupItemAccessor = item => Entry(item).IsVerifiedDateNull() ? "" : Entry(item).VerifiedDate.ToShortDateString();
                 }
                 else
                     continue;
@@ -166,7 +166,7 @@ namespace valbeZa
                 list.Columns[0].SortOrder = SortOrder.Ascending;
                 list.Columns[0].GroupSortOrder = SortOrder.Ascending;
             }
-            list.GroupSubtotalAmountAccessor = item => item.AsEntry().IsValueNull() ? 0 : item.AsEntry().Value;
+            list.GroupSubtotalAmountAccessor = item => Entry(item).IsValueNull() ? 0 : Entry(item).Value;
             ApplyListSettings(list);
             list.Columns.ColumnDataChanged += Columns_ColumnDataChanged;
         }
@@ -306,6 +306,9 @@ namespace valbeZa
                     other.IsGrouped = false;
             }
         }
+
+        /// <summary>The entry of an item the list shows; every item there is one.</summary>
+        static EntriesRow Entry(object item) => item.AsEntry()!;
 
         static Color AmountColor(decimal amount) => amount < 0 ? ThemeColors.CategoryExpense : ThemeColors.WindowText;
 

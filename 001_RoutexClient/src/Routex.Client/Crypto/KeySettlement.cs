@@ -216,7 +216,7 @@ internal sealed class KeySettlement : IDisposable
     /// ChaCha20-Poly1305 keyed by HKDF-BLAKE2b over the X25519 shared secret; the ephemeral and the recipient's
     /// public keys are the HKDF info, and their BLAKE2b-96 hash is the nonce.
     /// </summary>
-    private static ChaCha20Poly1305 CreateCipher(bool forEncryption, X25519PrivateKeyParameters secretKey,
+    internal static ChaCha20Poly1305 CreateCipher(bool forEncryption, X25519PrivateKeyParameters secretKey,
         byte[] peerPublicKey, byte[] ephemeralPublicKey, byte[] recipientPublicKey)
     {
         var sharedSecret = new byte[X25519PrivateKeyParameters.SecretSize];
