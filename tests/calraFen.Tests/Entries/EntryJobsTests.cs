@@ -153,4 +153,23 @@ public sealed class EntryJobsTests : IDisposable
             CultureInfo.CurrentCulture = before;
         }
     }
+
+    [Fact]
+    public void EntryListShowsTheLastTwoYearsUntilAYearIsChosen()
+    {
+        Entry(DateTime.Today.AddYears(-3), -5m, "Bäckerei Alt");
+        Entry(DateTime.Today, -4m, "Bäckerei Neu");
+        Entry(DateTime.Today, -50m, "Tankstelle");
+        System.Data.DataView view = new(Global.dataStorage.Entries);
+        string[] Shown(bralevoFilter filter)
+        {
+            view.RowFilter = EntryFilter.ToRowFilter(_giro.ID, filter);
+            return view.Cast<System.Data.DataRowView>().Select(row => ((EntriesRow)row.Row).Recipient).Order().ToArray();
+        }
+
+        Assert.Equal(["Bäckerei Neu", "Tankstelle"], Shown(new bralevoFilter()));
+        Assert.Equal(["Bäckerei Alt"], Shown(new bralevoFilter(DateTime.Today.Year - 3)));
+        // A search alone keeps the two-year limit.
+        Assert.Equal(["Bäckerei Neu"], Shown(new bralevoFilter { SearchString = "bäckerei" }));
+    }
 }

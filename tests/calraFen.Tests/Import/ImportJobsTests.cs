@@ -143,4 +143,23 @@ public sealed class ImportJobsTests : IDisposable
             (debit.AmazonOrderNumber, debit.Notes, debit.CategoryID, CategoryOrigin.Of(debit)));
         Assert.True(other.IsCategoryIDNull());
     }
+
+    [Fact]
+    public void DetailPagesReplaceTheShipmentsOfAnOrderOnlyWhenEveryItemHasItsPrice()
+    {
+        Assert.Contains("version: " + AmazonOrderReader.FormatVersion, AmazonOrderScript.Text);
+        Assert.Contains("([\"B0ABC\"])", AmazonOrderScript.CategoryScript(["B0ABC"]));
+        Assert.Contains("([\"302-1\",\"302-2\"])", AmazonOrderScript.DetailsScript(["302-1", "302-2"]));
+
+        // Runtime.evaluate wraps the value of the script.
+        var details = AmazonOrderScript.ReadDetails("""
+            { "result": { "type": "object", "value": {
+                "302-1": [ [ { "title": "Roman", "asin": "b0abc", "price": "15,99 €", "quantity": 2 } ],
+                           [ { "title": "Tasse", "price": "9,99 €" } ] ],
+                "302-2": [ [ { "title": "Kabel", "price": "5,00 €" }, { "title": "Stecker" } ] ] } } }
+            """);
+
+        AmazonItem roman = Assert.Single(details).Value[0].Items[0];
+        Assert.Equal(("B0ABC", 15.99m, 2, 2), (roman.Asin, roman.Price, roman.Quantity, details["302-1"].Count));
+    }
 }

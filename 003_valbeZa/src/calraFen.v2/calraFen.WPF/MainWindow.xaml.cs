@@ -405,6 +405,11 @@ public partial class MainWindow : Window
         e.Handled = true;
     }
 
+    private void btnHBCIDownload_Click(object sender, RoutedEventArgs e)
+    {
+        viewModel.DownloadCommand.Execute(null);
+    }
+
     private void btnImport_Click(object sender, RoutedEventArgs e)
     {
         StartImport();

@@ -203,17 +203,17 @@ namespace valbeZa.ViewModels {
                     }
 
                     return
-                        (row.Recipient?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.CategoryFullName?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.ObjectName?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.Purpose?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.Notes?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.Record?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.SpecialComment?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.SecurityName?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.SecurityISIN?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.SecurityWKN?.ToLowerInvariant().Contains(searchString) == true) ||
-                        (row.AmazonOrderNumber?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["Recipient"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["CategoryFullName"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["ObjectName"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["Purpose"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["Notes"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["Record"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["SpecialComment"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["SecurityName"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["SecurityISIN"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["SecurityWKN"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
+                        ((row["AmazonOrderNumber"] as string)?.ToLowerInvariant().Contains(searchString) == true) ||
                         (row.IsPayeePayerAcctNoNull() == false && row.PayeePayerAcctNo.ToLowerInvariant().Contains(searchString)) ||
                         (row.IsEndToEndIdNull() == false && row.EndToEndId.ToLowerInvariant().Contains(searchString));
                 });

@@ -48,6 +48,11 @@ namespace valbeZa.Dialogs
 			LoadAccounts();
 			lbAccounts.ItemsSource = _accountItems;
 			InitPeriod();
+
+			var defaults = new AdvisorReportOptions();
+			tbLargeThreshold.Text = defaults.LargeTransactionThreshold.ToString();
+			tbSonstigesPercent.Text = defaults.SonstigesPercent.ToString();
+			tbSonstigesEuro.Text = defaults.SonstigesMinEuro.ToString();
 		}
 
 		private void LoadAccounts()
