@@ -14,6 +14,11 @@ namespace calraFen.Statistics
         public decimal TotalIncome { get; set; }
         public decimal SavingsRate { get; set; }
 
+        // Balances of the chosen accounts: at the end of the period, its negative ones as the amount owed, and today.
+        public decimal NetWorth { get; set; }
+        public decimal Obligations { get; set; }
+        public decimal NetWorthToday { get; set; }
+
         public decimal SavingsTarget { get; set; }
         public decimal AverageDailyExpenses { get; set; }
         public decimal PotentialSavings { get; set; }

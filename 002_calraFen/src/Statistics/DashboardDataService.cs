@@ -118,6 +118,15 @@ namespace calraFen.Statistics
             if (totalIncome > 0)
                 data.SavingsRate = Math.Max(0, Math.Min(1, (totalIncome - totalExpenses) / totalIncome));
 
+            // --- Balances: initial value plus every entry up to the end of the period ---
+            var balances = filteredAccounts
+                .Select(a => (a.IsInitialValueNull() ? 0 : a.InitialValue)
+                    + a.GetEntriesRowsByAccount().Where(r => !r.IsValueNull() && r.Date < toExclusive).Sum(r => r.Value))
+                .ToList();
+            data.NetWorth = balances.Sum();
+            data.Obligations = -balances.Where(b => b < 0).Sum();
+            data.NetWorthToday = filteredAccounts.Sum(a => Global.GetBalance(a.ID));
+
             // --- Pass 2: single fetch for sparklines ---
             var bucketExpenses = new Dictionary<(int, int), decimal>();
             var bucketIncome = new Dictionary<(int, int), decimal>();

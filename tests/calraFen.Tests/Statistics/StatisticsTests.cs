@@ -101,6 +101,18 @@ public sealed class StatisticsTests : IDisposable
     }
 
     [Fact]
+    public async Task DashboardNetWorthIsTheBalanceAtThePeriodEndAndObligationsItsDebts()
+    {
+        Entry(Account("Kreditkarte", 0m), new DateTime(2025, 2, 10), -300m, _groceries, "Markt");
+
+        DashboardData data = await new DashboardDataService().GetDataAsync(new DateTime(2025, 2, 1), new DateTime(2025, 2, 28), Intervall.Monthly, null!, []);
+
+        Assert.Equal(3400m, data.NetWorth);
+        Assert.Equal(300m, data.Obligations);
+        Assert.Equal(4600m, data.NetWorthToday);
+    }
+
+    [Fact]
     public async Task IncomeAndExpensesArePerMonth()
     {
         bralevoStatistics chart = await IncomeAndExpenses();

@@ -21,6 +21,7 @@ public class DashboardViewModel : ViewModel
     private bool _isActive;
     private bool _isLoading;
     private DashboardData _data = new();
+    private DashboardData _previous = new();
 
     private Guid? _drillDownCategoryId;
     private DateTime? _drillDownDate;
@@ -63,6 +64,25 @@ public class DashboardViewModel : ViewModel
     }
 
     public string CurrencySymbol => Data?.CurrencySymbol ?? "";
+
+    // Figure cards; each *Change is the change against the previous period of the same length, in percent.
+    public decimal NetWorth => Data.NetWorth;
+    public decimal NetWorthToday => Data.NetWorthToday;
+    public decimal NetWorthChange => Change(Data.NetWorth, _previous.NetWorth);
+    public decimal MonthBalance => Data.TotalIncome - Data.TotalExpenses;
+    public decimal MonthBalanceChange => Change(MonthBalance, _previous.TotalIncome - _previous.TotalExpenses);
+    public decimal MonthChange => MonthBalanceChange;
+    public decimal Obligations => Data.Obligations;
+    public decimal ObligationsChange => Change(Data.Obligations, _previous.Obligations);
+    public decimal SavingsQuota => Data.SavingsRate;
+    public decimal SavingsQuotaChange => (Data.SavingsRate - _previous.SavingsRate) * 100;
+    public decimal Income => Data.TotalIncome;
+    public decimal IncomeChange => Change(Data.TotalIncome, _previous.TotalIncome);
+    public decimal Expenses => Data.TotalExpenses;
+    public decimal ExpensesChange => Change(Data.TotalExpenses, _previous.TotalExpenses);
+
+    private static decimal Change(decimal current, decimal previous)
+        => previous == 0 ? 0 : (current - previous) / Math.Abs(previous) * 100;
 
     public string PeriodExpensesLabel => _filters.GetGroupType() switch
     {
@@ -168,9 +188,18 @@ public class DashboardViewModel : ViewModel
                 _filters.GetSelectedAccountIds(),
                 _filters.GetIgnoredTags(),
                 savingsTarget);
+            var from = _filters.GetFrom();
+            var previous = await _dataService.GetDataAsync(
+                from.AddMonths(-(int)_filters.GetGroupType()),
+                from.AddDays(-1),
+                _filters.GetGroupType(),
+                _filters.GetSelectedAccountIds(),
+                _filters.GetIgnoredTags(),
+                savingsTarget);
 
             if (!IsActive) return;
 
+            _previous = previous;
             Data = data;
 
             _drillDownCategoryId = null;
@@ -264,6 +293,20 @@ public class DashboardViewModel : ViewModel
             OnPropertyChanged("IncomeBarFill");
             OnPropertyChanged("CategoryVMs");
             OnPropertyChanged("CurrencySymbol");
+            OnPropertyChanged("NetWorth");
+            OnPropertyChanged("NetWorthToday");
+            OnPropertyChanged("NetWorthChange");
+            OnPropertyChanged("MonthBalance");
+            OnPropertyChanged("MonthBalanceChange");
+            OnPropertyChanged("MonthChange");
+            OnPropertyChanged("Obligations");
+            OnPropertyChanged("ObligationsChange");
+            OnPropertyChanged("SavingsQuota");
+            OnPropertyChanged("SavingsQuotaChange");
+            OnPropertyChanged("Income");
+            OnPropertyChanged("IncomeChange");
+            OnPropertyChanged("Expenses");
+            OnPropertyChanged("ExpensesChange");
         }
         catch (Exception)
         {
