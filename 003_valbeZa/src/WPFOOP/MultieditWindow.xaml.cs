@@ -194,7 +194,7 @@ namespace valbeZa
                 if (tbTags.IsEnabled)
                 {
                     foreach (var existing in entry.GetTagsRows())
-                        Global.dataStorage.Tags.Rows.Remove(existing);
+                        existing.Delete();
 
                     var tagNames = (tbTags.Text ?? "")
                         .Split(',')
