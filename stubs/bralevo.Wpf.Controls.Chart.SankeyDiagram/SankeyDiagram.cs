@@ -1,5 +1,6 @@
 // Stands in for bralevo.Wpf.Controls.Chart.SankeyDiagram: the Sankey diagram control (a renderer; this
 // stand-in draws nothing), its flow data and its colour palette.
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
@@ -8,6 +9,15 @@ namespace bralevo.Wpf.Controls.Chart;
 /// <summary>A Sankey diagram: flows between named nodes.</summary>
 public class SankeyDiagram : Control
 {
+    public static readonly DependencyProperty DatasProperty = DependencyProperty.Register(
+        nameof(Datas), typeof(IEnumerable<SankeyData>), typeof(SankeyDiagram), new PropertyMetadata(null));
+
+    /// <summary>The flows the diagram shows.</summary>
+    public IEnumerable<SankeyData> Datas
+    {
+        get => (IEnumerable<SankeyData>)GetValue(DatasProperty);
+        set => SetValue(DatasProperty, value);
+    }
 }
 
 /// <summary>A flow of the diagram: from a node to a node, with its weight.</summary>
