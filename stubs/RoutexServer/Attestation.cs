@@ -31,24 +31,14 @@ namespace RoutexServer;
 /// </summary>
 internal static class Box
 {
-    private const int PublicKeyLength = 32;
-
     internal static readonly SecureRandom Random = new();
 
     internal static X25519PrivateKeyParameters NewKey() => new(Random);
 
     internal static byte[] Seal(byte[] recipientPublicKey, byte[] plain) => KeySettlement.Seal(recipientPublicKey, plain);
 
-    internal static byte[] Unseal(X25519PrivateKeyParameters secretKey, byte[] sealedMessage)
-    {
-        var ephemeralPublicKey = sealedMessage.AsSpan(0, PublicKeyLength).ToArray();
-        var cipher = KeySettlement.CreateCipher(false, secretKey, ephemeralPublicKey, ephemeralPublicKey,
-            secretKey.GeneratePublicKey().GetEncoded());
-        var plain = new byte[cipher.GetOutputSize(sealedMessage.Length - PublicKeyLength)];
-        var length = cipher.ProcessBytes(sealedMessage, PublicKeyLength, sealedMessage.Length - PublicKeyLength, plain, 0);
-        length += cipher.DoFinal(plain, length);
-        return plain.AsSpan(0, length).ToArray();
-    }
+    internal static byte[] Unseal(X25519PrivateKeyParameters secretKey, byte[] sealedMessage) =>
+        KeySettlement.Unseal(secretKey, secretKey.GeneratePublicKey().GetEncoded(), sealedMessage);
 }
 
 /// <summary>

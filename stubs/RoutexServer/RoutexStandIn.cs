@@ -8,6 +8,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Alnerel.Routex.Client.Internal;
 using Org.BouncyCastle.Crypto.Parameters;
 
 namespace RoutexServer;
@@ -199,15 +200,15 @@ public sealed class RoutexStandIn : IDisposable
         var parts = Encoding.UTF8.GetString(ticket).Split('.');
         if (parts.Length != 3)
             throw TicketError("Invalid", "The ticket is not a JWT");
-        var header = JsonNode.Parse(UrlDecode(parts[0]))!;
-        var payload = JsonNode.Parse(UrlDecode(parts[1]))!;
+        var header = JsonNode.Parse(Base64Helpers.UrlDecode(parts[0]))!;
+        var payload = JsonNode.Parse(Base64Helpers.UrlDecode(parts[1]))!;
         var keyId = (string?)header["kid"];
         if (keyId == null)
             throw TicketError("MissingKey", "The ticket names no key");
         if (_bank["apiKeys"]?[keyId] is not JsonValue secret)
             throw TicketError("UnknownKey", $"The key {keyId} is unknown");
         var signature = HMACSHA256.HashData(Convert.FromBase64String((string)secret!), Encoding.UTF8.GetBytes(parts[0] + "." + parts[1]));
-        if (!CryptographicOperations.FixedTimeEquals(signature, UrlDecode(parts[2])))
+        if (!CryptographicOperations.FixedTimeEquals(signature, Base64Helpers.UrlDecode(parts[2])))
             throw TicketError("Invalid", "The ticket's signature is wrong");
         if (DateTimeOffset.FromUnixTimeSeconds((long)payload["exp"]!) < DateTimeOffset.UtcNow)
             throw TicketError("Expired", "The ticket has expired");
@@ -501,17 +502,9 @@ public sealed class RoutexStandIn : IDisposable
 
     private string Jwt(JsonObject payload)
     {
-        var signingInput = UrlEncode(Encoding.UTF8.GetBytes("{\"alg\":\"HS256\",\"typ\":\"JWT\"}"))
-                           + "." + UrlEncode(Encoding.UTF8.GetBytes(payload.ToJsonString()));
-        return signingInput + "." + UrlEncode(HMACSHA256.HashData(_resultKey, Encoding.UTF8.GetBytes(signingInput)));
-    }
-
-    private static string UrlEncode(byte[] bytes) => Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
-
-    private static byte[] UrlDecode(string text)
-    {
-        var base64 = text.Replace('-', '+').Replace('_', '/');
-        return Convert.FromBase64String(base64.PadRight(base64.Length + (4 - base64.Length % 4) % 4, '='));
+        var signingInput = Base64Helpers.UrlEncodeUnpadded(Encoding.UTF8.GetBytes("{\"alg\":\"HS256\",\"typ\":\"JWT\"}"))
+                           + "." + Base64Helpers.UrlEncodeUnpadded(Encoding.UTF8.GetBytes(payload.ToJsonString()));
+        return signingInput + "." + Base64Helpers.UrlEncodeUnpadded(HMACSHA256.HashData(_resultKey, Encoding.UTF8.GetBytes(signingInput)));
     }
 
     private static List<string> Strings(JsonNode? array) =>

@@ -40,8 +40,6 @@ public class SelectedItemsCollection : IEnumerable<RowIdentifier>
 
     public int Count => list.SelectedRows().Count();
 
-    public RowIdentifier this[int index] => list.SelectedRows().ElementAt(index);
-
     /// <summary>Selects the row of an item.</summary>
     public void Add(object item) => list.SelectItem(item);
 

@@ -48,11 +48,8 @@ public class Line : Control
             }
             expanded = value;
             Invalidate();
-            ExpandedChanged?.Invoke(this, EventArgs.Empty);
         }
     }
-
-    public event EventHandler? ExpandedChanged;
 
     protected override void OnTextChanged(EventArgs e)
     {

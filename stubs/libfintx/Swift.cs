@@ -20,7 +20,6 @@ namespace libfintx.Swift
         public bool Pending { get; set; }
 
         public DateTime StartDate { get; set; }
-        public decimal StartBalance { get; set; }
         public DateTime EndDate { get; set; }
         public decimal EndBalance { get; set; }
 
@@ -113,7 +112,7 @@ namespace libfintx.Swift
                         break;
                     case "60F":
                     case "60M":
-                        (Current().StartDate, Current().StartBalance) = ReadBalance(value);
+                        (Current().StartDate, _) = ReadBalance(value);
                         break;
                     case "62F":
                     case "62M":

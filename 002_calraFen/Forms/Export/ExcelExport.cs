@@ -55,30 +55,7 @@ namespace calraFen
         /// </summary>
         public static void ExportStatistic(string title, DateTime from, DateTime to, string accountName, StringCollection headers, ExportEntries entries, string fileName)
         {
-            ExcelLicense.Apply();
-            using var package = new ExcelPackage();
-            ExcelWorksheet sheet = package.Workbook.Worksheets.Add("Statistik");
-            sheet.Cells[1, 1].Value = title;
-            sheet.Cells[1, 1].Style.Font.Bold = true;
-            sheet.Cells[2, 1].Value = "Konto:";
-            sheet.Cells[2, 2].Value = accountName;
-            sheet.Cells[3, 1].Value = "Zeitraum:";
-            sheet.Cells[3, 2].Value = from.ToString("d") + " - " + to.ToString("d");
-            int row = 5;
-            for (int c = 0; c < headers.Count; c++)
-            {
-                sheet.Cells[row, c + 1].Value = headers[c];
-                sheet.Cells[row, c + 1].Style.Font.Bold = true;
-            }
-            foreach (List<object> values in entries)
-            {
-                row++;
-                for (int c = 0; c < values.Count; c++)
-                {
-                    SetCell(sheet, row, c + 1, values[c]);
-                }
-            }
-            package.SaveAs(new FileInfo(fileName));
+            File.WriteAllBytes(fileName, calraFen.Statistics.StatisticsWorkbook.Create(title, from, to, accountName, headers.Cast<string>().ToList(), entries));
         }
 
         // Numbers and dates stay numbers and dates, so that the sheet can calculate with them.

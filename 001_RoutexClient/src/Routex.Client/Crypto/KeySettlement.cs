@@ -75,10 +75,15 @@ internal sealed class KeySettlement : IDisposable
     /// <summary>
     /// Opens a message that was sealed to this settlement's key.
     /// </summary>
-    internal byte[] Unseal(byte[] sealedMessage)
+    internal byte[] Unseal(byte[] sealedMessage) => Unseal(_secretKey, _publicKey, sealedMessage);
+
+    /// <summary>
+    /// Opens a message that was sealed to <paramref name="publicKey"/>, the public key of <paramref name="secretKey"/>.
+    /// </summary>
+    internal static byte[] Unseal(X25519PrivateKeyParameters secretKey, byte[] publicKey, byte[] sealedMessage)
     {
         var ephemeralPublicKey = sealedMessage.AsSpan(0, PublicKeyLength).ToArray();
-        var cipher = CreateCipher(false, _secretKey, ephemeralPublicKey, ephemeralPublicKey, _publicKey);
+        var cipher = CreateCipher(false, secretKey, ephemeralPublicKey, ephemeralPublicKey, publicKey);
         var plain = new byte[cipher.GetOutputSize(sealedMessage.Length - PublicKeyLength)];
         var length = cipher.ProcessBytes(sealedMessage, PublicKeyLength, sealedMessage.Length - PublicKeyLength,
             plain, 0);

@@ -23,7 +23,7 @@ namespace calraFen.Cloud {
     }
 
     /// <summary>Where the Drive API answers (the setting <see cref="calraFenSettings.GoogleDriveApiUrl"/>).</summary>
-    public string ApiUrl { get; set; }
+    public string ApiUrl { get; }
 
     /// <summary>
     /// The id of the folder <see cref="CloudConfig.DataFolderName"/> in the drive: the one there, or a

@@ -23,7 +23,7 @@ namespace calraFen.Cloud {
     }
 
     /// <summary>Where Microsoft Graph answers (the setting <see cref="calraFenSettings.OneDriveApiUrl"/>).</summary>
-    public string ApiUrl { get; set; }
+    public string ApiUrl { get; }
 
     /// <summary>
     /// A folder inside the application folder that holds the files instead of the application folder
