@@ -107,30 +107,38 @@ public sealed class EntryJobsTests : IDisposable
     }
 
     [Fact]
-    public void StandingOrderBooksEveryDueEntryOnce()
+    public void StandingOrderBooksEveryDueEntryOnceAtTheStart()
     {
         DateTime start = new(DateTime.Today.Year, DateTime.Today.Month, 1);
-        OrdersRow order = Global.dataStorage.Orders.NewOrdersRow();
-        order.ID = Guid.NewGuid();
-        order.AccountID = _giro.ID;
-        order.Name = "Miete";
-        order.Recipient = "Vermieter";
-        order.ValueFormula = "-800";
-        order.AutoAdd = true;
-        order.OrderType = 3;
-        order.Month_DayOfMonth = 1;
-        order.StartsAt = start.AddMonths(-2);
-        order.ValidUntil = start.AddYears(1);
-        Global.dataStorage.Orders.AddOrdersRow(order);
-        Global.RecalculateNextOrderInsertDate();
+        Guid Order(string formula)
+        {
+            OrdersRow order = Global.dataStorage.Orders.NewOrdersRow();
+            order.ID = Guid.NewGuid();
+            order.AccountID = _giro.ID;
+            order.Name = "Miete";
+            order.Recipient = "Vermieter";
+            order.ValueFormula = formula;
+            order.AutoAdd = true;
+            order.OrderType = 3;
+            order.Month_DayOfMonth = 1;
+            order.StartsAt = start.AddMonths(-2);
+            order.ValidUntil = start.AddYears(1);
+            Global.dataStorage.Orders.AddOrdersRow(order);
+            return order.ID;
+        }
+        Guid rent = Order("-800");
+        // An amount formula that doesn't evaluate books nothing and stops nothing.
+        Guid broken = Order("-800 Euro");
+        Global.SaveAllModified();
 
-        Global.CreateEntriesForAutomaticOrders();
+        _fixture.Start();
         Global.CreateEntriesForAutomaticOrders();
 
-        List<EntriesRow> booked = Global.dataStorage.Entries.Where(e => !e.IsOrderIDNull() && e.OrderID == order.ID).OrderBy(e => e.Date).ToList();
-        Assert.Equal([start.AddMonths(-2), start.AddMonths(-1), start], booked.Select(e => e.Date));
-        Assert.All(booked, e => Assert.Equal((-800m, "Vermieter"), (e.Value, e.Recipient)));
-        Assert.Equal(start.AddMonths(1), order.NextInsertAtNew);
+        List<EntriesRow> Booked(Guid id) => Global.dataStorage.Entries.Where(e => !e.IsOrderIDNull() && e.OrderID == id).OrderBy(e => e.Date).ToList();
+        Assert.Equal([start.AddMonths(-2), start.AddMonths(-1), start], Booked(rent).Select(e => e.Date));
+        Assert.All(Booked(rent), e => Assert.Equal((-800m, "Vermieter"), (e.Value, e.Recipient)));
+        Assert.Equal(start.AddMonths(1), Global.dataStorage.Orders.FindByID(rent).NextInsertAtNew);
+        Assert.Empty(Booked(broken));
     }
 
     [Fact]
@@ -145,8 +153,18 @@ public sealed class EntryJobsTests : IDisposable
             // March 2025 has 21 working days.
             Assert.True(AmountInput.TryReadAmount("%wd%*-10", new DateTime(2025, 3, 17), out amount));
             Assert.Equal(-210m, amount);
-            // A digit group separator makes the figure ambiguous: it is refused.
-            Assert.False(AmountInput.TryReadAmount("1.000,00", DateTime.Today, out _));
+            Assert.True(AmountInput.TryReadAmount("1.234,50", DateTime.Today, out amount));
+            Assert.Equal(1234.50m, amount);
+
+            // The account window shows a saved opening balance with digit groups and reads its own text back.
+            _giro.InitialValue = 1234.56m;
+            Global.SaveAllModified();
+            _fixture.Start();
+            AccountsRow giro = Global.dataStorage.Accounts.Single(a => a.Accountname == "Giro");
+            AccountProperties shown = AccountProperties.FromAccount(giro);
+            Assert.True(shown.InitialValueIsValid);
+            shown.ApplyTo(giro);
+            Assert.Equal(1234.56m, giro.InitialValue);
         }
         finally
         {

@@ -45,8 +45,11 @@ public class DataFolderTests
     public void AccountIsSavedAndOpenedAgain()
     {
         using var fixture = new GlobalFixture();
-        AccountWithEntry("Giro", "Bäckerei", -3.5m);
+        AccountsRow account = AccountWithEntry("Giro", "Bäckerei", -3.5m);
+        Guid food = Global.dataStorage.Categories.FindByName("Lebensmittel", -1)!.Value;
+        account.GetEntriesRowsByAccount()[0].CategoryID = food;
         Global.SaveAllModified();
+        Assert.True(Global.SaveSharedData());
         Assert.False(Global.HasUnsavedChanges);
 
         fixture.Start();
@@ -54,8 +57,7 @@ public class DataFolderTests
         AccountsRow giro = Global.dataStorage.Accounts.Cast<AccountsRow>().Single(a => a.Accountname == "Giro");
         Assert.Equal(100m, giro.InitialValue);
         EntriesRow entry = Assert.Single(giro.GetEntriesRowsByAccount());
-        Assert.Equal("Bäckerei", entry.Recipient);
-        Assert.Equal(-3.5m, entry.Value);
+        Assert.Equal(("Bäckerei", -3.5m, food), (entry.Recipient, entry.Value, entry.CategoryID));
     }
 
     [Fact]

@@ -17,6 +17,11 @@ public static class AmountInput
     /// </summary>
     public static bool TryReadAmount(string text, DateTime date, out decimal amount)
     {
+        if (TryReadNumber(text, out decimal? number) && number.HasValue)
+        {
+            amount = number.Value;
+            return true;
+        }
         try
         {
             amount = Global.EvaluateDateFormula(text ?? string.Empty, date);
@@ -91,9 +96,7 @@ public static class AmountInput
         if (string.IsNullOrEmpty(text))
             return true;
 
-        if (!decimal.TryParse(text,
-            NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite
-            | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture,
+        if (!decimal.TryParse(text, PlainNumber | NumberStyles.AllowThousands, CultureInfo.CurrentCulture,
             out decimal number))
         {
             return false;

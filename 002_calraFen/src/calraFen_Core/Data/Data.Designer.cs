@@ -4985,11 +4985,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Accountname {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.AccountnameColumn]));
+                    if (this.IsAccountnameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Accountname in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.AccountnameColumn]));
                     }
                 }
                 set {
@@ -5001,11 +5001,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Filename {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.FilenameColumn]));
+                    if (this.IsFilenameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Filename in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.FilenameColumn]));
                     }
                 }
                 set {
@@ -5017,11 +5017,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Accountnumber {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.AccountnumberColumn]));
+                    if (this.IsAccountnumberNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Accountnumber in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.AccountnumberColumn]));
                     }
                 }
                 set {
@@ -5033,11 +5033,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string BankCode {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.BankCodeColumn]));
+                    if (this.IsBankCodeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte BankCode in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.BankCodeColumn]));
                     }
                 }
                 set {
@@ -5049,11 +5049,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Bank {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.BankColumn]));
+                    if (this.IsBankNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Bank in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.BankColumn]));
                     }
                 }
                 set {
@@ -5065,11 +5065,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Owner {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.OwnerColumn]));
+                    if (this.IsOwnerNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Owner in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.OwnerColumn]));
                     }
                 }
                 set {
@@ -5081,11 +5081,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string AccountType {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.AccountTypeColumn]));
+                    if (this.IsAccountTypeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte AccountType in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.AccountTypeColumn]));
                     }
                 }
                 set {
@@ -5097,11 +5097,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Currency {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.CurrencyColumn]));
+                    if (this.IsCurrencyNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Currency in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.CurrencyColumn]));
                     }
                 }
                 set {
@@ -5113,11 +5113,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public decimal InitialValue {
                 get {
-                    try {
-                        return ((decimal)(this[this.tableAccounts.InitialValueColumn]));
+                    if (this.IsInitialValueNull()) {
+                        return 0m;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte InitialValue in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((decimal)(this[this.tableAccounts.InitialValueColumn]));
                     }
                 }
                 set {
@@ -5145,11 +5145,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Iban {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.IbanColumn]));
+                    if (this.IsIbanNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Iban in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.IbanColumn]));
                     }
                 }
                 set {
@@ -5161,11 +5161,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Bic {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.BicColumn]));
+                    if (this.IsBicNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Bic in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.BicColumn]));
                     }
                 }
                 set {
@@ -5177,11 +5177,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string DownloadMethod {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.DownloadMethodColumn]));
+                    if (this.IsDownloadMethodNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte DownloadMethod in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.DownloadMethodColumn]));
                     }
                 }
                 set {
@@ -5193,11 +5193,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string HbciUserId {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.HbciUserIdColumn]));
+                    if (this.IsHbciUserIdNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte HbciUserId in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.HbciUserIdColumn]));
                     }
                 }
                 set {
@@ -5209,11 +5209,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string HbciUrl {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.HbciUrlColumn]));
+                    if (this.IsHbciUrlNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte HbciUrl in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.HbciUrlColumn]));
                     }
                 }
                 set {
@@ -5225,11 +5225,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string HbciVersion {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.HbciVersionColumn]));
+                    if (this.IsHbciVersionNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte HbciVersion in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.HbciVersionColumn]));
                     }
                 }
                 set {
@@ -5241,11 +5241,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string TANMethod {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.TANMethodColumn]));
+                    if (this.IsTANMethodNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte TANMethod in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.TANMethodColumn]));
                     }
                 }
                 set {
@@ -5257,11 +5257,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string TANMedium {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.TANMediumColumn]));
+                    if (this.IsTANMediumNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte TANMedium in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.TANMediumColumn]));
                     }
                 }
                 set {
@@ -5273,11 +5273,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string AlnerelConnectionId {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.AlnerelConnectionIdColumn]));
+                    if (this.IsAlnerelConnectionIdNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte AlnerelConnectionId in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.AlnerelConnectionIdColumn]));
                     }
                 }
                 set {
@@ -5289,11 +5289,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string AlnerelUserId {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.AlnerelUserIdColumn]));
+                    if (this.IsAlnerelUserIdNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte AlnerelUserId in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.AlnerelUserIdColumn]));
                     }
                 }
                 set {
@@ -5305,11 +5305,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string AlnerelCredentials {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.AlnerelCredentialsColumn]));
+                    if (this.IsAlnerelCredentialsNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte AlnerelCredentials in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.AlnerelCredentialsColumn]));
                     }
                 }
                 set {
@@ -5337,11 +5337,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ModifiedAt {
                 get {
-                    try {
-                        return ((string)(this[this.tableAccounts.ModifiedAtColumn]));
+                    if (this.IsModifiedAtNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ModifiedAt in Tabelle Accounts ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableAccounts.ModifiedAtColumn]));
                     }
                 }
                 set {
@@ -5747,11 +5747,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Recipient {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.RecipientColumn]));
+                    if (this.IsRecipientNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Recipient in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.RecipientColumn]));
                     }
                 }
                 set {
@@ -5763,11 +5763,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Purpose {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.PurposeColumn]));
+                    if (this.IsPurposeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Purpose in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.PurposeColumn]));
                     }
                 }
                 set {
@@ -5923,11 +5923,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Type {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.TypeColumn]));
+                    if (this.IsTypeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Type in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.TypeColumn]));
                     }
                 }
                 set {
@@ -5955,11 +5955,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string TransferAccountName {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.TransferAccountNameColumn]));
+                    if (this.IsTransferAccountNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte TransferAccountName in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.TransferAccountNameColumn]));
                     }
                 }
                 set {
@@ -6003,11 +6003,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string CategoryName {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.CategoryNameColumn]));
+                    if (this.IsCategoryNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte CategoryName in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.CategoryNameColumn]));
                     }
                 }
                 set {
@@ -6019,11 +6019,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ObjectName {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.ObjectNameColumn]));
+                    if (this.IsObjectNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ObjectName in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.ObjectNameColumn]));
                     }
                 }
                 set {
@@ -6067,11 +6067,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Color {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.ColorColumn]));
+                    if (this.IsColorNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Color in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.ColorColumn]));
                     }
                 }
                 set {
@@ -6083,11 +6083,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Notes {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.NotesColumn]));
+                    if (this.IsNotesNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Notes in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.NotesColumn]));
                     }
                 }
                 set {
@@ -6099,11 +6099,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Formula {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.FormulaColumn]));
+                    if (this.IsFormulaNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Formula in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.FormulaColumn]));
                     }
                 }
                 set {
@@ -6131,11 +6131,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ImportChecksum {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.ImportChecksumColumn]));
+                    if (this.IsImportChecksumNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ImportChecksum in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.ImportChecksumColumn]));
                     }
                 }
                 set {
@@ -6163,11 +6163,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Record {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.RecordColumn]));
+                    if (this.IsRecordNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Record in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.RecordColumn]));
                     }
                 }
                 set {
@@ -6179,11 +6179,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string PayeePayerAcctNo {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.PayeePayerAcctNoColumn]));
+                    if (this.IsPayeePayerAcctNoNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte PayeePayerAcctNo in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.PayeePayerAcctNoColumn]));
                     }
                 }
                 set {
@@ -6195,11 +6195,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string PayeePayerBankCode {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.PayeePayerBankCodeColumn]));
+                    if (this.IsPayeePayerBankCodeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte PayeePayerBankCode in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.PayeePayerBankCodeColumn]));
                     }
                 }
                 set {
@@ -6211,11 +6211,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string EndToEndId {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.EndToEndIdColumn]));
+                    if (this.IsEndToEndIdNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte EndToEndId in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.EndToEndIdColumn]));
                     }
                 }
                 set {
@@ -6227,11 +6227,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string OwnerRef {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.OwnerRefColumn]));
+                    if (this.IsOwnerRefNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte OwnerRef in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.OwnerRefColumn]));
                     }
                 }
                 set {
@@ -6243,11 +6243,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string CategoryFullName {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.CategoryFullNameColumn]));
+                    if (this.IsCategoryFullNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte CategoryFullName in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.CategoryFullNameColumn]));
                     }
                 }
                 set {
@@ -6275,11 +6275,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SecurityName {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SecurityNameColumn]));
+                    if (this.IsSecurityNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SecurityName in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SecurityNameColumn]));
                     }
                 }
                 set {
@@ -6291,11 +6291,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SecurityISIN {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SecurityISINColumn]));
+                    if (this.IsSecurityISINNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SecurityISIN in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SecurityISINColumn]));
                     }
                 }
                 set {
@@ -6307,11 +6307,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SecurityWKN {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SecurityWKNColumn]));
+                    if (this.IsSecurityWKNNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SecurityWKN in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SecurityWKNColumn]));
                     }
                 }
                 set {
@@ -6323,11 +6323,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SecurityTransactionType {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SecurityTransactionTypeColumn]));
+                    if (this.IsSecurityTransactionTypeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SecurityTransactionType in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SecurityTransactionTypeColumn]));
                     }
                 }
                 set {
@@ -6371,11 +6371,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SecurityTransactionID {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SecurityTransactionIDColumn]));
+                    if (this.IsSecurityTransactionIDNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SecurityTransactionID in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SecurityTransactionIDColumn]));
                     }
                 }
                 set {
@@ -6419,11 +6419,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SwiftTransactionText {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SwiftTransactionTextColumn]));
+                    if (this.IsSwiftTransactionTextNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SwiftTransactionText in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SwiftTransactionTextColumn]));
                     }
                 }
                 set {
@@ -6435,11 +6435,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SwiftTransactionTypeCode {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SwiftTransactionTypeCodeColumn]));
+                    if (this.IsSwiftTransactionTypeCodeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SwiftTransactionTypeCode in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SwiftTransactionTypeCodeColumn]));
                     }
                 }
                 set {
@@ -6451,11 +6451,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SwiftTransactionBankCode {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SwiftTransactionBankCodeColumn]));
+                    if (this.IsSwiftTransactionBankCodeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SwiftTransactionBankCode in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SwiftTransactionBankCodeColumn]));
                     }
                 }
                 set {
@@ -6467,11 +6467,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SwiftTransactionAccountCode {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SwiftTransactionAccountCodeColumn]));
+                    if (this.IsSwiftTransactionAccountCodeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SwiftTransactionAccountCode in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SwiftTransactionAccountCodeColumn]));
                     }
                 }
                 set {
@@ -6483,11 +6483,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SwiftTransactionEREF {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SwiftTransactionEREFColumn]));
+                    if (this.IsSwiftTransactionEREFNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SwiftTransactionEREF in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SwiftTransactionEREFColumn]));
                     }
                 }
                 set {
@@ -6499,11 +6499,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SpecialComment {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.SpecialCommentColumn]));
+                    if (this.IsSpecialCommentNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SpecialComment in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.SpecialCommentColumn]));
                     }
                 }
                 set {
@@ -6515,11 +6515,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string AmazonOrderNumber {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.AmazonOrderNumberColumn]));
+                    if (this.IsAmazonOrderNumberNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte AmazonOrderNumber in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.AmazonOrderNumberColumn]));
                     }
                 }
                 set {
@@ -6531,11 +6531,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ModifiedAt {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.ModifiedAtColumn]));
+                    if (this.IsModifiedAtNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ModifiedAt in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.ModifiedAtColumn]));
                     }
                 }
                 set {
@@ -6563,11 +6563,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string CategoryOrigin {
                 get {
-                    try {
-                        return ((string)(this[this.tableEntries.CategoryOriginColumn]));
+                    if (this.IsCategoryOriginNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte CategoryOrigin in Tabelle Entries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableEntries.CategoryOriginColumn]));
                     }
                 }
                 set {
@@ -7318,11 +7318,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Name {
                 get {
-                    try {
-                        return ((string)(this[this.tableCategories.NameColumn]));
+                    if (this.IsNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Name in Tabelle Categories ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableCategories.NameColumn]));
                     }
                 }
                 set {
@@ -7366,11 +7366,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Keywords {
                 get {
-                    try {
-                        return ((string)(this[this.tableCategories.KeywordsColumn]));
+                    if (this.IsKeywordsNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Keywords in Tabelle Categories ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableCategories.KeywordsColumn]));
                     }
                 }
                 set {
@@ -7398,11 +7398,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string FullName {
                 get {
-                    try {
-                        return ((string)(this[this.tableCategories.FullNameColumn]));
+                    if (this.IsFullNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte FullName in Tabelle Categories ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableCategories.FullNameColumn]));
                     }
                 }
                 set {
@@ -7414,11 +7414,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ModifiedAt {
                 get {
-                    try {
-                        return ((string)(this[this.tableCategories.ModifiedAtColumn]));
+                    if (this.IsModifiedAtNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ModifiedAt in Tabelle Categories ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableCategories.ModifiedAtColumn]));
                     }
                 }
                 set {
@@ -7611,11 +7611,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Name {
                 get {
-                    try {
-                        return ((string)(this[this.tableObjects.NameColumn]));
+                    if (this.IsNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Name in Tabelle Objects ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableObjects.NameColumn]));
                     }
                 }
                 set {
@@ -7627,11 +7627,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Unit {
                 get {
-                    try {
-                        return ((string)(this[this.tableObjects.UnitColumn]));
+                    if (this.IsUnitNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Unit in Tabelle Objects ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableObjects.UnitColumn]));
                     }
                 }
                 set {
@@ -7643,11 +7643,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string UsageUnit {
                 get {
-                    try {
-                        return ((string)(this[this.tableObjects.UsageUnitColumn]));
+                    if (this.IsUsageUnitNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte UsageUnit in Tabelle Objects ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableObjects.UsageUnitColumn]));
                     }
                 }
                 set {
@@ -7675,11 +7675,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ModifiedAt {
                 get {
-                    try {
-                        return ((string)(this[this.tableObjects.ModifiedAtColumn]));
+                    if (this.IsModifiedAtNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ModifiedAt in Tabelle Objects ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableObjects.ModifiedAtColumn]));
                     }
                 }
                 set {
@@ -7815,11 +7815,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Text {
                 get {
-                    try {
-                        return ((string)(this[this.tableColumns.TextColumn]));
+                    if (this.IsTextNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Text in Tabelle Columns ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableColumns.TextColumn]));
                     }
                 }
                 set {
@@ -7847,11 +7847,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Align {
                 get {
-                    try {
-                        return ((string)(this[this.tableColumns.AlignColumn]));
+                    if (this.IsAlignNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Align in Tabelle Columns ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableColumns.AlignColumn]));
                     }
                 }
                 set {
@@ -7863,11 +7863,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Format {
                 get {
-                    try {
-                        return ((string)(this[this.tableColumns.FormatColumn]));
+                    if (this.IsFormatNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Format in Tabelle Columns ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableColumns.FormatColumn]));
                     }
                 }
                 set {
@@ -7927,11 +7927,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string SortMode {
                 get {
-                    try {
-                        return ((string)(this[this.tableColumns.SortModeColumn]));
+                    if (this.IsSortModeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte SortMode in Tabelle Columns ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableColumns.SortModeColumn]));
                     }
                 }
                 set {
@@ -8069,11 +8069,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string TagName {
                 get {
-                    try {
-                        return ((string)(this[this.tableTags.TagNameColumn]));
+                    if (this.IsTagNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte TagName in Tabelle Tags ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableTags.TagNameColumn]));
                     }
                 }
                 set {
@@ -8186,11 +8186,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Name {
                 get {
-                    try {
-                        return ((string)(this[this.tableOrders.NameColumn]));
+                    if (this.IsNameNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Name in Tabelle Orders ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableOrders.NameColumn]));
                     }
                 }
                 set {
@@ -8202,11 +8202,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ValueFormula {
                 get {
-                    try {
-                        return ((string)(this[this.tableOrders.ValueFormulaColumn]));
+                    if (this.IsValueFormulaNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ValueFormula in Tabelle Orders ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableOrders.ValueFormulaColumn]));
                     }
                 }
                 set {
@@ -8218,11 +8218,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Recipient {
                 get {
-                    try {
-                        return ((string)(this[this.tableOrders.RecipientColumn]));
+                    if (this.IsRecipientNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Recipient in Tabelle Orders ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableOrders.RecipientColumn]));
                     }
                 }
                 set {
@@ -8234,11 +8234,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Purpose {
                 get {
-                    try {
-                        return ((string)(this[this.tableOrders.PurposeColumn]));
+                    if (this.IsPurposeNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Purpose in Tabelle Orders ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableOrders.PurposeColumn]));
                     }
                 }
                 set {
@@ -8266,11 +8266,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Color {
                 get {
-                    try {
-                        return ((string)(this[this.tableOrders.ColorColumn]));
+                    if (this.IsColorNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Color in Tabelle Orders ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableOrders.ColorColumn]));
                     }
                 }
                 set {
@@ -8490,11 +8490,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string ModifiedAt {
                 get {
-                    try {
-                        return ((string)(this[this.tableOrders.ModifiedAtColumn]));
+                    if (this.IsModifiedAtNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte ModifiedAt in Tabelle Orders ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableOrders.ModifiedAtColumn]));
                     }
                 }
                 set {
@@ -8854,11 +8854,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Text {
                 get {
-                    try {
-                        return ((string)(this[this.tableSplitEntries.TextColumn]));
+                    if (this.IsTextNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Text in Tabelle SplitEntries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableSplitEntries.TextColumn]));
                     }
                 }
                 set {
@@ -8886,11 +8886,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string CategoryOrigin {
                 get {
-                    try {
-                        return ((string)(this[this.tableSplitEntries.CategoryOriginColumn]));
+                    if (this.IsCategoryOriginNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte CategoryOrigin in Tabelle SplitEntries ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableSplitEntries.CategoryOriginColumn]));
                     }
                 }
                 set {
@@ -8998,11 +8998,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string Record {
                 get {
-                    try {
-                        return ((string)(this[this.tableDeletedRecords.RecordColumn]));
+                    if (this.IsRecordNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte Record in Tabelle DeletedRecords ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableDeletedRecords.RecordColumn]));
                     }
                 }
                 set {
@@ -9046,11 +9046,11 @@ namespace calraFen {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]
             public string DeletedAt {
                 get {
-                    try {
-                        return ((string)(this[this.tableDeletedRecords.DeletedAtColumn]));
+                    if (this.IsDeletedAtNull()) {
+                        return string.Empty;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("Der Wert für Spalte DeletedAt in Tabelle DeletedRecords ist DBNull.", e);
+                    else {
+                        return ((string)(this[this.tableDeletedRecords.DeletedAtColumn]));
                     }
                 }
                 set {

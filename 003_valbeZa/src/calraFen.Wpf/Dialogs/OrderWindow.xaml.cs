@@ -413,6 +413,7 @@ public partial class OrderWindow : Window
         if (DialogResult == true)
         {
             SaveCurrent();
+            Global.RecalculateNextOrderInsertDate();
             Global.CreateEntriesForAutomaticOrders();
             Global.AcceptChanges();
             Global.TrackEvent("Order", "Edited", null);

@@ -105,7 +105,8 @@ namespace valbeZa.ViewModels
             row.Value = entry.GetProperty("value").GetDecimal();
             row.Recipient = entry.GetProperty("recipient").GetString();
             row.Purpose = entry.GetProperty("purpose").GetString();
-            row.CategoryID = Global.dataStorage.Categories.FindByName(entry.GetProperty("category").GetString(), -1).Value;
+            if (Global.dataStorage.Categories.FindByName(entry.GetProperty("category").GetString(), -1) is Guid categoryID)
+                row.CategoryID = categoryID;
             row.SetBookedAtNull();
             row.Type = "";
 

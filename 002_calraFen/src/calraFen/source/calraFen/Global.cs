@@ -2505,6 +2505,7 @@ namespace calraFen {
                                 break;
                             case "Order":
                                 dataStorage.Orders.AddOrdersRow(orderRow);
+                                orderRow.CalculateNextInsertAt();
                                 orderRow = null;
                                 break;
                             case "Tag":
@@ -2550,8 +2551,7 @@ namespace calraFen {
                 foreach (Data.OrdersRow orderRow in GetOpenOrders()) {
                     if (orderRow.AutoAdd) {
                         if (orderRow.NextInsertAtNew.Date<=DateTime.Today) {
-                            orderRow.CreateEntry();
-                            reRun = true;
+                            reRun = orderRow.CreateEntry() != null || reRun;
                         }
                     }
                 }
