@@ -13,6 +13,20 @@ public class CloudStorageTests
     private static OneDriveStorageProvider Drive(HttpClient http)
         => new(new OneDriveClient(http), () => Task.FromResult<string?>(Token), CloudDataFolder.OneDrive(""));
 
+    /// <summary>
+    /// A second device: a new start on another local folder with the same cloud folder, after the first
+    /// device saved its accounts, shared data and settings (dark mode on) there.
+    /// </summary>
+    private static void StartSecondDevice(CloudFolderStorage cloud)
+    {
+        using var device = new GlobalFixture(start: false);
+        Global.StorageProvider = cloud;
+        Assert.Equal(DataFolderContent.Current, Global.ReadDataFolder());
+        Global.OpenSettings();
+        Global.LoadData();
+        Assert.True(Global.Settings!.DarkMode);
+    }
+
     [Fact]
     public async Task AccountFileIsStoredInOneDriveAndReadBack()
     {
@@ -26,17 +40,18 @@ public class CloudStorageTests
         entry.Recipient = "Buchhandlung";
         entry.Value = -20m;
         Global.CommitEntry(entry, true);
+        Global.Settings.DarkMode = true;
         Global.SaveAllModified();
+        Assert.True(Global.SaveSharedData() && Global.SaveSettings());
         Assert.True(Global.HasUnflushedChanges);
         await Global.FlushStorageAsync();
         Assert.False(Global.HasUnflushedChanges);
 
         OneDriveStorageProvider other = Drive(http);
         await other.LoadAsync();
-        Global.Initialize(new AppState(other, fixture.Dialogs));
-        Guid id = Global.OpenAccount(Path.GetFileName(account.Filename));
+        StartSecondDevice(other);
 
-        AccountsRow read = Global.dataStorage.Accounts.FindByID(id)!;
+        AccountsRow read = Global.dataStorage.Accounts.FindByID(account.ID)!;
         Assert.Equal("Giro", read.Accountname);
         Assert.Equal("Buchhandlung", Assert.Single(read.GetEntriesRowsByAccount()).Recipient);
     }
@@ -53,14 +68,16 @@ public class CloudStorageTests
         Assert.Equal(folderId, await CloudDataFolder.GoogleAsync("", google, () => Task.FromResult(Token)));
         Global.StorageProvider = new GoogleDriveStorageProvider(google, () => Task.FromResult<string?>(Token), folderId);
         AccountsRow account = Global.CreateAccount("Depot");
+        Global.Settings.DarkMode = true;
         Global.SaveAllModified();
+        Assert.True(Global.SaveSharedData() && Global.SaveSettings());
         await Global.FlushStorageAsync();
 
         var other = new GoogleDriveStorageProvider(google, () => Task.FromResult<string?>(Token), folderId);
         await other.LoadAsync();
-        Global.Initialize(new AppState(other, fixture.Dialogs));
+        StartSecondDevice(other);
 
-        Assert.Equal(account.ID, Global.OpenAccount(Path.GetFileName(account.Filename)));
+        Assert.Equal("Depot", Global.dataStorage.Accounts.FindByID(account.ID)!.Accountname);
     }
 
     [Fact]

@@ -437,7 +437,7 @@ namespace calraFen {
         internal static void OpenSettings(string path) {
             Settings ??= new calraFenSettings();
             calraFenSettings sett = Settings;
-            var hasFile = bralevoLib.bralevoSettings<calraFenSettings>.OpenFile(path, ref sett);
+            var hasFile = ThroughStorage(path, false, file => bralevoLib.bralevoSettings<calraFenSettings>.OpenFile(file, ref sett));
             Settings = sett;
             Settings.HasFile = hasFile;
 
@@ -452,12 +452,41 @@ namespace calraFen {
                 Settings.WriteSection(_state.Host, AppSettings);
                 // What is written is this build's format - saving an old file in place upgrades it.
                 Settings.Version = SettingsFileVersion;
-                bralevoLib.bralevoSettings<calraFenSettings>.SaveFile(fileName, Settings);
-                return true;
+                return ThroughStorage(fileName, true, file => {
+                    bralevoLib.bralevoSettings<calraFenSettings>.SaveFile(file, Settings);
+                    return true;
+                });
             }
             catch (Exception exc) when (exc is UnauthorizedAccessException or DirectoryNotFoundException or IOException) {
                 _state.FireStorageExceptionOccured(fileName, exc);
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Runs <paramref name="use"/> on the settings file: on the local disk the file itself, in a cloud
+        /// folder a local copy that the storage provider fills first or, when <paramref name="write"/>, takes afterwards.
+        /// </summary>
+        private static T ThroughStorage<T>(string path, bool write, Func<string, T> use) {
+            if (StorageProvider is WindowsStorageProvider) {
+                return use(path);
+            }
+
+            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(path));
+            try {
+                if (!write && StorageProvider.FileExists(path)) {
+                    using Stream source = StorageProvider.OpenRead(path);
+                    using FileStream target = File.Create(copy);
+                    source.CopyTo(target);
+                }
+                T result = use(copy);
+                if (write) {
+                    StorageProvider.WriteFile(path, target => target.Write(File.ReadAllBytes(copy)));
+                }
+                return result;
+            }
+            finally {
+                File.Delete(copy);
             }
         }
 
