@@ -215,7 +215,7 @@ public sealed class StatisticsTests : IDisposable
         car.UsageUnit = "l";
         car.Factor = 100m;
         Global.dataStorage.Objects.AddObjectsRow(car);
-        foreach ((int month, decimal odometer, decimal litres) in new[] { (1, 10000m, 40m), (2, 10600m, 36m), (3, 11200m, 30m) })
+        foreach ((int month, decimal odometer, decimal litres) in new[] { (1, 10000m, 40m), (2, 10800m, 40m), (3, 11600m, 40m) })
         {
             EntriesRow fuel = Entry(_giro, new DateTime(2025, month, 5), -litres * 1.5m, null, "Tankstelle");
             fuel.ObjectID = car.ID;
@@ -226,7 +226,9 @@ public sealed class StatisticsTests : IDisposable
 
         bralevoStatistics chart = await new VehicleDataService().GetDataUsageTrendAsync(car, (int)Intervall.Monthly, null!, From, To, []);
 
-        Assert.Equal([76m / 600m * 100m, 106m / 1200m * 100m], Values(chart.Series.Single()));
+        Assert.Equal([5m, 5m], Values(chart.Series.Single()));
+        bralevoStatistics prices = await new VehicleDataService().GetDataPriceTrendAsync(car, (int)Intervall.Monthly, null!, From, To, []);
+        Assert.Equal("Preis pro l", prices.Series.Single().Name);
     }
 
     [Fact]

@@ -126,13 +126,13 @@ namespace calraFen.Statistics
             };
             Series _sCol = new Series(SeriesType.Line)
             {
-                Name = mReturn.YTitle,
                 Color = Graph.Primary
             };
             if (mObject != null)
             {
 
                 mReturn.YTitle = string.Format(Resources.ReportsPricePer, mObject.UsageUnit);
+                _sCol.Name = mReturn.YTitle;
                 string mSelect = string.Format("ObjectID='" + mObject.ID.ToString() + "' AND {0} >= #" + fromDate.ToString("yyyy/MM/01") + "# AND {0} < #" + toDate.AddDays(1).ToString("yyyy/MM/dd") + "#", Global.dataStorage.Entries.DateColumn.ColumnName);
                 if (_accountsSelect != null)
                 {
@@ -205,7 +205,8 @@ namespace calraFen.Statistics
                         string.Format("{0} ASC", Global.dataStorage.Entries.DateColumn.ColumnName));
                     foreach (Data.EntriesRow eRow in eRows)
                     {
-                        amountSum = amountSum + Graph.GetDecimalValue(eRow.ObjectAmount);
+                        if (Graph.GetDecimalValue(eRow.ObjectValue) != bezugsbeginn)
+                            amountSum = amountSum + Graph.GetDecimalValue(eRow.ObjectAmount);
                         value_bezugsbeginn = Graph.GetDecimalValue(eRow.ObjectValue) - bezugsbeginn;
                         if (amountSum > 0 && value_bezugsbeginn > 0)
                         {

@@ -33,7 +33,7 @@ namespace valbeZa.Statistics {
           AccountsString[idx++] = Account;
         }
 
-        export.ExportStatistic(statistic.ChartTitle, BaseGraphViewModel.GetFrom(), BaseGraphViewModel.GetTo(), AccountsString.Length == Accounts.Count ? Resources.AllAccounts : string.Join(",", AccountsString), columns, entries);
+        export.ExportStatistic(statistic.ChartTitle, BaseGraphViewModel.GetFrom(), BaseGraphViewModel.GetTo(), AccountsString.Length == calraFen.Global.dataStorage.Accounts.Count ? Resources.AllAccounts : string.Join(",", AccountsString), columns, entries);
 
         if (File.Exists(exportFileName))
           Process.Start(new ProcessStartInfo(exportFileName) { UseShellExecute = true });
@@ -85,7 +85,7 @@ namespace valbeZa.Statistics {
           AccountsString[idx++] = Account;
         }
 
-        File.WriteAllBytes(exportFileName, StatisticsWorkbook.Create(statistic.ChartTitle, BaseGraphViewModel.GetFrom(), BaseGraphViewModel.GetTo(), AccountsString.Length == Accounts.Count ? Resources.AllAccounts : string.Join(",", AccountsString), table));
+        File.WriteAllBytes(exportFileName, StatisticsWorkbook.Create(statistic.ChartTitle, BaseGraphViewModel.GetFrom(), BaseGraphViewModel.GetTo(), AccountsString.Length == calraFen.Global.dataStorage.Accounts.Count ? Resources.AllAccounts : string.Join(",", AccountsString), table));
         if (File.Exists(exportFileName))
           Process.Start(new ProcessStartInfo(exportFileName) { UseShellExecute = true });
       } catch (Exception ex) {

@@ -27,7 +27,7 @@ namespace valbeZa.Export
 
         internal void AddCellValue(string value)
         {
-            writer.WriteElementString("td", HTMLEncode(value));
+            writer.WriteElementString("td", value);
         }
 
         internal string HTMLEncode(string value)
@@ -51,7 +51,7 @@ namespace valbeZa.Export
 
                     writer.WriteStartElement("td");
                     writer.WriteAttributeString("class", "infoHeader");
-                    writer.WriteValue(HTMLEncode(value[0]));
+                    writer.WriteValue(value[0]);
                     writer.WriteEndElement();
 
                     AddCellValue(value[1]);
@@ -131,7 +131,7 @@ namespace valbeZa.Export
             writer.WriteStartElement("td");
             writer.WriteAttributeString("colspan", columnCount.ToString());
             writer.WriteAttributeString("class", "group");
-            writer.WriteValue(HTMLEncode(groupLabel));
+            writer.WriteValue(groupLabel);
             writer.WriteEndElement();
             CloseTableLine();
         }
@@ -252,7 +252,7 @@ namespace valbeZa.Export
                 AddNewTableLine();
                 foreach (string col in columns)
                 {
-                    writer.WriteElementString("th", HTMLEncode(col));
+                    writer.WriteElementString("th", col);
 
                 }
                 CloseTableLine();
@@ -332,7 +332,7 @@ namespace valbeZa.Export
                 AddNewTableLine();
                 foreach (Column col in columns)
                 {
-                    writer.WriteElementString("th", HTMLEncode(col.Caption));
+                    writer.WriteElementString("th", col.Caption);
                 }
                 CloseTableLine();
                 writer.WriteEndElement();
