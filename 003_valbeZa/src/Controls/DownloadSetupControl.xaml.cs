@@ -100,6 +100,11 @@ namespace valbeZa.Controls
         public void ApplyTo(Data.AccountsRow account)
         {
             Setup().ApplyTo(account);
+            if (UsesHbciFields)
+            {
+                account.TANMethod = tbTanMethod.Text.Trim();
+                account.TANMedium = tbTanMedium.Text.Trim();
+            }
         }
 
         private DownloadSetup Setup()

@@ -221,6 +221,8 @@ public partial class MainWindow : Window
     }
     void FocusSearch()
     {
+        ribbonTabView.IsSelected = true;
+        tbSearch.ApplyTemplate();
         var template = tbSearch.Template;
         var textbox = (System.Windows.Controls.TextBox)template.FindName("tBox", tbSearch);
         textbox.Focus();

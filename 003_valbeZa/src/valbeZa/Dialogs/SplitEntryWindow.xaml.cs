@@ -16,6 +16,7 @@ public partial class SplitEntryWindow : Window
     #region Fields (1)
 
     public SplitEntryList SplitItems { get; private set; }
+    public List<bralevoComboBoxItem> Categories { get; } = calraFen.Controls.bralevoCategoryListControlHelper.Items();
 
     #endregion Fields
 
