@@ -245,25 +245,7 @@ public abstract class Graph
 	/// that match the given expression and, if given, the account selection.
 	/// </summary>
 	protected decimal GetSplitKatSum(string expression, string categoryCondition, string? p_accountSelect)
-	{
-		decimal d = 0;
-		string splitCondition = expression + string.Format(" AND {0}='s'",
-			Global.dataStorage.Entries.TypeColumn.ColumnName);
-		if (p_accountSelect != null)
-			splitCondition += " AND (" + p_accountSelect + ")";
-		foreach (EntriesRow row in Global.dataStorage.Entries.Select(splitCondition))
-		{
-			foreach (SplitEntriesRow line in Global.dataStorage.SplitEntries.Select(
-				string.Format("{0}='" + row.ID + "' AND (" + categoryCondition + ")",
-					Global.dataStorage.SplitEntries.EntryIDColumn.ColumnName)))
-			{
-				if (!line.IsValueNull())
-					d += line.Value;
-			}
-		}
-
-		return d;
-	}
+		=> Task.Run(() => GetSplitKatSumAsync(expression, categoryCondition, p_accountSelect)).GetAwaiter().GetResult();
 
 	/// <summary>
 	/// The next of the category colours, one per series of the chart.
