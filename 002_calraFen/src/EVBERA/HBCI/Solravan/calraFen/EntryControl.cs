@@ -479,7 +479,7 @@ namespace calraFen
             if(!editItemID.Equals(Guid.Empty))
             {
                 item = Global.dataStorage.Entries.FindByID(editItemID);
-                item.AcceptChanges();
+                item?.AcceptChanges();
             }
             if(item == null)
             {
