@@ -314,7 +314,7 @@ public static class AmazonSync
 		return candidates
 			.Where(e => !taken.Contains(e.ID))
 			.Where(e => e.Date >= from && e.Date < from.AddDays(DaysToBooking))
-			.Where(e => (e.IsAmazonOrderNumberNull() || e.AmazonOrderNumber.Length == 0)
+			.Where(e => (e.IsAmazonOrderNumberNull() || e.AmazonOrderNumber.Length == 0 || e.AmazonOrderNumber == order.OrderNumber)
 				&& NamesOrder(e, order)
 				&& -e.Value <= rest)
 			.OrderBy(e => e.Date)
