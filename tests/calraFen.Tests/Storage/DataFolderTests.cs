@@ -61,6 +61,31 @@ public class DataFolderTests
     }
 
     [Fact]
+    public void AccountOfVersion2IsTakenOverWithItsCategory()
+    {
+        using var fixture = new GlobalFixture();
+        Guid old = Guid.NewGuid();
+        string folder = Path.Combine(fixture.Root, "alt");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "kategorien.xml"), $"<kategorien><kategorie id=\"{old}\" name=\"Haushalt\" income=\"false\" /></kategorien>");
+        string file = Path.Combine(folder, "konto.xml");
+        File.WriteAllText(file, $"<konto kontoname=\"Alt\"><vorgang><ID>{Guid.NewGuid()}</ID><empfaenger>Markt</empfaenger><KategorieID>Haushalt</KategorieID></vorgang></konto>");
+        EventHandler<StringEventArgs> chosen = (_, e) => e.Value = folder;
+        Global.OldAccoundSelected += chosen;
+        try
+        {
+            Global.OpenAccount(file);
+        }
+        finally
+        {
+            Global.OldAccoundSelected -= chosen;
+        }
+
+        EntriesRow entry = Assert.Single(Global.dataStorage.Accounts.Cast<AccountsRow>().Single(a => a.Accountname == "Alt").GetEntriesRowsByAccount());
+        Assert.Equal(("Markt", old), (entry.Recipient, entry.CategoryID));
+    }
+
+    [Fact]
     public void ProtectedAccountOpensWithItsPasswordOnly()
     {
         using var fixture = new GlobalFixture();

@@ -218,7 +218,7 @@ namespace calraFen
 								if (nodeName == "KategorieID")
 								{
 									if (Global.dataStorage.Categories.FindByName(reader.Value, 0).HasValue)
-										V3subrow[ConvertColumNameFrom2To3(nodeName)] = reader.Value;
+										V3subrow[ConvertColumNameFrom2To3(nodeName)] = Global.dataStorage.Categories.FindByName(reader.Value, 0).Value;
 									else
 										if (categoryID.HasValue)
 											V3subrow[ConvertColumNameFrom2To3(nodeName)] = categoryID.Value;
