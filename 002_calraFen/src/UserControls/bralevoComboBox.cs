@@ -210,10 +210,10 @@ namespace calraFen
 			int intIndex;
 
 			StringBuilder stbSearchString = new StringBuilder();
-			int pos = acComboBox.Text.LastIndexOf(',');
+			int pos = selectionStart > 0 ? acComboBox.Text.LastIndexOf(',', selectionStart - 1) : -1;
 			if (pos == -1)
 				pos = 0;
-			stbSearchString.Append(acComboBox.Text.Substring(pos, selectionStart)).Append(e.KeyChar.ToString()).Append(acComboBox.Text.Substring(selectionEnd));
+			stbSearchString.Append(acComboBox.Text.Substring(pos, selectionStart - pos)).Append(e.KeyChar.ToString()).Append(acComboBox.Text.Substring(selectionEnd));
 
 			intIndex = acComboBox.FindString(stbSearchString.ToString());
 
