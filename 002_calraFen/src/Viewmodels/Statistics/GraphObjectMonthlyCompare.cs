@@ -44,9 +44,9 @@ namespace calraFen.Statistics
                     var rows2 = (Data.EntriesRow[])Global.dataStorage.Entries.Select(select2, string.Format("{0} ASC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
 
                     if (rows1.Length == 0)
-                        rows1 = (Data.EntriesRow[])Global.dataStorage.Entries.Select(dateQSelect + query + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} DESC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
+                        rows1 = (Data.EntriesRow[])Global.dataStorage.Entries.Select(dateQSelect + query + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} ASC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
                     if (rows2.Length == 0)
-                        rows2 = (Data.EntriesRow[])Global.dataStorage.Entries.Select(dateQSelect + query + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} ASC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
+                        rows2 = (Data.EntriesRow[])Global.dataStorage.Entries.Select(dateQSelect + query + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} DESC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
 
                     decimal value;
                     decimal persentValue;
