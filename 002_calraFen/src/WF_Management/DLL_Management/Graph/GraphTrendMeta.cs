@@ -77,7 +77,7 @@ namespace calraFen.Statistics
                         hasvalues |= nTotalSum != 0;
                         line.Add(dTmp, nSum);
                         lineavg.Add(dTmp, nTotalSum / avgCounter);
-                        result.Labels.Add(this.GetDateString(dTmp));
+                        if (ixStatistik == 0) result.Labels.Add(this.GetDateString(dTmp));
                         dTmp = dTmp.AddMonths(mIntervall);
                     }
 
