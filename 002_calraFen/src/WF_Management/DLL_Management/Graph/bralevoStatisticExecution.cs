@@ -340,6 +340,7 @@ namespace calraFen.Statistics
 
         public void SetChart(ChartType p_SelectedChartType, BaseGraphViewModel baseGraphViewModel, StatisticConfig p_settings)
         {
+            this.BaseGraphViewModel = baseGraphViewModel;
             Initialized = true;
             selectedChartType = p_SelectedChartType;
 
