@@ -33,7 +33,7 @@ namespace calraFen.Controls {
           continue;
 
         bralevoComboBoxItem item = new bralevoComboBoxItem(
-            category.Income ? bralevoComboBoxItem.ItemType.Income : bralevoComboBoxItem.ItemType.Expense,
+            !category.IsIncomeNull() && category.Income ? bralevoComboBoxItem.ItemType.Income : bralevoComboBoxItem.ItemType.Expense,
             category.ID, category.Name, !category.IsParentIDNull(), uses, category.Keywords) {
           FullName = FullName(category)
         };
