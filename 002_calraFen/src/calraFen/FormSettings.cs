@@ -257,7 +257,7 @@ namespace calraFen
                 using var reader = new XmlNodeReader(content);
                 return new XmlSerializer(type).Deserialize(reader);
             }
-            catch (Exception exc) when (exc is FormatException or InvalidOperationException or OverflowException)
+            catch (Exception exc) when (exc is FormatException or InvalidOperationException or OverflowException or ArgumentException)
             {
                 return setting.InnerText;
             }

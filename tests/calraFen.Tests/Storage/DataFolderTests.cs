@@ -32,13 +32,18 @@ public class DataFolderTests
         using var fixture = new GlobalFixture();
         Global.Settings!.DarkMode = true;
         Global.Settings.ListGrouping = false;
+        Global.AppSettings.StoreSetting("Statistic.Base.Interval", calraFen.Statistics.Intervall.Quater);
         Assert.True(Global.SaveSettings());
+        // A value that this version's enum no longer names is skipped, not the whole file.
+        string file = Path.Combine(fixture.DataFolder, new GlobalHelper().FileSettings);
+        File.WriteAllText(file, File.ReadAllText(file).Replace(">Quater<", ">Fortnightly<"));
 
         fixture.Start();
 
         Assert.True(Global.Settings.HasFile);
         Assert.True(Global.Settings.DarkMode);
         Assert.False(Global.Settings.ListGrouping);
+        Assert.Equal(calraFen.Statistics.Intervall.Monthly, Global.AppSettings.GetSetting("Statistic.Base.Interval", calraFen.Statistics.Intervall.Monthly));
     }
 
     [Fact]
