@@ -576,6 +576,10 @@ namespace calraFen
             FilterObjects = false;
             ShowArchive = false;
             ShowNonVerified = false;
+            FilterEmptyCategories = false;
+            FilterAutoCategories = false;
+            FilterCategory = null;
+            FilterTag = null;
             SearchString = string.Empty;
         }
 
