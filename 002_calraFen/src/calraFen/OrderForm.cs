@@ -118,7 +118,7 @@ namespace calraFen
 
             // Das gewünschte Element suchen
             bralevoItem<Guid> current = (bralevoItem<Guid>)cbOrders.SelectedItem;
-            Data.OrdersRow row = Global.dataStorage.Orders.FindByID(current.ID);
+            Data.OrdersRow row = current == null ? null : Global.dataStorage.Orders.FindByID(current.ID);
 
             // Das "aktuelle" Element würde NICHT ge(en)ändert
             if (row == currentRow)
