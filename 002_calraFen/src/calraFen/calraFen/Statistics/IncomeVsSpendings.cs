@@ -76,7 +76,7 @@ namespace calraFen.Statistics
 
             // Generate all interval dates from start to end
             List<DateTime> allIntervals = new();
-            DateTime currentInterval = new DateTime(fromDate.Year, fromDate.Month, 1);
+            DateTime currentInterval = GetIntervalStart(fromDate, _intervall);
             while (currentInterval <= toDate)
             {
                 allIntervals.Add(currentInterval);
