@@ -46,7 +46,7 @@ namespace calraFen
 
             if (type == typeof(DateTime))
             {
-                return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.None);
+                return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
             }
 
             if (type == typeof(bool))
