@@ -204,6 +204,11 @@ namespace calraFen.Statistics
 
         public void Refresh()
         {
+            foreach (var old in Accounts) old.PropertyChanged -= this.Aiv_PropertyChanged;
+            Accounts.Clear();
+            foreach (var old in IgnoredTags) old.PropertyChanged -= this.ignoredTag_PropertyChanged;
+            IgnoredTags.Clear();
+
             foreach (var account in Global.dataStorage.Accounts.InDisplayOrder())
             {
                 string theText = account.Accountname;
