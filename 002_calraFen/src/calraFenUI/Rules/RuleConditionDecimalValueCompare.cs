@@ -105,20 +105,20 @@ namespace calraFen
             var result = Rules.RuleDialogs.ShowValueInput(sender, input, true);
             if (result != null)
             {
-                Values = System.Array.ConvertAll(result, ConvertStringToDecimal);
+                Values = System.Array.ConvertAll(result, ConvertStringToDecimal).Where(value => value != null).ToArray();
                 return true;
             }
             return false;
         }
 
-        internal object ConvertStringToDecimal(string obj)
+        internal object? ConvertStringToDecimal(string obj)
         {
             if (decimal.TryParse(obj, out decimal value))
                 return value;
             else
             {
                 Global.LogToFile($"{obj} cannot be converted to decimal. Value not added to rule. ConvertStringToDecimal.");
-                return 0.0M;
+                return null;
             }
         }
 
