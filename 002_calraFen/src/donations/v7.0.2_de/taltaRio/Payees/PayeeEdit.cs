@@ -76,7 +76,7 @@ namespace calraFen.Payees
       // — Die Zeile verlässt die Adresse und nimmt den neuen Namen mit. —
       Global.Payees.SetChosen(new[] { row }, name);
       var now = Global.Payees.NameOf(row);
-      var rest = entries.Where(r => !ReferenceEquals(r, row) && Global.Payees.NameOf(r) != now).ToList();
+      var rest = entries.Where(r => !ReferenceEquals(r, row) && Global.Payees.NameOf(r) == before && Global.Payees.NameOf(r) != now).ToList();
       if (rest.Count == 0) return null;
       var text = rest.Count > 1
         ? string.Format(Properties.Resources.PayeeOfferOthers, rest.Count, before)
