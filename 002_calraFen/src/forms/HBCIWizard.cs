@@ -126,8 +126,9 @@ namespace calraFen.Hbci
             if (tanDialog.MatrixCode != null)
             {
                 using (var memory = new MemoryStream(tanDialog.MatrixCode.ImageData))
+                using (var source = new System.Drawing.Bitmap(memory))
                 {
-                    pbPhotoTan.Image = new System.Drawing.Bitmap(memory);
+                    pbPhotoTan.Image = new System.Drawing.Bitmap(source);
                 }
             }
 
