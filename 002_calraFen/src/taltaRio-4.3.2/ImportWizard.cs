@@ -729,6 +729,8 @@ namespace calraFen
         private void btnReadFormattedFile_Click(object sender, EventArgs e)
         {
 
+            if (string.IsNullOrEmpty(tbDelimiter.Text)) tbDelimiter.Text = ";";
+            if (string.IsNullOrEmpty(tbQuote.Text)) tbQuote.Text = "\"";
             Global.formSettings.StoreSetting(GetFormSettingsKey("ImportWizard.1.ColumnSeparator"), tbDelimiter.Text[0]);
             Global.formSettings.StoreSetting(GetFormSettingsKey("ImportWizard.1.DataDelimiter"), tbQuote.Text[0]);
             Global.formSettings.StoreSetting(GetFormSettingsKey("ImportWizard.1.StartLineNumber"), Convert.ToInt32(tbRowNumber.Value));
