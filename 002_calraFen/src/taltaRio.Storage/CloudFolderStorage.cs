@@ -164,11 +164,9 @@ namespace calraFen.Storage
 				{
 					try
 					{
-						bool gone = await DeleteAsync(identity, accessToken);
-						if (gone)
-							_deleted.Remove(name);
-						else if (failure == null)
-							failure = new System.IO.IOException(name + " konnte nicht gelöscht werden.");
+						// False means the file was no longer in the remote folder: gone either way.
+						await DeleteAsync(identity, accessToken);
+						_deleted.Remove(name);
 					}
 					catch (System.Exception exc)
 					{

@@ -100,4 +100,24 @@ public class CloudStorageTests
         await Assert.ThrowsAsync<StorageConflictException>(second.FlushAsync);
         Assert.True(second.IsPending("Notiz.koracc"));
     }
+
+    [Fact]
+    public async Task FileDeletedOnBothDevicesIsGoneWithoutError()
+    {
+        using var fixture = new GlobalFixture();
+        using var server = new DriveServer(Token);
+        using var http = new HttpClient();
+        Global.Settings!.OneDriveApiUrl = server.GraphUrl;
+        OneDriveStorageProvider first = Drive(http);
+        first.WriteAllText("Notiz.koracc", "1");
+        await first.FlushAsync();
+        OneDriveStorageProvider second = Drive(http);
+        await second.LoadAsync();
+
+        first.DeleteFile("Notiz.koracc");
+        await first.FlushAsync();
+        second.DeleteFile("Notiz.koracc");
+        await second.FlushAsync();
+        Assert.False(second.FileExists("Notiz.koracc"));
+    }
 }
