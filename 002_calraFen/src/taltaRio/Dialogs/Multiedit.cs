@@ -303,7 +303,7 @@ namespace calraFen
                             {
                                 foreach (Data.TagsRow tagsRow in r.GetTagsRows())
                                 {
-                                    Global.dataStorage.Tags.Rows.Remove(tagsRow);
+                                    tagsRow.Delete();
                                 }
                                 foreach (string tagName in tbTags.GetValues())
                                 {
