@@ -140,6 +140,7 @@ public class BudgetViewModel : StatisticConfig
             c.IsChecked = !cr.IsBudgetNull() && cr.Budget != decimal.Zero;
             c.PropertyChanged += Aiv_PropertyChanged;
         }
+        LoadData();
     }
 
     private void Aiv_PropertyChanged(object? sender, PropertyChangedEventArgs e)
