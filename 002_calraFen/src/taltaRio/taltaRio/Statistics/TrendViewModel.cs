@@ -317,6 +317,11 @@ public class TrendViewModel : StatisticConfig
 
     public void Refresh()
     {
+        Tags.Clear();
+        Purposes.Clear();
+        Recipients.Clear();
+        Colors.Clear();
+
         // Erst alle Tags laden
         var dt = Global.dataStorage.TagNames.Select("", Global.dataStorage.TagNames.TagNameColumn.ColumnName);
 
