@@ -229,6 +229,7 @@ public class VehicleViewModel : StatisticConfig
     public void Refresh()
     {
         var dt = Global.dataStorage.Objects.Select("", $"{Global.dataStorage.Objects.NameColumn.ColumnName}");
+        Vehicles.Clear();
 
         foreach (Data.ObjectsRow dr in dt)
         {
