@@ -90,7 +90,13 @@ namespace valbeZa.Dialogs
             {
                 var choice = new Choice { Offered = part, Chosen = present.FindByFormat(part.TextFormat), Box = new CheckBox() };
                 choice.Box.IsChecked = choice.Chosen != null;
-                choice.Box.Checked += (_, _) => choice.Chosen ??= (RulePart)choice.Offered.Clone();
+                choice.Box.Checked += (_, _) =>
+                {
+                    if (choice.Chosen != null)
+                        return;
+                    choice.Chosen = (RulePart)choice.Offered.Clone();
+                    Show(choice, (TextBlock)choice.Box.Content);
+                };
                 choice.Box.Unchecked += (_, _) => choice.Chosen = null;
 
                 var text = new TextBlock { TextWrapping = TextWrapping.Wrap };
