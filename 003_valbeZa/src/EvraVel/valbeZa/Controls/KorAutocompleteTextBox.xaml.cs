@@ -467,8 +467,8 @@ namespace valbeZa.Controls
             while (segments.Count <= segmentIndex)
                 segments.Add("");
 
-            var prefix = segmentIndex > 0 ? " " : "";
-            segments[segmentIndex] = prefix + selected + (addSeparatorAfter ? separator : "");
+            var prefix = segmentIndex > 0 && !char.IsWhiteSpace(separator[separator.Length - 1]) ? " " : "";
+            segments[segmentIndex] = prefix + selected + (addSeparatorAfter && segmentIndex == segments.Count - 1 ? separator : "");
             var newText = string.Join(separator, segments);
             var lengthToSegment = GetLengthToSegment(segments.ToArray(), separator, segmentIndex);
             var newCursorPos = lengthToSegment + prefix.Length + selected.Length + (addSeparatorAfter ? separator.Length : 0);
