@@ -383,7 +383,7 @@ namespace valbeZa.ViewModels
         {
             if (Array.IndexOf(e.Values, "entries") > -1)
             {
-                Global.MarkAsModified(Global.CurrentAccount.ID);
+                if (Global.CurrentAccount != null) Global.MarkAsModified(Global.CurrentAccount.ID);
                 ShowAccount(Guid.Empty);
                 RefreshEntriesList();
                 Global.DoRefreshAutocomplete();
@@ -1139,7 +1139,7 @@ namespace valbeZa.ViewModels
 
         private void ExecuteFindDuplicates()
         {
-            if (EntriesList == null) return;
+            if (EntriesList == null || Global.CurrentAccount == null) return;
             DuplicateFinder.Group first = null, candidate = null, start;
 
             first = lastDuplicates != null && lastDuplicates.AccountId == Global.CurrentAccount.ID ? lastDuplicates : null;
