@@ -42,7 +42,12 @@ namespace valbeZa.Storage
             lock (_checked)
             {
                 if (!_checked.TryGetValue(folder, out string actual))
-                    _checked[folder] = actual = Probe(folder);
+                {
+                    bool existed = Directory.Exists(folder);
+                    actual = Probe(folder);
+                    if (existed)
+                        _checked[folder] = actual;
+                }
                 return actual;
             }
         }
