@@ -725,8 +725,16 @@ internal static class StorageBootstrap
         }
 
         // Only now, once every step has worked.
-        Device.Location = target;
-        Store.Save(Device);
+        var previousLocation = Device.Location;
+        if (!TryRecordLocation(target))
+        {
+            Device.Location = previousLocation;
+            Record("SaveFailed");
+            if (change.CopiesData)
+                change.ReturnAccounts();
+            Restore(before);
+            return false;
+        }
         // And only now that the whole change has been accepted are the old files marked as moved.
         if (change.CopiesData)
             AsyncProgressWindow.Run(owner, Properties.Resources.StorageLocationMarkingOldFiles, change.MarkPreviousAsMovedAsync);
