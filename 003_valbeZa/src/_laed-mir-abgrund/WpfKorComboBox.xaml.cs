@@ -85,6 +85,8 @@ namespace valbeZa.Controls
             comboBox.SelectedValuePath = "ID";
             Loaded += (s, e) => {
                 if (_all != null) {         // ItemsSource or FillComboBox already set
+                    if (SelectedId != Guid.Empty)
+                        SelectItem(SelectedId);
                     return;
                 }
                 FillComboBox();
@@ -160,6 +162,7 @@ namespace valbeZa.Controls
                 } finally {
                     _updating = false;
                 }
+                SetCurrentValue(SelectedIdProperty, comboBox.SelectedItem is bralevoComboBoxItem item ? item.ID : Guid.Empty);
             }
         }
 
