@@ -181,6 +181,8 @@ public partial class OrderWindow : Window
         year_dayOfMonth.Text = row.Year_DayOfMonth.ToString();
         if (row.Year_Month > 0)
             year_month.SelectedIndex = row.Year_Month - 1;
+        else
+            year_month.SelectedIndex = -1;
 
         UpdateLastInsertedAtLabel();
     }
