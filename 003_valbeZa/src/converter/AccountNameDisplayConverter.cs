@@ -12,11 +12,11 @@ namespace valbeZa.Converters
     {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            bool isSecurityReq = (bool)values[1];
-            bool isContractEnd = (bool)values[2];
-            bool isSecurityOn = (bool)values[3];
-            bool isSecLoginClosed = (bool)values[4];
-            string accountName = (string)values[0];
+            bool isSecurityReq = values[1] is bool req && req;
+            bool isContractEnd = values[2] is bool end && end;
+            bool isSecurityOn = values[3] is bool on && on;
+            bool isSecLoginClosed = values[4] is bool closed && closed;
+            string accountName = values[0] as string ?? "";
 
             if (isSecurityReq)
                 accountName += "*";
