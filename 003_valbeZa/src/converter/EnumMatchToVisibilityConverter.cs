@@ -1,10 +1,11 @@
 using System;
 using System.Globalization;
 using System.Windows;
+using System.Windows.Data;
 
 namespace valbeZa.Converters
 {
-    public class EnumMatchToVisibilityConverter : EnumMatchToBooleanConverter
+    public class EnumMatchToVisibilityConverter : EnumMatchToBooleanConverter, IValueConverter
     {
         public new object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
