@@ -31,7 +31,7 @@ namespace valbeZa
             {
                 var unmarked = markedIds;
                 markedIds = value ?? new HashSet<Guid>();
-                RedrawCategory(unmarked);
+                RedrawCategory(unmarked.Concat(markedIds));
             }
         }
 
