@@ -674,7 +674,7 @@ namespace valbeZa.Hbci
                 BankCode = st.BankCode,
                 Description = string.IsNullOrEmpty(st.SVWZ) ? (string.IsNullOrEmpty(st.Description) ? st.Text : st.Description) : st.SVWZ,
                 EndToEndId = st.EREF,
-                InputDate = st.EntryDate.Value,
+                InputDate = st.EntryDate ?? st.ValueDate,
                 PartnerName = partner,
                 Text = st.Text,
                 Typecode = st.TypeCode,
