@@ -54,7 +54,7 @@ namespace valbeZa.ViewModels
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            string format = (string)parameter;
+            string format = parameter is Tuple<string, double> ? ((Tuple<string, double>)parameter).Item1 : (string)parameter;
 
             return DoubleToText((double)value, format, culture);
         }
