@@ -39,7 +39,7 @@ namespace valbeZa.ViewModels
             {
                 if (value == budget) return;
                 budget = value;
-                OnPropertyChanged("budget");
+                OnPropertyChanged("Budget");
             }
         }
 
