@@ -229,6 +229,9 @@ public sealed class StatisticsTests : IDisposable
         Assert.Equal([5m, 5m], Values(chart.Series.Single()));
         bralevoStatistics prices = await new VehicleDataService().GetDataPriceTrendAsync(car, (int)Intervall.Monthly, null!, From, To, []);
         Assert.Equal("Preis pro l", prices.Series.Single().Name);
+        // Readings only inside the one yearly interval: from the first to the last of them.
+        bralevoStatistics performance = await new VehicleDataService().GetDataMonthlyCompareAsync(car, false, (int)Intervall.Yearly, null!, From, To, []);
+        Assert.Equal([1600m / 59 * 30], Values(performance.Series[0]));
     }
 
     [Fact]

@@ -55,11 +55,11 @@ namespace calraFen.Statistics
                         _eLast12After = (Data.EntriesRow[])Global.dataStorage.Entries.Select(string.Format("{0} >= #" + _rDatum.AddMonths(mIntervall).ToString("yyyy/MM/01") + "#" + cSelect + " AND {1} > 0", Global.dataStorage.Entries.DateColumn.ColumnName, Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} ASC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
                         if (_eLast12Before.Length == 0)
                         {
-                            _eLast12Before = (Data.EntriesRow[])Global.dataStorage.Entries.Select(filter + cSelect + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} DESC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
+                            _eLast12Before = (Data.EntriesRow[])Global.dataStorage.Entries.Select(filter + cSelect + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} ASC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
                         }
                         if (_eLast12After.Length == 0)
                         {
-                            _eLast12After = (Data.EntriesRow[])Global.dataStorage.Entries.Select(filter + cSelect + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} ASC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
+                            _eLast12After = (Data.EntriesRow[])Global.dataStorage.Entries.Select(filter + cSelect + string.Format(" AND {0} > 0", Global.dataStorage.Entries.ObjectValueColumn.ColumnName), string.Format("{0} DESC", Global.dataStorage.Entries.ObjectValueColumn.ColumnName));
                         }
 
                         if (_eLast12Before.Length != 0 && _eLast12After.Length != 0)
