@@ -53,7 +53,7 @@ public static class AdvisorReport
         foreach (var group in byCategory)
         {
             if (!categoryLookup.TryGetValue(group.Key, out var category)) continue;
-            data.CategoryGroups.Add(BuildGroup(category.FullName, category.Income, group.ToList(),
+            data.CategoryGroups.Add(BuildGroup(category.FullName, !category.IsIncomeNull() && category.Income, group.ToList(),
                 periodStart, totalMonths, options, accountLookup));
         }
 

@@ -11,7 +11,7 @@ namespace calraFen.ViewModels
             var rootItems = Global.dataStorage.Categories.Select("", string.Format("{0},{1}", Global.dataStorage.Categories.ParentIDColumn.ColumnName, Global.dataStorage.Categories.NameColumn.ColumnName));
             foreach (Data.CategoriesRow row in rootItems)
             {
-                ListItemViewModel cv = new ListItemViewModel(row.Income?"Einnahmen":"Ausgaben", row.Name, row.ID, !row.IsParentIDNull());
+                ListItemViewModel cv = new ListItemViewModel(!row.IsIncomeNull() && row.Income?"Einnahmen":"Ausgaben", row.Name, row.ID, !row.IsParentIDNull());
                 // insert root item into list
                 if (row.IsParentIDNull())
                 {

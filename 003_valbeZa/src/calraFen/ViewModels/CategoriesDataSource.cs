@@ -14,7 +14,7 @@ namespace valbeZa.ViewModels {
         public ObservableCollection<ListItemViewModel> Load() {
             foreach (System.Data.DataRow r in Global.dataStorage.Categories.Select("", $"{Global.dataStorage.Categories.ParentIDColumn.ColumnName},{Global.dataStorage.Categories.NameColumn.ColumnName}")) {
                 CategoriesRow row = (CategoriesRow)r;
-                ListItemViewModel groupedItem = new ListItemViewModel(row.Income ? "Einnahmen" : "Ausgaben", row.Name, row.ID, !row.IsParentIDNull());
+                ListItemViewModel groupedItem = new ListItemViewModel(!row.IsIncomeNull() && row.Income ? "Einnahmen" : "Ausgaben", row.Name, row.ID, !row.IsParentIDNull());
                 if (row.IsParentIDNull()) {
                     Categories.Add(groupedItem);
                 } else {

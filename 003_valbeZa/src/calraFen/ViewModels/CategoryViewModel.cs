@@ -91,7 +91,7 @@ namespace valbeZa.ViewModels {
             Items.Clear();
             foreach (System.Data.DataRow r in calraFen.Global.dataStorage.Categories.Select()) {
                 CategoriesRow row = (CategoriesRow)r;
-                Items.Add(new CategoryItemViewModel(row.Name, row.FullName, row.IsBudgetNull() ? 0 : row.Budget, row.ID, row.Income));
+                Items.Add(new CategoryItemViewModel(row.Name, row.FullName, row.IsBudgetNull() ? 0 : row.Budget, row.ID, !row.IsIncomeNull() && row.Income));
             }
         }
     }
