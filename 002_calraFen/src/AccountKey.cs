@@ -40,7 +40,7 @@ namespace calraFen
         }
     }
 
-    public class AccountKeys2 : ObservableCollection<AccountKey>
+    public class AccountKeys : ObservableCollection<AccountKey>
     {
         public void Remove(Guid id)
         {

@@ -492,7 +492,7 @@ namespace calraFen
             item.Date = Date;
             item.Recipient = Global.ReplacePlaceholders(Recipient, item.Date);
             item.Record = Global.ReplacePlaceholders(Record, item.Date);
-            velneVik.SetName(item, ((bralevoColor)cbColors.SelectedItem).Name);
+            EntryColors.SetName(item, ((bralevoColor)cbColors.SelectedItem).Name);
             item.SetCategoryIDNull();
             item.Purpose = Global.ReplacePlaceholders(Purpose, item.Date);
             item.Favorit = cbFavorit.Checked;
@@ -838,7 +838,7 @@ namespace calraFen
             cbColors.SelectedIndex = 0;
             foreach (bralevoColor color in cbColors.Items)
             {
-                if (color.Name == velneVik.NameOf(item))
+                if (color.Name == EntryColors.NameOf(item))
                 {
                     cbColors.SelectedItem = color;
                 }

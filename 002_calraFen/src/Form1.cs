@@ -187,8 +187,8 @@ namespace calraFen
                 else if (columnName == Global.dataStorage.Entries.ColorColumn.ColumnName)
                 {
                     column.ColumnItemAccessor = (item) => ((Data.EntriesRow)item).Color;
-                    column.ColumnItemFormattedAccessor = (item) => Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).ToString();
-                    column.ColumnItemBackgroundColorAccessor = (item) => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).DisplayArgb);
+                    column.ColumnItemFormattedAccessor = (item) => Global.entryColors.FindByName(EntryColors.NameOf((Data.EntriesRow)item)).ToString();
+                    column.ColumnItemBackgroundColorAccessor = (item) => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(Global.entryColors.FindByName(EntryColors.NameOf((Data.EntriesRow)item)).DisplayArgb);
                     column.CellType = typeof(RowOverrideExample.MyColorCellSection);
                 }
                 else if (columnName == "Tags")

@@ -255,7 +255,7 @@ namespace calraFen {
             get => _state.AppSettings;
             set => _state.AppSettings = value;
         }
-        public static velneVik entryColors => _state.EntryColors;
+        public static EntryColors entryColors => _state.EntryColors;
 
         public static calraFenSettings? Settings {
             get => _state.Settings;
@@ -267,7 +267,7 @@ namespace calraFen {
             set => _state.Filter=value;
         }
 
-        public static AccountKeys2 AccountKeys => _state.AccountKeys;
+        public static AccountKeys AccountKeys => _state.AccountKeys;
         public static ObservableCollection<Guid> ModifiedAccounts => _state.ModifiedAccounts;
 
         public static List<Rule> AutomatedRules {

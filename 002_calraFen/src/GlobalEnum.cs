@@ -598,9 +598,9 @@ namespace calraFen
         public bool ShowArchive { get; set; }
         public bool ShowNonVerified { get; set; }
     }
-    public class velneVik : List<bralevoColor>
+    public class EntryColors : List<bralevoColor>
     {
-        public velneVik()
+        public EntryColors()
         {
             Add(new bralevoColor(null, 0, 0, Properties.Resources.None));
             Add(new bralevoColor("red", -3846839, -3187360, Properties.Resources.Red));

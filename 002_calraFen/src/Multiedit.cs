@@ -166,8 +166,8 @@ namespace calraFen
                     else if (name == Global.dataStorage.Entries.ColorColumn.ColumnName)
                     {
                         c.ColumnItemAccessor = item => ((Data.EntriesRow)item).Color;
-                        c.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).ToString();
-                        c.ColumnItemBackgroundColorAccessor = item => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(Global.entryColors.FindByName(velneVik.NameOf((Data.EntriesRow)item)).DisplayArgb);
+                        c.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(EntryColors.NameOf((Data.EntriesRow)item)).ToString();
+                        c.ColumnItemBackgroundColorAccessor = item => ((Data.EntriesRow)item).IsColorNull() ? Color.Empty : Color.FromArgb(Global.entryColors.FindByName(EntryColors.NameOf((Data.EntriesRow)item)).DisplayArgb);
                         c.CellType = typeof(RowOverrideExample.MyColorCellSection);
                     }
                     else if (name == "Tags")
@@ -293,7 +293,7 @@ namespace calraFen
                             }
                             if (tbColors.Enabled)
                             {
-                                velneVik.SetName(r, (tbColors.SelectedItem as bralevoColor).Name);
+                                EntryColors.SetName(r, (tbColors.SelectedItem as bralevoColor).Name);
                             }
                             if (tbFavorite.Enabled)
                             {

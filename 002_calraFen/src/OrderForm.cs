@@ -159,7 +159,7 @@ namespace calraFen
                 int j = 0;
                 foreach (bralevoColor i in cbColors.Items)
                 {
-                    if (i.Name == velneVik.NameOf(currentRow))
+                    if (i.Name == EntryColors.NameOf(currentRow))
                     {
                         cbColors.SelectedIndex = j;
                         break;
@@ -216,7 +216,7 @@ namespace calraFen
 
             var oldAccount = currentRow.AccountID;
             currentRow.AccountID = ((bralevoItem<Guid>)cbAccount.SelectedItem).ID;
-            velneVik.SetName(currentRow, ((bralevoColor)(cbColors.SelectedItem)).Name);
+            EntryColors.SetName(currentRow, ((bralevoColor)(cbColors.SelectedItem)).Name);
 
             if (dtpBegin.Value < dtpEnd.Value)
             {

@@ -140,8 +140,8 @@ namespace valbeZa
                 }
                 else if (name == entries.ColorColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => Global.entryColors.IndexOf(Global.entryColors.FindByName(velneVik.NameOf(Entry(item))));
-                    column.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(velneVik.NameOf(Entry(item))).ToString();
+                    column.ColumnItemAccessor = item => Global.entryColors.IndexOf(Global.entryColors.FindByName(EntryColors.NameOf(Entry(item))));
+                    column.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(EntryColors.NameOf(Entry(item))).ToString();
                     column.BackgroundColorMode = Column.CellBackgroundColorMode.OwnObjectColor;
                     column.ColumnItemBackgroundColorAccessor = item => EntryColorHelper.GetEntryBackgroundColor(Entry(item));
                 }

@@ -113,8 +113,8 @@ namespace valbeZa
                 }
                 else if (colName == Global.dataStorage.Entries.ColorColumn.ColumnName)
                 {
-                    column.ColumnItemAccessor = item => Global.entryColors.IndexOf(Global.entryColors.FindByName(velneVik.NameOf(item.AsEntry())));
-                    column.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(velneVik.NameOf(item.AsEntry())).ToString();
+                    column.ColumnItemAccessor = item => Global.entryColors.IndexOf(Global.entryColors.FindByName(EntryColors.NameOf(item.AsEntry())));
+                    column.ColumnItemFormattedAccessor = item => Global.entryColors.FindByName(EntryColors.NameOf(item.AsEntry())).ToString();
                     column.BackgroundColorMode = Column.CellBackgroundColorMode.OwnObjectColor;
                     column.ColumnItemBackgroundColorAccessor = item => EntryColorHelper.GetEntryBackgroundColor(item.AsEntry());
                 }

@@ -124,8 +124,8 @@ namespace valbeZa
                 }
                 else if (colName == calraFen.Global.dataStorage.Entries.ColorColumn.ColumnName)
                 {
-                    col.ColumnItemAccessor = item => calraFen.Global.entryColors.IndexOf(calraFen.Global.entryColors.FindByName(calraFen.velneVik.NameOf(EntriesListHelper.AsEntry(item))));
-                    col.ColumnItemFormattedAccessor = item => calraFen.Global.entryColors.FindByName(calraFen.velneVik.NameOf(EntriesListHelper.AsEntry(item))).ToString();
+                    col.ColumnItemAccessor = item => calraFen.Global.entryColors.IndexOf(calraFen.Global.entryColors.FindByName(calraFen.EntryColors.NameOf(EntriesListHelper.AsEntry(item))));
+                    col.ColumnItemFormattedAccessor = item => calraFen.Global.entryColors.FindByName(calraFen.EntryColors.NameOf(EntriesListHelper.AsEntry(item))).ToString();
                     col.BackgroundColorMode = Column.CellBackgroundColorMode.FromItem;
                     col.ColumnItemBackgroundColorAccessor = item => EntryColorHelper.GetEntryBackgroundColor(EntriesListHelper.AsEntry(item));
                 }

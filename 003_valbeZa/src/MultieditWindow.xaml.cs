@@ -187,7 +187,7 @@ namespace valbeZa
                 if (tbColors.IsEnabled)
                 {
                     if (tbColors.SelectedItem is bralevoColor color)
-                        velneVik.SetName(entry, color.Name);
+                        EntryColors.SetName(entry, color.Name);
                 }
                 if (tbFavorite.IsEnabled)
                     entry.Favorit = tbFavorite.IsChecked.GetValueOrDefault();

@@ -242,7 +242,7 @@ namespace calraFen.Statistics
                 if (row.ContainsIgnoredTag(mIgnoreTags))
                     continue;
 
-                string caption = Global.entryColors.FindByName(velneVik.NameOf(row)).caption;
+                string caption = Global.entryColors.FindByName(EntryColors.NameOf(row)).caption;
                 if (string.IsNullOrEmpty(caption))
                     continue;
 

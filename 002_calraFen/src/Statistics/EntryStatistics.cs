@@ -202,7 +202,7 @@ public sealed record EntrySelection
 		EntrySelectionKind.Recipient => Global.Payees.NameOf(row) == Text,
 		EntrySelectionKind.Purpose => !row.IsPurposeNull() && row.Purpose == Text,
 		EntrySelectionKind.Tag => row.GetTagsRows().Any(t => t.TagName == Text),
-		EntrySelectionKind.Color => Global.entryColors.FindByName(velneVik.NameOf(row)).caption == Text,
+		EntrySelectionKind.Color => Global.entryColors.FindByName(EntryColors.NameOf(row)).caption == Text,
 		_ => true
 	};
 }

@@ -230,7 +230,7 @@ namespace calraFen.Statistics
                     continue;
                 if (row.ContainsIgnoredTag(mIgnoreTags))
                     continue;
-                var name = Global.entryColors.FindByName(velneVik.NameOf(row)).caption;
+                var name = Global.entryColors.FindByName(EntryColors.NameOf(row)).caption;
 
                 if (string.IsNullOrEmpty(name))
                     continue;

@@ -64,7 +64,7 @@ namespace calraFen.Statistics
                                 }
                                 else if (mColumn == Global.dataStorage.Entries.ColorColumn.ColumnName)
                                 {
-                                    var color = Global.entryColors.FindByName(velneVik.NameOf(entriesRow)).caption;
+                                    var color = Global.entryColors.FindByName(EntryColors.NameOf(entriesRow)).caption;
                                     if (!string.IsNullOrEmpty(color) && color == sSelection)
                                         nSum += entriesRow.Value;
                                 }

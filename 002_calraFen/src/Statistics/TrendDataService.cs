@@ -202,7 +202,7 @@ public class TrendDataService
                         }
                         else if (columnName == Global.dataStorage.Entries.ColorColumn.ColumnName)
                         {
-                            var s_color = Global.entryColors.FindByName(velneVik.NameOf(entry)).caption;
+                            var s_color = Global.entryColors.FindByName(EntryColors.NameOf(entry)).caption;
 
                             if (!string.IsNullOrEmpty(s_color))
                             {

@@ -99,7 +99,7 @@ namespace calraFen.Storage
         /// The passwords known already that may open the file, tried before anybody is asked: the one
         /// given in advance first, then those of the accounts open.
         /// </summary>
-        public IReadOnlyList<AccountKey> Candidates(AccountKeys2 keys)
+        public IReadOnlyList<AccountKey> Candidates(AccountKeys keys)
             => keys.Where(k => !string.IsNullOrEmpty(k.key))
                 .OrderBy(k => k.accountID != Guid.Empty)
                 .ToList();

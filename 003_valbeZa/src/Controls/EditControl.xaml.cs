@@ -750,7 +750,7 @@ public partial class EditControl
 
 		if (cbColors?.SelectedItem is bralevoColor color)
 		{
-			velneVik.SetName(row, color.Name);
+			EntryColors.SetName(row, color.Name);
 		}
 		row.SetCategoryIDNull();
 		row.Purpose = enteredPurpose;
@@ -1139,7 +1139,7 @@ public partial class EditControl
 			cbColors.SelectedIndex = 0;
 			foreach (bralevoColor color in cbColors.ItemsSource ?? Array.Empty<bralevoColor>())
 			{
-				if (color.Name == velneVik.NameOf(VKU))
+				if (color.Name == EntryColors.NameOf(VKU))
 				{
 					cbColors.SelectedItem = color;
 					break;

@@ -145,7 +145,7 @@ public partial class OrderWindow : Window
         var index = 0;
         foreach (var color in cbColors.Items)
         {
-            if (color is bralevoColor c && c.Name == velneVik.NameOf(row))
+            if (color is bralevoColor c && c.Name == EntryColors.NameOf(row))
             {
                 cbColors.SelectedIndex = index;
                 break;
@@ -214,7 +214,7 @@ public partial class OrderWindow : Window
             _currentRow.AccountID = accountItem.ID;
 
         if (cbColors.SelectedItem is bralevoColor color)
-            velneVik.SetName(_currentRow, color.Name);
+            EntryColors.SetName(_currentRow, color.Name);
 
         var begin = dtpBegin.SelectedDate ?? System.DateTime.Today;
         var end = dtpEnd.SelectedDate ?? System.DateTime.Today.AddYears(1);

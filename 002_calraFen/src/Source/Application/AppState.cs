@@ -53,7 +53,7 @@ namespace calraFen
         public StringCollection Purpose { get; set; }
         public StringCollection Tags { get; set; }
 
-        public velneVik EntryColors { get; } = new velneVik();
+        public EntryColors EntryColors { get; } = new EntryColors();
         public bralevoFilter Filter { get; set; } = new bralevoFilter();
         public ObservableCollection<Guid> ModifiedAccounts { get; } = new ObservableCollection<Guid>();
 		public RecordChanges RecordChanges { get; }
@@ -90,7 +90,7 @@ namespace calraFen
         internal void FireRefreshAutocomplete(bool force) => RefreshAutocomplete?.Invoke(null, new AutoCompleteEventArgs(force));
         internal void FireStorageExceptionOccured(string path, Exception e) => StorageExceptionOccured?.Invoke(null, new StorageExceptionEventArgs(path, e));
 
-        public AccountKeys2 AccountKeys { get; } = new AccountKeys2();
+        public AccountKeys AccountKeys { get; } = new AccountKeys();
 
 		public AppState(IStorageProvider storageProvider = null, IDialogService dialogService = null)
 		{
