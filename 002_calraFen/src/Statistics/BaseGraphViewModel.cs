@@ -88,7 +88,7 @@ namespace calraFen.Statistics
             }
             set
             {
-                if (object.Equals((object)value, (object)this.title))
+                if (object.Equals(value, this.title))
                     return;
                 this.title = value;
                 this.OnPropertyChanged("ChartTitle");

@@ -47,9 +47,7 @@ namespace calraFen.Statistics
         {
             if (!IsEnabled)
                 return;
-            bralevoStatistics result = null;
-
-            bralevoStatistics dataAsync = await _dataService.GetDataAsync(
+            Datas = await _dataService.GetDataAsync(
                 SubChartType,
                 ListSubCategories,
                 Expense,
@@ -62,10 +60,6 @@ namespace calraFen.Statistics
                 BaseViewModel.GetTo(),
                 BaseViewModel.GetIgnoredTags(),
                 BaseViewModel.GetAccountFilter());
-
-            result = dataAsync;
-
-            Datas = result;
         }
 
         public bralevoStatistics Datas

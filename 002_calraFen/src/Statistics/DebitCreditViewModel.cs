@@ -44,8 +44,7 @@ namespace calraFen.Statistics
              if (!IsEnabled)
                 return;
 
-            var data = await _dataService.GetDataAsync(Transfers, Breakup, PlusMinus, CategoryMinimumAmount, Average, (int)BaseViewModel.SelectedGroupType, BaseViewModel.GetAccountQuery(), BaseViewModel.GetFrom(), BaseViewModel.GetTo(), BaseViewModel.GetIgnoredTags(), BaseViewModel.GetSelectedAccounts().Keys.ToList());
-            Datas = data;
+            Datas = await _dataService.GetDataAsync(Transfers, Breakup, PlusMinus, CategoryMinimumAmount, Average, (int)BaseViewModel.SelectedGroupType, BaseViewModel.GetAccountQuery(), BaseViewModel.GetFrom(), BaseViewModel.GetTo(), BaseViewModel.GetIgnoredTags(), BaseViewModel.GetSelectedAccounts().Keys.ToList());
         }
 
         #region Properties

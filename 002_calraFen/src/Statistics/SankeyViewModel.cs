@@ -48,15 +48,13 @@ namespace calraFen.Statistics
                 accounts = null;
             }
 
-            IEnumerable<SankeyBaseData> l_sankeyDatas;
-            var _l_sankeyDatas = await _dataService.GetDataAsync(MinimumAmount,
+            var sankeyDatas = await _dataService.GetDataAsync(MinimumAmount,
                                                           BaseViewModel.GetFrom(),
                                                           BaseViewModel.GetTo(),
                                                           accounts,
                                                           BaseViewModel.GetIgnoredTags());
-            l_sankeyDatas = _l_sankeyDatas;
 
-            SankeyDatas = new System.Collections.ObjectModel.ObservableCollection<SankeyBaseData>(l_sankeyDatas);
+            SankeyDatas = new System.Collections.ObjectModel.ObservableCollection<SankeyBaseData>(sankeyDatas);
 
             Datas = new bralevoStatistics
             {

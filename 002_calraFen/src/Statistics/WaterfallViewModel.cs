@@ -32,8 +32,7 @@ namespace calraFen.Statistics
             var accounts = BaseViewModel.GetSelectedAccounts();
 
             if (accounts.Count == Global.dataStorage.Accounts.Count) accounts = null;
-            bralevoStatistics temp = await _dataService.GetDataAsync(MinimumAmount, BaseViewModel.GetFrom(), BaseViewModel.GetTo(), accounts, BaseViewModel.GetIgnoredTags());
-            Datas = temp;
+            Datas = await _dataService.GetDataAsync(MinimumAmount, BaseViewModel.GetFrom(), BaseViewModel.GetTo(), accounts, BaseViewModel.GetIgnoredTags());
         }
 
         public bralevoStatistics Datas
