@@ -29,7 +29,7 @@ public partial class Data
         /// Whether the schedule names every part its type needs: a yearly order needs its month.
         /// </summary>
         public bool HasCompleteSchedule
-            => OrderType != 4 || (Year_Month >= 1 && Year_Month <= 12 && Year_DayOfMonth >= 1);
+            => OrderType != (int)OrderTypes.Yearly || (Year_Month >= 1 && Year_Month <= 12 && Year_DayOfMonth >= 1);
 
         /// <summary>
         /// Finds the next date after the last entry made (or from the start on) and keeps it in <see cref="NextInsertAtNew"/>.
@@ -73,16 +73,16 @@ public partial class Data
         {
             switch (OrderType)
             {
-                case 1:
+                case (int)OrderTypes.Daily:
                     return (day - start).Days % Math.Max(1, Day_Intervall) == 0;
-                case 2:
+                case (int)OrderTypes.Weekly:
                     int days = Week_DaysOfWeek == 0 ? 1 << (int)start.DayOfWeek : Week_DaysOfWeek;
                     int weeks = (WeekStart(day) - WeekStart(start)).Days / 7;
                     return (days & (1 << (int)day.DayOfWeek)) != 0 && weeks % Math.Max(1, Week_Intervall) == 0;
-                case 3:
+                case (int)OrderTypes.Monthly:
                     int months = (day.Year - start.Year) * 12 + day.Month - start.Month;
                     return months % Math.Max(1, Month_Intervall) == 0 && day.Day == DayInMonth(day, Month_DayOfMonth);
-                case 4:
+                case (int)OrderTypes.Yearly:
                     return day.Month == Year_Month && day.Day == DayInMonth(day, Year_DayOfMonth);
                 default:
                     return false;

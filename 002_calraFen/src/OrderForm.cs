@@ -170,10 +170,10 @@ namespace calraFen
                 dtpBegin.Value = currentRow.StartsAt;
                 dtpEnd.Value = currentRow.ValidUntil;
 
-                rbDaily.Checked = currentRow.OrderType == 1;
-                rbWeekly.Checked = currentRow.OrderType == 2;
-                rbMonthly.Checked = currentRow.OrderType == 3;
-                rbYearly.Checked = currentRow.OrderType == 4;
+                rbDaily.Checked = currentRow.OrderType == (int)OrderTypes.Daily;
+                rbWeekly.Checked = currentRow.OrderType == (int)OrderTypes.Weekly;
+                rbMonthly.Checked = currentRow.OrderType == (int)OrderTypes.Monthly;
+                rbYearly.Checked = currentRow.OrderType == (int)OrderTypes.Yearly;
 
                 day_DayIntervall.Value = currentRow.Day_Intervall;
 
@@ -231,12 +231,12 @@ namespace calraFen
 
             if (rbDaily.Checked)
             {
-                currentRow.OrderType = 1;
+                currentRow.OrderType = (int)OrderTypes.Daily;
                 currentRow.Day_Intervall = Convert.ToInt32(day_DayIntervall.Value);
             }
             else if (rbWeekly.Checked)
             {
-                currentRow.OrderType = 2;
+                currentRow.OrderType = (int)OrderTypes.Weekly;
                 currentRow.Week_Intervall = Convert.ToInt32(week_weekIntervall.Value);
                 currentRow.Week_DaysOfWeek = 0x0 |
                 (cbWeekDay0_Sun.Checked ? (int)0x1 : 0x0) |
@@ -249,13 +249,13 @@ namespace calraFen
             }
             else if (rbMonthly.Checked)
             {
-                currentRow.OrderType = 3;
+                currentRow.OrderType = (int)OrderTypes.Monthly;
                 currentRow.Month_DayOfMonth = Convert.ToInt32(month_dayOfMonth.Value);
                 currentRow.Month_Intervall = Convert.ToInt32(month_monthIntervall.Value);
             }
             else if (rbYearly.Checked)
             {
-                currentRow.OrderType = 4;
+                currentRow.OrderType = (int)OrderTypes.Yearly;
                 currentRow.Year_DayOfMonth = Convert.ToInt32(year_dayOfMonth.Value);
                 currentRow.Year_Month = year_month.SelectedIndex + 1;
             }
@@ -277,7 +277,7 @@ namespace calraFen
             item.ID = Guid.NewGuid();
             item.Name = calraFen.Properties.Resources.NewOrder;
             item.AccountID = Global.CurrentAccount.ID;
-            item.OrderType = 1;
+            item.OrderType = (int)OrderTypes.Daily;
             item.StartsAt = DateTime.Today;
             item.ValidUntil = DateTime.Today.AddYears(1);
 

@@ -157,10 +157,10 @@ public partial class OrderWindow : Window
         dtpEnd.SelectedDate = row.ValidUntil;
 
         _suppressModeChange = true;
-        rbDaily.IsChecked = row.OrderType == 1;
-        rbWeekly.IsChecked = row.OrderType == 2;
-        rbMonthly.IsChecked = row.OrderType == 3;
-        rbYearly.IsChecked = row.OrderType == 4;
+        rbDaily.IsChecked = row.OrderType == (int)OrderTypes.Daily;
+        rbWeekly.IsChecked = row.OrderType == (int)OrderTypes.Weekly;
+        rbMonthly.IsChecked = row.OrderType == (int)OrderTypes.Monthly;
+        rbYearly.IsChecked = row.OrderType == (int)OrderTypes.Yearly;
         _suppressModeChange = false;
         UpdateSchedulePanels();
 
@@ -231,12 +231,12 @@ public partial class OrderWindow : Window
 
         if (rbDaily.IsChecked == true)
         {
-            _currentRow.OrderType = 1;
+            _currentRow.OrderType = (int)OrderTypes.Daily;
             _currentRow.Day_Intervall = IntValue(day_DayIntervall, 1, 365, 1);
         }
         else if (rbWeekly.IsChecked == true)
         {
-            _currentRow.OrderType = 2;
+            _currentRow.OrderType = (int)OrderTypes.Weekly;
             _currentRow.Week_Intervall = IntValue(week_weekIntervall, 1, 53, 1);
             _currentRow.Week_DaysOfWeek =
                 (cbWeekDay0_Sun.IsChecked == true ? 0b000_0001 : 0) |
@@ -249,13 +249,13 @@ public partial class OrderWindow : Window
         }
         else if (rbMonthly.IsChecked == true)
         {
-            _currentRow.OrderType = 3;
+            _currentRow.OrderType = (int)OrderTypes.Monthly;
             _currentRow.Month_DayOfMonth = IntValue(month_dayOfMonth, 1, 31, 1);
             _currentRow.Month_Intervall = IntValue(month_monthIntervall, 1, 12, 1);
         }
         else if (rbYearly.IsChecked == true)
         {
-            _currentRow.OrderType = 4;
+            _currentRow.OrderType = (int)OrderTypes.Yearly;
             _currentRow.Year_DayOfMonth = IntValue(year_dayOfMonth, 1, 31, 1);
             _currentRow.Year_Month = year_month.SelectedIndex + 1;
         }
@@ -336,7 +336,7 @@ public partial class OrderWindow : Window
         newRow.ID = System.Guid.NewGuid();
         newRow.Name = valbeZa.Properties.Resources.NewOrder;
         newRow.AccountID = Global.CurrentAccount.ID;
-        newRow.OrderType = 1;
+        newRow.OrderType = (int)OrderTypes.Daily;
         newRow.StartsAt = System.DateTime.Today;
         newRow.ValidUntil = System.DateTime.Today.AddYears(1);
         newRow.Day_Intervall = 1;
