@@ -124,7 +124,7 @@ namespace calraFen.Statistics
                 }
                 export.ExportStatistic(statistic.ChartTitle,
                     this.BaseGraphViewModel.GetFrom(), this.BaseGraphViewModel.GetTo(),
-                    sAccounts.Length == accounts.Count ? Resources.AllAccounts : string.Join(",", sAccounts),
+                    sAccounts.Length == Global.dataStorage.Accounts.Count ? Resources.AllAccounts : string.Join(",", sAccounts),
                     lstHeaders, lstEntries);
 
                 if (File.Exists(exportFileName))
@@ -221,7 +221,7 @@ namespace calraFen.Statistics
                 calraFen.ExcelExport.ExportStatistic(statistic.ChartTitle,
                     this.BaseGraphViewModel.GetFrom(),
                     this.BaseGraphViewModel.GetTo(),
-                    sAccounts.Length == accounts.Count ? Resources.AllAccounts : string.Join(",", sAccounts),
+                    sAccounts.Length == Global.dataStorage.Accounts.Count ? Resources.AllAccounts : string.Join(",", sAccounts),
                     lstHeaders, lstEntries, exportFileName);
 
                 if (File.Exists(exportFileName))
